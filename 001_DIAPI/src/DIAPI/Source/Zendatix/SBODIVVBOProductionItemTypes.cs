@@ -1,0 +1,9 @@
+namespace BxPPSDALModules
+{
+    public enum SBODIVVBOProductionItemTypes : int
+    {
+        pitItem = 0,
+        pitResource,
+        pitText
+    }
+}

@@ -1,0 +1,9 @@
+namespace BxPPSDALModules
+{
+    public enum SBODIVVBoFormattedSearchActionEnum : int
+    {
+        bofsaNone = 0,
+        bofsaValidValues,
+        bofsaQuery
+    }
+}

@@ -1,0 +1,8 @@
+namespace BxPPSDALModules
+{
+    public enum SBODIVVBoTransactionTypeEnum : int
+    {
+	    botrntComplete = 0,
+	    botrntReject
+    }
+}

@@ -1,0 +1,9 @@
+namespace BxPPSDALModules
+{
+    public enum SBODIVVItemTypeEnum : int
+    {
+	    itItems = 0,
+	    itLabor,
+	    itTravel
+    }
+}
