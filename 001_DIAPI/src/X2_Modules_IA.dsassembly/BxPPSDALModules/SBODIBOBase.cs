@@ -56,6 +56,7 @@ namespace BxPPSDALModules
         {
             if (myDIBO != null)
             {
+                if (Marshal.IsComObject(myDIBO))
                 Marshal.ReleaseComObject(myDIBO);
                 myDIBO = default(T);
             }
