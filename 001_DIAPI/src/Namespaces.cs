@@ -1,3 +1,4 @@
-// Namespaces that the files import and take nothing from yet; their types come with the files that use them.
-namespace BxDALInterfaces { }
-namespace BxPPSLocalization { }
+// Namespaces that the files import and take nothing from.
+namespace BxLocalization { }
+namespace BxDataSetsInterfaces { }
+namespace BxPPSDALModules.LayoutOptTypes { }

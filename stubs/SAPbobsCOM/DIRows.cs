@@ -1,5 +1,6 @@
 // Stand-in for SAP Business One's DI API (SAPbobsCOM), not SAP's code: the rows of named values that a DI object,
-// its lines and their sub-lines hold, with a current row, the user fields, and the XML form of SaveXML.
+// its lines and their sub-lines hold, with a current row, the user fields, and the XML form of SaveXML; Fields gives
+// the named values of a user-field row or of a Recordset record.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -140,24 +141,34 @@ namespace SAPbobsCOM
     {
         public Fields Fields
         {
-            get { return new Fields(this); }
+            get { return new Fields(CurrentRow, true); }
         }
     }
 
+    /// <summary>The named values of one row: the user fields of a DI object, or the current record of a Recordset.</summary>
     public class Fields
     {
-        private UserFields myUserFields;
+        private Dictionary<string, object> myRow;
+        private bool myUserFields;
 
-        internal Fields(UserFields userFields)
+        internal Fields(Dictionary<string, object> row, bool userFields)
         {
+            myRow = row;
             myUserFields = userFields;
         }
 
-        /// <summary>A user field by name (the U_ prefix may be left out) or by position.</summary>
+        public int Count
+        {
+            get { return myRow.Count; }
+        }
+
+        /// <summary>A field by name or by position; a user field's U_ prefix may be left out. A Recordset has only its fields.</summary>
         public Field Item(object index)
         {
-            string name = index is int ? myUserFields.CurrentRow.Keys.ElementAt((int)index) : (string)index;
-            return new Field(myUserFields.CurrentRow, name.StartsWith("U_") ? name : "U_" + name);
+            string name = index is int ? myRow.Keys.ElementAt((int)index) : (string)index;
+            if (myUserFields) return new Field(myRow, name.StartsWith("U_") ? name : "U_" + name);
+            if (!myRow.ContainsKey(name)) throw new System.Runtime.InteropServices.COMException("Item - The field '" + name + "' was not found", -1);
+            return new Field(myRow, myRow.Keys.First(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase)));
         }
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using System.Text;
 
 namespace BxLibCore
@@ -17,14 +18,28 @@ namespace BxLibCore
             myValues.Add(new KeyValuePair<string, object>(name, value));
         }
 
-        /// <summary>name=value pairs separated by ", "; empty when nothing was added.</summary>
+        /// <summary>A value set on a column: recorded under the column's name.</summary>
+        public void Add(DataColumn column, object value)
+        {
+            Add(column.ColumnName, value);
+        }
+
+        /// <summary>The values of a part of the object (a line), shown in parentheses.</summary>
+        public void Add(string name, BxDebugValueTrace trace)
+        {
+            Add(name, (object)trace);
+        }
+
+        /// <summary>name=value pairs separated by ", ", a nested trace as name=(…); empty when nothing was added.</summary>
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
             foreach (KeyValuePair<string, object> v in myValues)
             {
                 if (sb.Length > 0) sb.Append(", ");
-                sb.Append(v.Key).Append('=').Append(v.Value);
+                sb.Append(v.Key).Append('=');
+                if (v.Value is BxDebugValueTrace) sb.Append('(').Append(v.Value).Append(')');
+                else sb.Append(v.Value);
             }
             return sb.ToString();
         }

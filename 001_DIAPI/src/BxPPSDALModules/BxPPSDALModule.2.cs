@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 
 #region Using SBO
-using SBODIBODocuments;
+using static BxPPSDALModules.SBODIBODocuments;
 using SAPbobsCOM;
 #endregion Using SBO
 
@@ -76,7 +76,7 @@ namespace BxPPSDALModules
                         prodRec.Document_Lines_BaseLine = line.ProductionOrderDocLineTrans;
                     else
                     {
-                        prodRec.Document_Lines_TransactionType = line.RejectedTrans ? SBODIVVBoTransactionTypeEnum.oTransactionRejected : SBODIVVBoTransactionTypeEnum.oTransactionContinue;
+                        prodRec.Document_Lines_TransactionType = line.RejectedTrans ? SBODIVVBoTransactionTypeEnum.botrntReject : SBODIVVBoTransactionTypeEnum.botrntComplete;
 
                         bool usePerpetualInventory = CompanyGetUsePerpetualInventory(tx);
                         if (!usePerpetualInventory)
@@ -250,7 +250,7 @@ namespace BxPPSDALModules
                     }
                     else // Wareneingang
                     {
-                        prodRec.Document_Lines_TransactionType = line.RejectedTrans ? SBODIVVBoTransactionTypeEnum.oTransactionRejected : SBODIVVBoTransactionTypeEnum.oTransactionContinue;
+                        prodRec.Document_Lines_TransactionType = line.RejectedTrans ? SBODIVVBoTransactionTypeEnum.botrntReject : SBODIVVBoTransactionTypeEnum.botrntComplete;
 
                         prodRec.Document_Lines_ItemCode = line.ProductCodeTrans;
                     }

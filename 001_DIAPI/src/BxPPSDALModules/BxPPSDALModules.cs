@@ -272,13 +272,13 @@ namespace BxPPSDALModules {
 							if (setValuationMethod) {
 							switch (VVInventorySystem.ToEnum(valuationMethod)) {
 									case VVInventorySystemEnum.AVG:
-									oc.CostAccountingMethod = BoInventorySystem.bis_MovingAverage;
+									oc.CostAccountingMethod = SBODIVVBoInventorySystem.bis_MovingAverage;
 									break;
 									case VVInventorySystemEnum.FIFO:
-									oc.CostAccountingMethod = BoInventorySystem.bis_Standard;
+									oc.CostAccountingMethod = SBODIVVBoInventorySystem.bis_Standard;
 									break;
 									case VVInventorySystemEnum.LIFO:
-									oc.CostAccountingMethod = BoInventorySystem.bis_FIFO;
+									oc.CostAccountingMethod = SBODIVVBoInventorySystem.bis_FIFO;
 									break;
 								}
 							}
@@ -289,6 +289,7 @@ namespace BxPPSDALModules {
 						}
 				} finally {
 					if (oc != null)
+						if (Marshal.IsComObject(oc))
 						Marshal.ReleaseComObject(oc);
 				}
 			}

@@ -14,7 +14,7 @@ using BxPPSDataSets.DataObjects;
 using BxPPSLocalization;
 using System.Data;
 using TxDataSets;
-using BxPPSDataSets.DataObjects.BxPPSDataObjectSet;
+using static BxPPSDataSets.DataObjects.BxPPSDataObjectSet;
 
 namespace BxPPSDALModules
 {

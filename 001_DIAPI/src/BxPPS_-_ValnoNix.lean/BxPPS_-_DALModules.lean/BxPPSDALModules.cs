@@ -7,7 +7,7 @@ using BxDALInterfaces;
 using BxDALforADONET;
 using BxDALforSBODIAPI;
 using BxPPSDataSets;
-using BxPPSDataSets.DataObjects.BxPPSDataObjectSet;
+using static BxPPSDataSets.DataObjects.BxPPSDataObjectSet;
 using BxPPSLocalization;
 
 namespace BxPPSDALModules

@@ -6,7 +6,7 @@ namespace BxPPSDALModules
     using BxDALInterfaces;
     using BxPPSDataSets;
     using BxPPSDataSets.DataObjects;
-    using BxPPSDataSets.DataObjects.BxPPSDataObjectSet;
+    using static BxPPSDataSets.DataObjects.BxPPSDataObjectSet;
     using meta = BxPPSDataSets.BxPPSDataSet;
     using BxDALforADONET;
     using BxPPSLocalization;
