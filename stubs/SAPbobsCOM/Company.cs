@@ -1,5 +1,6 @@
 // Stand-in for SAP Business One's DI API (SAPbobsCOM), not SAP's code: the company, which hands out the business
-// objects and keeps what they add in memory, per object type and key, with the last error of a refused call.
+// objects and keeps what they add in memory, per object type and key, with the last error of a refused call. Companies
+// connected to the same company database share what they keep, for the life of the process.
 // Connect opens the company database (Server is its folder for the SQL Server stand-in) through the ADO.NET provider
 // System.Data.SqlClient (System.Data.Odbc for HANA); StartTransaction/EndTransaction make a database transaction of it, and a rollback also
 // restores the objects kept since StartTransaction. Recordsets run their SQL on this connection.
@@ -49,6 +50,7 @@ namespace SAPbobsCOM
         private DbConnection myConnection;
         private DbTransaction myTransaction;
         private Dictionary<BoObjectTypes, Dictionary<string, List<Dictionary<string, object>>>> myObjectsAtStart;
+        private static readonly Dictionary<string, Dictionary<BoObjectTypes, Dictionary<string, List<Dictionary<string, object>>>>> theObjectsByDatabase = new Dictionary<string, Dictionary<BoObjectTypes, Dictionary<string, List<Dictionary<string, object>>>>>();
         #endregion
 
         #region Connection
@@ -88,6 +90,10 @@ namespace SAPbobsCOM
                 return SetError(-4008, "Failed to connect to company " + CompanyDB + " on " + Server + ": " + e.Message);
             }
             myConnection = connection;
+            lock (theObjectsByDatabase)
+            {
+                if (!theObjectsByDatabase.TryGetValue(Server + "|" + CompanyDB, out myObjects)) theObjectsByDatabase[Server + "|" + CompanyDB] = myObjects = new Dictionary<BoObjectTypes, Dictionary<string, List<Dictionary<string, object>>>>();
+            }
             SetError(0, "");
             return 0;
         }
@@ -122,7 +128,8 @@ namespace SAPbobsCOM
                 else
                 {
                     myTransaction.Rollback();
-                    myObjects = myObjectsAtStart;
+                    myObjects.Clear();
+                    foreach (var kept in myObjectsAtStart) myObjects.Add(kept.Key, kept.Value);
                 }
             }
             finally

@@ -126,7 +126,8 @@ CREATE TABLE OWOR (
     U_BXPBeginDate datetime,
     U_BXPBeginTime smallint,
     U_BXPCompletedOutsourcedQuantity numeric(19,6),
-    U_BXPRejectedOutsourcedQuantity numeric(19,6)
+    U_BXPRejectedOutsourcedQuantity numeric(19,6),
+    Warehouse nvarchar(8)
 );
 
 CREATE TABLE WOR1 (
@@ -507,23 +508,37 @@ CREATE TABLE [@BXPPDCBOOKING] (
 CREATE TABLE [@BXPPDCPRODUCTQUANTITIES] (
     U_BXPBookingCode nvarchar(254),
     U_BXPProductCode nvarchar(254),
-    U_BXPBinLocation int
+    U_BXPBinLocation int,
+    Code nvarchar(50),
+    U_BXPQuantity numeric(19,6),
+    U_BXPRejectedQuantity numeric(19,6)
 );
 
 CREATE TABLE [@BXPPDCMATERIALQUANTITIES] (
     U_BXPProductionOrderMaterialLineID nvarchar(254),
     U_BXPMaterialCode nvarchar(254),
-    U_BXPBinLocation int
+    U_BXPBinLocation int,
+    Code nvarchar(50),
+    U_BXPBookingCode nvarchar(50),
+    U_BXPQuantity numeric(19,6)
 );
 
 CREATE TABLE [@BXPPDCSERIALBATCH] (
     U_BXPItemCode nvarchar(254),
-    U_BXPBinLocation int
+    U_BXPBinLocation int,
+    Code nvarchar(50),
+    U_BXPBookingCode nvarchar(50),
+    U_BXPSerialBatchNo nvarchar(36),
+    U_BXPIsSerialNumber char(1),
+    U_BXPQuantity numeric(19,6)
 );
 
 CREATE TABLE [@BXPPDCBINLOCATION] (
     U_BXPItemCode nvarchar(254),
-    U_BXPBinLocation int
+    U_BXPBinLocation int,
+    Code nvarchar(50),
+    U_BXPBookingCode nvarchar(50),
+    U_BXPQuantity numeric(19,6)
 );
 
 CREATE TABLE [@BXPPDCOPERATIONPARAMETERS] (

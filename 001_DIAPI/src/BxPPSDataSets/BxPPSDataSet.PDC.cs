@@ -99,12 +99,18 @@ namespace BxPPSDataSets
         {
             public PDCProductQuantitiesDataTable() : base("PDCProductQuantities", "@BXPPDCPRODUCTQUANTITIES")
             {
+                CodeColumn = AddColumn("Code", typeof(string));
+                QuantityColumn = AddColumn("U_BXPQuantity", typeof(decimal));
+                RejectedQuantityColumn = AddColumn("U_BXPRejectedQuantity", typeof(decimal));
                 BookingCodeColumn = AddColumn("U_BXPBookingCode", typeof(string));
                 ProductCodeColumn = AddColumn("U_BXPProductCode", typeof(string));
                 BinLocationColumn = AddColumn("U_BXPBinLocation", typeof(int));
                 ProductNameTransColumn = AddColumn("ProductNameTrans", typeof(string));
                 BinLocationNameTransColumn = AddColumn("BinLocationNameTrans", typeof(string));
             }
+            public DataColumn CodeColumn { get; private set; }
+            public DataColumn QuantityColumn { get; private set; }
+            public DataColumn RejectedQuantityColumn { get; private set; }
             public DataColumn BookingCodeColumn { get; private set; }
             public DataColumn ProductCodeColumn { get; private set; }
             public DataColumn BinLocationColumn { get; private set; }
@@ -116,6 +122,10 @@ namespace BxPPSDataSets
         {
             internal PDCProductQuantitiesRow(DataRowBuilder builder) : base(builder) { }
             private PDCProductQuantitiesDataTable T { get { return (PDCProductQuantitiesDataTable)Table; } }
+            public string Code { get { return Get<string>(T.CodeColumn); } set { Set(T.CodeColumn, value); } }
+            public string BookingCode { get { return Get<string>(T.BookingCodeColumn); } set { Set(T.BookingCodeColumn, value); } }
+            public decimal Quantity { get { return Get<decimal>(T.QuantityColumn); } set { Set(T.QuantityColumn, value); } }
+            public decimal RejectedQuantity { get { return Get<decimal>(T.RejectedQuantityColumn); } set { Set(T.RejectedQuantityColumn, value); } }
             public string ProductCode { get { return Get<string>(T.ProductCodeColumn); } set { Set(T.ProductCodeColumn, value); } }
             public int BinLocation { get { return Get<int>(T.BinLocationColumn); } set { Set(T.BinLocationColumn, value); } }
             public string ProductNameTrans { get { return Get<string>(T.ProductNameTransColumn); } set { Set(T.ProductNameTransColumn, value); } }
@@ -130,6 +140,9 @@ namespace BxPPSDataSets
         {
             public PDCMaterialQuantitiesDataTable() : base("PDCMaterialQuantities", "@BXPPDCMATERIALQUANTITIES")
             {
+                CodeColumn = AddColumn("Code", typeof(string));
+                BookingCodeColumn = AddColumn("U_BXPBookingCode", typeof(string));
+                QuantityColumn = AddColumn("U_BXPQuantity", typeof(decimal));
                 ProductionOrderMaterialLineIDColumn = AddColumn("U_BXPProductionOrderMaterialLineID", typeof(string));
                 MaterialCodeColumn = AddColumn("U_BXPMaterialCode", typeof(string));
                 BinLocationColumn = AddColumn("U_BXPBinLocation", typeof(int));
@@ -137,18 +150,26 @@ namespace BxPPSDataSets
                 MaterialNameTransColumn = AddColumn("MaterialNameTrans", typeof(string));
                 BinLocationNameTransColumn = AddColumn("BinLocationNameTrans", typeof(string));
             }
+            public DataColumn CodeColumn { get; private set; }
+            public DataColumn BookingCodeColumn { get; private set; }
+            public DataColumn QuantityColumn { get; private set; }
             public DataColumn ProductionOrderMaterialLineIDColumn { get; private set; }
             public DataColumn MaterialCodeColumn { get; private set; }
             public DataColumn BinLocationColumn { get; private set; }
             public DataColumn VisOrderTransColumn { get; private set; }
             public DataColumn MaterialNameTransColumn { get; private set; }
             public DataColumn BinLocationNameTransColumn { get; private set; }
+            public PDCMaterialQuantitiesRow NewPDCMaterialQuantitiesRow() { return NewTypedRow(); }
+            public void AddPDCMaterialQuantitiesRow(PDCMaterialQuantitiesRow row) { AddTypedRow(row); }
         }
 
         public partial class PDCMaterialQuantitiesRow : BxTypedDataRow
         {
             internal PDCMaterialQuantitiesRow(DataRowBuilder builder) : base(builder) { }
             private PDCMaterialQuantitiesDataTable T { get { return (PDCMaterialQuantitiesDataTable)Table; } }
+            public string Code { get { return Get<string>(T.CodeColumn); } set { Set(T.CodeColumn, value); } }
+            public string BookingCode { get { return Get<string>(T.BookingCodeColumn); } set { Set(T.BookingCodeColumn, value); } }
+            public decimal Quantity { get { return Get<decimal>(T.QuantityColumn); } set { Set(T.QuantityColumn, value); } }
             public string ProductionOrderMaterialLineID { get { return Get<string>(T.ProductionOrderMaterialLineIDColumn); } set { Set(T.ProductionOrderMaterialLineIDColumn, value); } }
             public string MaterialCode { get { return Get<string>(T.MaterialCodeColumn); } set { Set(T.MaterialCodeColumn, value); } }
             public int BinLocation { get { return Get<int>(T.BinLocationColumn); } set { Set(T.BinLocationColumn, value); } }
@@ -165,12 +186,22 @@ namespace BxPPSDataSets
         {
             public PDCSerialBatchDataTable() : base("PDCSerialBatch", "@BXPPDCSERIALBATCH")
             {
+                CodeColumn = AddColumn("Code", typeof(string));
+                BookingCodeColumn = AddColumn("U_BXPBookingCode", typeof(string));
+                SerialBatchNoColumn = AddColumn("U_BXPSerialBatchNo", typeof(string));
+                IsSerialNumberColumn = AddColumn("U_BXPIsSerialNumber", typeof(bool));
+                QuantityColumn = AddColumn("U_BXPQuantity", typeof(decimal));
                 ItemCodeColumn = AddColumn("U_BXPItemCode", typeof(string));
                 BinLocationColumn = AddColumn("U_BXPBinLocation", typeof(int));
                 ItemNameTransColumn = AddColumn("ItemNameTrans", typeof(string));
                 UoMTransColumn = AddColumn("UoMTrans", typeof(string));
                 BinLocationNameTransColumn = AddColumn("BinLocationNameTrans", typeof(string));
             }
+            public DataColumn CodeColumn { get; private set; }
+            public DataColumn BookingCodeColumn { get; private set; }
+            public DataColumn SerialBatchNoColumn { get; private set; }
+            public DataColumn IsSerialNumberColumn { get; private set; }
+            public DataColumn QuantityColumn { get; private set; }
             public DataColumn ItemCodeColumn { get; private set; }
             public DataColumn BinLocationColumn { get; private set; }
             public DataColumn ItemNameTransColumn { get; private set; }
@@ -182,6 +213,11 @@ namespace BxPPSDataSets
         {
             internal PDCSerialBatchRow(DataRowBuilder builder) : base(builder) { }
             private PDCSerialBatchDataTable T { get { return (PDCSerialBatchDataTable)Table; } }
+            public string Code { get { return Get<string>(T.CodeColumn); } set { Set(T.CodeColumn, value); } }
+            public string BookingCode { get { return Get<string>(T.BookingCodeColumn); } set { Set(T.BookingCodeColumn, value); } }
+            public string SerialBatchNo { get { return Get<string>(T.SerialBatchNoColumn); } set { Set(T.SerialBatchNoColumn, value); } }
+            public bool IsSerialNumber { get { return Get<bool>(T.IsSerialNumberColumn); } set { Set(T.IsSerialNumberColumn, value); } }
+            public decimal Quantity { get { return Get<decimal>(T.QuantityColumn); } set { Set(T.QuantityColumn, value); } }
             public string ItemCode { get { return Get<string>(T.ItemCodeColumn); } set { Set(T.ItemCodeColumn, value); } }
             public int BinLocation { get { return Get<int>(T.BinLocationColumn); } set { Set(T.BinLocationColumn, value); } }
             public string ItemNameTrans { get { return Get<string>(T.ItemNameTransColumn); } set { Set(T.ItemNameTransColumn, value); } }
@@ -197,12 +233,18 @@ namespace BxPPSDataSets
         {
             public PDCBinLocationDataTable() : base("PDCBinLocation", "@BXPPDCBINLOCATION")
             {
+                CodeColumn = AddColumn("Code", typeof(string));
+                BookingCodeColumn = AddColumn("U_BXPBookingCode", typeof(string));
+                QuantityColumn = AddColumn("U_BXPQuantity", typeof(decimal));
                 ItemCodeColumn = AddColumn("U_BXPItemCode", typeof(string));
                 BinLocationColumn = AddColumn("U_BXPBinLocation", typeof(int));
                 ItemNameTransColumn = AddColumn("ItemNameTrans", typeof(string));
                 UoMTransColumn = AddColumn("UoMTrans", typeof(string));
                 BinLocationNameTransColumn = AddColumn("BinLocationNameTrans", typeof(string));
             }
+            public DataColumn CodeColumn { get; private set; }
+            public DataColumn BookingCodeColumn { get; private set; }
+            public DataColumn QuantityColumn { get; private set; }
             public DataColumn ItemCodeColumn { get; private set; }
             public DataColumn BinLocationColumn { get; private set; }
             public DataColumn ItemNameTransColumn { get; private set; }
@@ -214,6 +256,9 @@ namespace BxPPSDataSets
         {
             internal PDCBinLocationRow(DataRowBuilder builder) : base(builder) { }
             private PDCBinLocationDataTable T { get { return (PDCBinLocationDataTable)Table; } }
+            public string Code { get { return Get<string>(T.CodeColumn); } set { Set(T.CodeColumn, value); } }
+            public string BookingCode { get { return Get<string>(T.BookingCodeColumn); } set { Set(T.BookingCodeColumn, value); } }
+            public decimal Quantity { get { return Get<decimal>(T.QuantityColumn); } set { Set(T.QuantityColumn, value); } }
             public string ItemCode { get { return Get<string>(T.ItemCodeColumn); } set { Set(T.ItemCodeColumn, value); } }
             public int BinLocation { get { return Get<int>(T.BinLocationColumn); } set { Set(T.BinLocationColumn, value); } }
             public string ItemNameTrans { get { return Get<string>(T.ItemNameTransColumn); } set { Set(T.ItemNameTransColumn, value); } }

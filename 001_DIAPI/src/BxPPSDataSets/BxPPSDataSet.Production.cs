@@ -109,6 +109,7 @@ namespace BxPPSDataSets
                 OrderDateSBOColumn = AddColumn("PostDate", typeof(DateTime));
                 DueDateSBOColumn = AddColumn("DueDate", typeof(DateTime));
                 DistributionRuleSBOColumn = AddColumn("OcrCode", typeof(string));
+                WarehouseSBOColumn = AddColumn("Warehouse", typeof(string));
                 BeginDateColumn = AddColumn("U_BXPBeginDate", typeof(DateTime));
                 BeginTimeColumn = AddColumn("U_BXPBeginTime", typeof(BxTime));
                 CompletedOutsourcedQuantityColumn = AddColumn("U_BXPCompletedOutsourcedQuantity", typeof(decimal));
@@ -128,6 +129,7 @@ namespace BxPPSDataSets
             public DataColumn DueDateSBOColumn { get; private set; }
             public DataColumn DueDateColumn { get { return DueDateSBOColumn; } }
             public DataColumn DistributionRuleSBOColumn { get; private set; }
+            public DataColumn WarehouseSBOColumn { get; private set; }
             public DataColumn BeginDateColumn { get; private set; }
             public DataColumn BeginTimeColumn { get; private set; }
             public DataColumn CompletedOutsourcedQuantityColumn { get; private set; }
@@ -149,6 +151,7 @@ namespace BxPPSDataSets
             public DateTime OrderDateSBO { get { return Get<DateTime>(T.OrderDateSBOColumn); } set { Set(T.OrderDateSBOColumn, value); } }
             public DateTime DueDateSBO { get { return Get<DateTime>(T.DueDateSBOColumn); } set { Set(T.DueDateSBOColumn, value); } }
             public string DistributionRuleSBO { get { return Get<string>(T.DistributionRuleSBOColumn); } set { Set(T.DistributionRuleSBOColumn, value); } }
+            public string WarehouseSBO { get { return Get<string>(T.WarehouseSBOColumn); } set { Set(T.WarehouseSBOColumn, value); } }
             public DateTime BeginDate { get { return Get<DateTime>(T.BeginDateColumn); } set { Set(T.BeginDateColumn, value); } }
             public BxTime BeginTime { get { return Get<BxTime>(T.BeginTimeColumn); } set { Set(T.BeginTimeColumn, value); } }
             public decimal CompletedOutsourcedQuantity { get { return Get<decimal>(T.CompletedOutsourcedQuantityColumn); } set { Set(T.CompletedOutsourcedQuantityColumn, value); } }

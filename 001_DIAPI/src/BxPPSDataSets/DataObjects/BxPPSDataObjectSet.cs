@@ -109,6 +109,7 @@ namespace BxPPSDataSets.DataObjects
             public DateTime OrderDateSBO { get; set; }
             public DateTime DueDateSBO { get; set; }
             public string DistributionRuleSBO { get; set; }
+            public string WarehouseSBO { get; set; }
             public DateTime BeginDate { get; set; }
             public BxTime BeginTime { get; set; }
             public decimal CompletedOutsourcedQuantity { get; set; }

@@ -21,7 +21,7 @@ using BxPPSDALModules;
 using System.Reflection.Emit;
 using System.Web.Http;
 using System.Web.Http.Dispatcher;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace BXManufacturing.PDCProcessor
 {

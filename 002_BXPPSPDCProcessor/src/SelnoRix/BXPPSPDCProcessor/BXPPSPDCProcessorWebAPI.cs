@@ -9,7 +9,7 @@ using BxServiceLib.Extensibility;
 using BxServiceCommon;
 using BxServiceBrokerWebAPIBase;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using BxLibCore;
 using BxPPSBLLModules;
