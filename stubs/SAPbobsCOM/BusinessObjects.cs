@@ -96,9 +96,11 @@ namespace SAPbobsCOM
     {
         public Documents() : base("DocEntry", true) { }
 
+        /// <summary>A line based on another document (BaseEntry, e.g. a production order) takes its item from there.</summary>
         internal override string Refusal()
         {
-            return Missing(Lines, "ItemCode", "Item code");
+            int line = Lines.myRows.FindIndex(r => (!r.ContainsKey("ItemCode") || "".Equals(r["ItemCode"] ?? "")) && !(r.ContainsKey("BaseEntry") && Convert.ToInt32(r["BaseEntry"]) > 0));
+            return line < 0 ? null : "Item code is missing [Document_Lines.ItemCode][line: " + (line + 1) + "]";
         }
 
         public bool GetByKey(int docEntry) { return Load(docEntry); }

@@ -187,7 +187,7 @@ namespace SAPbobsCOM
         public object Value
         {
             get { object value; return myRow.TryGetValue(Name, out value) ? value : null; }
-            set { myRow[Name] = value; }
+            set { myRow[Name] = value is Enum ? Convert.ChangeType(value, Enum.GetUnderlyingType(value.GetType())) : value; } // COM passes an enum as its number
         }
     }
 }

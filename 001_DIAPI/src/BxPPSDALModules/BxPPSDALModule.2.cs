@@ -304,8 +304,11 @@ namespace BxPPSDALModules
                 if (!BxCoreUtility.IsEmpty(puODocNum)) prodRec.Document_SetUserFieldValue(
                     BxCoreUtility.DBColumnName(BxPPSDataSet.Me.GoodsReceipt.OutsourcingPuODocNumberColumn), puODocNum);
                 //END 2014-09-12: 5217 Infos zu Fremdarbeiten automatisch nach Ausgang Fertigwarenlager bei SBO anlegen
+                prodRec.Document_SetUserFieldValue(
+                    BxCoreUtility.DBColumnName(BxPPSDataSet.Me.GoodsReceipt.PDCTransactionTypeColumn), BxPPSDataSet.VVPDCTransactionType.ToInt(pdcTransactionType));
                 
                 errorMessage = prodRec.Add(throwExceptionOnError);
+                if (errorMessage != null) return null;
 
                 string newKeyDIObject = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
 

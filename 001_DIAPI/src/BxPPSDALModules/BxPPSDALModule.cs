@@ -189,6 +189,7 @@ namespace BxPPSDALModules
                     documentAPI.Memo = remarks;
 
                 errorMessage = documentAPI.Add(throwExceptionOnError);
+                if (errorMessage != null) return null;
 
                 string newKey = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
                 
@@ -280,6 +281,7 @@ namespace BxPPSDALModules
                 documentAPI.StockTransfer_SetUserFieldValue(BxCoreUtility.DBColumnName(BxPPSDataSet.Me.GoodsIssue.PDCTransactionTypeColumn), pdcTransactionType);
 
                 errorMessage = documentAPI.Add(throwExceptionOnError);
+                if (errorMessage != null) return BxCoreUtility.NULL_Int;
                 
                 string newKey = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
                 int newEntry = BxCoreUtility.IntParse(newKey);
@@ -335,6 +337,7 @@ namespace BxPPSDALModules
                 }
 
                 errorMessage = documentAPI.Add(throwExceptionOnError);
+                if (errorMessage != null) return null;
 
                 string newKey = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
 

@@ -418,11 +418,11 @@ namespace BxPPSDALModules
 		{
 			get
 			{
-				return myDIBO.Lines.ProjectCode;
+				return myDIBO.Lines.CostingCode;
 			}
 			set
 			{
-				myDIBO.Lines.ProjectCode = value;
+				myDIBO.Lines.CostingCode = value;
 
 				SetUpdatedField("Document_Lines[" + myDIBO.Lines.LineNum + "].ProjectCode", value);
 			}
