@@ -52,6 +52,7 @@ namespace BxPPSDALModules
         public virtual string GetTempDirectory()
         {
             string tempDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BX\\Tmp");
+            tempDir = tempDir.Replace('\\', Path.DirectorySeparatorChar);
             if (!Directory.Exists(tempDir))
                 Directory.CreateDirectory(tempDir);
 

@@ -275,7 +275,7 @@ namespace BxPPSDALModules {
 									oc.CostAccountingMethod = SBODIVVBoInventorySystem.bis_MovingAverage;
 									break;
 									case VVInventorySystemEnum.FIFO:
-									oc.CostAccountingMethod = SBODIVVBoInventorySystem.bis_Standard;
+									oc.CostAccountingMethod = SBODIVVBoInventorySystem.bis_FIFO;
 									break;
 									case VVInventorySystemEnum.LIFO:
 									oc.CostAccountingMethod = SBODIVVBoInventorySystem.bis_FIFO;

@@ -536,7 +536,7 @@ namespace BxPPSDALModules
                         }
                         else
                         {
-                            message = L.ForItemTheMilestoneSettingsAreIncorrectInTheBoMFormat("");
+                            message = err.Message;
                         }
                         errors.Add(prodOrder.AbsoluteEntrySBO, new KeyValuePair<int, string>(prodOrder.DocumentNumberSBO, message));
                     }
