@@ -215,6 +215,7 @@ namespace BxPPSDALModules
         public virtual BxPPSDataSet.SerialNumbersDataTable SerialNumbersQuery(BxIADONETTransaction tx, string filter, string orderBy, bool showUnavailable)
         {
             var dt = BxPPSDataSet.Me.NewSerialNumbersDataTable();
+            if (!showUnavailable && BxCoreUtility.IsEmpty(filter)) filter = "1 = 1";
             if (!showUnavailable) filter += " AND OSRI.Status = 0 ";
             int k = new BxDataTableAdapter(tx, dt, filter, orderBy).Fill();
             foreach (BxPPSDataSet.SerialNumbersRow dr in dt) dr.IsAllocatedTrans = SerialNumberGetIsAllocated(tx, dr);
