@@ -337,6 +337,8 @@ namespace BxPPSDALModules
                     if (!BxCoreUtility.IsEmpty(df)) df += " AND ";
                     df += BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.ResourceAllocation.AllocationTypeColumn, BxPPSDataSet.VVAllocationType.ToInt(BxPPSDataSet.VVAllocationType.Released));
                 }
+                else if (qparams.IncludePlannedProdOrders)
+                    df += (BxCoreUtility.IsEmpty(df) ? "" : " AND ") + BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.ResourceAllocation.AllocationTypeColumn, BxPPSDataSet.VVAllocationType.ToInt(BxPPSDataSet.VVAllocationTypeEnum.Forecast));
             }
 
             if (!BxCoreUtility.IsEmpty(qparams.OperationFrom) || !BxCoreUtility.IsEmpty(qparams.OperationTo))
