@@ -295,11 +295,19 @@ namespace BxPPSDataSets
                 ProductionOrderDueDateTransColumn = AddColumn("ProductionOrderDueDateTrans", typeof(DateTime));
                 OperationNameTransColumn = AddColumn("OperationNameTrans", typeof(string));
                 OperationDueDateTransColumn = AddColumn("OperationDueDateTrans", typeof(DateTime));
-                OperationDueTimeTransColumn = AddColumn("OperationDueTimeTrans", typeof(BxTime));
+                OperationDueTimeTransColumn = AddColumn("OperationDueTimeTrans", typeof(short));
                 OperationQuantityTransColumn = AddColumn("OperationQuantityTrans", typeof(decimal));
                 InHouseQuantityTransColumn = AddColumn("InHouseQuantityTrans", typeof(decimal));
                 PlannedQuantityTransColumn = AddColumn("PlannedQuantityTrans", typeof(decimal));
                 PrimaryKey = new[] { CodeColumn };
+            }
+
+            /// <summary>The outsourced-manufacturing overview copies the reader's values into the rows, a NULL as null:
+            /// every column takes it as NULL, as a string column does.</summary>
+            protected override void OnColumnChanging(DataColumnChangeEventArgs e)
+            {
+                if (e.ProposedValue == null) e.ProposedValue = DBNull.Value;
+                base.OnColumnChanging(e);
             }
             public DataColumn CodeColumn { get; private set; }
             public DataColumn NameColumn { get; private set; }
