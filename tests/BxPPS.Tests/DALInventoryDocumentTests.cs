@@ -11,9 +11,6 @@ using SAPbobsCOM;
 using Xunit;
 using static BxPPSDataSets.BxPPSDataSet;
 
-// BxPPS_DALModulesManager.Get fills a static Dictionary unguarded: no two test classes may call it at once.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace BxPPS.Tests
 {
     /// <summary>The inventory documents that the DAL posts through the DI API stand-in.</summary>
