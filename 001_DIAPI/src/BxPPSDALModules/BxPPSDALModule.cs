@@ -52,6 +52,7 @@ namespace BxPPSDALModules
         public virtual string GetTempDirectory()
         {
             string tempDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BX\\Tmp");
+            tempDir = tempDir.Replace('\\', Path.DirectorySeparatorChar);
             if (!Directory.Exists(tempDir))
                 Directory.CreateDirectory(tempDir);
 
@@ -189,6 +190,7 @@ namespace BxPPSDALModules
                     documentAPI.Memo = remarks;
 
                 errorMessage = documentAPI.Add(throwExceptionOnError);
+                if (errorMessage != null) return null;
 
                 string newKey = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
                 
@@ -280,6 +282,7 @@ namespace BxPPSDALModules
                 documentAPI.StockTransfer_SetUserFieldValue(BxCoreUtility.DBColumnName(BxPPSDataSet.Me.GoodsIssue.PDCTransactionTypeColumn), pdcTransactionType);
 
                 errorMessage = documentAPI.Add(throwExceptionOnError);
+                if (errorMessage != null) return BxCoreUtility.NULL_Int;
                 
                 string newKey = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
                 int newEntry = BxCoreUtility.IntParse(newKey);
@@ -335,6 +338,7 @@ namespace BxPPSDALModules
                 }
 
                 errorMessage = documentAPI.Add(throwExceptionOnError);
+                if (errorMessage != null) return null;
 
                 string newKey = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
 
