@@ -169,7 +169,7 @@ namespace BxPPS.Tests
             {
                 using (var bom = new SBODIBOProductTrees(tx.Company))
                 {
-                    bom.TreeCode = "P1";
+                    bom.TreeCode = "P5";
                     bom.ProductTree_Lines_ItemCode = "C1";
                     bom.ProductTree_Lines_SetUserFieldValue("U_BXPBxID", "OLD1");
                     bom.ProductTree_Lines_Add();
@@ -179,9 +179,9 @@ namespace BxPPS.Tests
                 }
                 var tempFiles = Directory.GetFiles(myDal.GetTempDirectory());
 
-                myDal.ProductTreesDuplicateNotExisting(tx, "P1", "P1-V2", manager.GetSequenceService());
+                myDal.ProductTreesDuplicateNotExisting(tx, "P5", "P5-V2", manager.GetSequenceService());
 
-                var tree = Tree(tx.Company, "P1-V2");
+                var tree = Tree(tx.Company, "P5-V2");
                 Assert.Equal(new[] { "C1", "C2" }, LineItems(tree));
                 var ids = Enumerable.Range(0, 2).Select(i => { tree.Items.SetCurrentLine(i); return manager.SequenceToLong((string)tree.Items.UserFields.Fields.Item("U_BXPBxID").Value); }).ToArray();
                 Assert.Equal(ids[0] + 1, ids[1]);

@@ -34,12 +34,12 @@ namespace BxPPS.Tests
         }
 
         /// <summary>A booking of P1 on OPR1 (good and rejected quantity), with a material row of M1 in batch LOT-7 when material is not null.</summary>
-        public string Booking(string code, string operation, int good, int rejected, string material, int state = 0, string processed = null)
+        public string Booking(string code, string operation, int good, int rejected, string material, int state = 0, DateTime? failed = null)
         {
             return "INSERT INTO [@BXPPDCBOOKING] (Code, U_BXPProductionOrderDocEntry, U_BXPProductionOrderOperationID, U_BXPOperationCode, U_BXPWorkCenter, U_BXPEmployeeID,"
                 + " U_BXPBinLocation, U_BXPPostingDate, U_BXPPostingTime, U_BXPIsUndone, U_BXPInventoryProcessState, U_BXPInventoryProcessRetryNumber, U_BXPInventoryProcessDate, U_BXPInventoryProcessTime)"
                 + " VALUES ('" + code + "', 100, " + (operation == null ? "NULL" : "'" + operation + "'") + ", 'OP10', 'WC1', 7, 0, '2026-12-01 00:00:00', 930, 'N', " + state + ", "
-                + (processed == null ? "NULL, NULL, NULL" : "1, '" + processed + " 00:00:00', 0") + ");"
+                + (failed == null ? "NULL, NULL, NULL" : "1, '" + failed.Value.ToString("yyyy-MM-dd") + " 00:00:00', " + (failed.Value.Hour * 100 + failed.Value.Minute)) + ");"
                 + "INSERT INTO [@BXPPDCPRODUCTQUANTITIES] (Code, U_BXPBookingCode, U_BXPProductCode, U_BXPQuantity, U_BXPRejectedQuantity, U_BXPBinLocation) VALUES ('" + code + "P', '" + code + "', 'P1', " + good + ", " + rejected + ", 0);"
                 + (material == null ? "" : "INSERT INTO [@BXPPDCMATERIALQUANTITIES] (Code, U_BXPBookingCode, U_BXPProductionOrderMaterialLineID, U_BXPMaterialCode, U_BXPQuantity, U_BXPBinLocation) VALUES ('" + code + "M', '" + code + "', 'BX-M1', '" + material + "', 10, 0);"
                     + "INSERT INTO [@BXPPDCSERIALBATCH] (Code, U_BXPBookingCode, U_BXPItemCode, U_BXPSerialBatchNo, U_BXPIsSerialNumber, U_BXPQuantity, U_BXPBinLocation) VALUES ('" + code + "B', '" + code + "', 'M1', 'LOT-7', 'N', 10, 0);");
@@ -196,8 +196,8 @@ namespace BxPPS.Tests
             {
                 DateTime now = DateTime.Now;
                 a.Execute("INSERT INTO Configuration (Code, Value) VALUES ('BXDBV', '1'), ('BXPDCPIT', '1'), ('BXPPS006', '5;5');"
-                    + a.Booking("401", "OPR1", 1, 0, "M1") + a.Booking("402", "OPR1", 1, 0, null, 2, now.AddDays(-2).ToString("yyyy-MM-dd"))
-                    + a.Booking("403", "OPR1", 1, 0, null, 2, now.ToString("yyyy-MM-dd")));
+                    + a.Booking("401", "OPR1", 1, 0, "M1") + a.Booking("402", "OPR1", 1, 0, null, 2, now.AddDays(-2))
+                    + a.Booking("403", "OPR1", 1, 0, null, 2, now));
                 c.Execute("INSERT INTO Configuration (Code, Value) VALUES ('BXDBV', '1'), ('BXPDCPIT', '1'), ('BXPPBSDT', '" + now.ToString("yyyy-MM-dd") + "'),"
                     + " ('BXPPBSTM', '" + now.ToString("HHmm") + "'), ('BXPPPBM', '60');" + c.Booking("501", "OPR1", 1, 0, null));
                 string entries = Path.GetTempFileName();
