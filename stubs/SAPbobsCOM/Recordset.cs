@@ -33,11 +33,6 @@ namespace SAPbobsCOM
             get { return myPosition >= myRecords.Count; }
         }
 
-        public int RecordCount
-        {
-            get { return myRecords.Count; }
-        }
-
         public void MoveNext()
         {
             if (!EoF) myPosition++;

@@ -101,13 +101,15 @@ namespace BxDALforSBODIAPI
         {
             Recordset rs = (Recordset)myCompany.GetBusinessObject(BoObjectTypes.BoRecordset);
             rs.DoQuery(sql);
-            string[] names = new string[rs.Fields.Count];
-            for (int i = 0; i < names.Length; i++) names[i] = rs.Fields.Item(i).Name;
+            Fields fields = rs.Fields;
+            string[] names = new string[fields.Count];
+            for (int i = 0; i < names.Length; i++) names[i] = fields.Item(i).Name;
             List<object[]> records = new List<object[]>();
             for (; !rs.EoF; rs.MoveNext())
             {
+                fields = rs.Fields;
                 object[] record = new object[names.Length];
-                for (int i = 0; i < names.Length; i++) record[i] = rs.Fields.Item(i).Value;
+                for (int i = 0; i < names.Length; i++) record[i] = fields.Item(i).Value;
                 records.Add(record);
             }
             return BxDataConvert.LoadRows(table, names, records);

@@ -301,14 +301,6 @@ namespace BxPPSDataSets
                 PlannedQuantityTransColumn = AddColumn("PlannedQuantityTrans", typeof(decimal));
                 PrimaryKey = new[] { CodeColumn };
             }
-
-            /// <summary>The outsourced-manufacturing overview copies the reader's values into the rows, a NULL as null:
-            /// every column takes it as NULL, as a string column does.</summary>
-            protected override void OnColumnChanging(DataColumnChangeEventArgs e)
-            {
-                if (e.ProposedValue == null) e.ProposedValue = DBNull.Value;
-                base.OnColumnChanging(e);
-            }
             public DataColumn CodeColumn { get; private set; }
             public DataColumn NameColumn { get; private set; }
             public DataColumn PurchaseOrderIDColumn { get; private set; }

@@ -94,6 +94,13 @@ namespace BxPPSDataSets
             return (TRow)Rows.Find(key);
         }
 
+        /// <summary>A null value is stored as NULL in every column, as a string column does (the DAL copies reader values, a NULL as null).</summary>
+        protected override void OnColumnChanging(DataColumnChangeEventArgs e)
+        {
+            if (e.ProposedValue == null) e.ProposedValue = DBNull.Value;
+            base.OnColumnChanging(e);
+        }
+
         protected override Type GetRowType()
         {
             return typeof(TRow);
@@ -140,7 +147,7 @@ namespace BxPPSDataSets
 
         protected void Set(DataColumn column, object value)
         {
-            this[column] = value ?? DBNull.Value;
+            this[column] = value;
         }
 
         string BxIDataRow.Code

@@ -43,11 +43,11 @@ namespace BxPPSBLLModules
         }
 
         /// <summary>Runs the work in the transaction; when it fails, the transaction is rolled back.</summary>
-        private static T Run<T>(BxIDALTransaction tx, Func<T> work)
+        private static void Run(BxIDALTransaction tx, Action work)
         {
             try
             {
-                return work();
+                work();
             }
             catch
             {
@@ -88,7 +88,6 @@ namespace BxPPSBLLModules
                     new TxADONETRecordset(tx, null).UpdateOrInsertRecord(BxCoreUtility.DBTableName(TxDataSet.Me.Configuration),
                         new List<string> { BxCoreUtility.DBColumnName(TxDataSet.Me.Configuration.CodeColumn), BxCoreUtility.DBColumnName(TxDataSet.Me.Configuration.ValueColumn) },
                         new ArrayList { key, value }, false, new List<string> { BxCoreUtility.DBColumnName(TxDataSet.Me.Configuration.CodeColumn) });
-                    return true;
                 });
         }
 
@@ -135,7 +134,7 @@ namespace BxPPSBLLModules
         public void PDCBookingUpdate(BxDBConnectionParams p, BxPPSDataSet.PDCBookingRow row)
         {
             using (BxADONETTransaction tx = new BxADONETTransaction(p))
-                Run(tx, () => { tx.UpdateDataRow(row); return true; });
+                Run(tx, () => tx.UpdateDataRow(row));
         }
 
         /// <summary>
@@ -151,7 +150,7 @@ namespace BxPPSBLLModules
             using (BxADONETTransaction tx = new BxADONETTransaction(p))
                 Run(tx, () =>
                 {
-                    List<string> booked = dal.PDCMaterialQuantitiesQueryWithTransient(tx, BookingFilter(BxPPSDataSet.Me.NewPDCMaterialQuantitiesDataTable().BookingCodeColumn, row), null)
+                    List<string> booked = dal.PDCMaterialQuantitiesQueryWithTransient(tx, BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.NewPDCMaterialQuantitiesDataTable().BookingCodeColumn, row.Code), null)
                         .Select(m => m.ProductionOrderMaterialLineID).ToList();
                     decimal quantity = ProductQuantities(dal, tx, row).Where(q => q.ProductCode == row.MainProductCodeTrans).Sum(q => q.Quantity + q.RejectedQuantity);
                     List<BxPPSDataObjectSet.ProductionOrders_LinesObjectRow> missing = new List<BxPPSDataObjectSet.ProductionOrders_LinesObjectRow>();
@@ -176,7 +175,6 @@ namespace BxPPSBLLModules
                         materials.AddPDCMaterialQuantitiesRow(material);
                     }
                     tx.UpdateUserTable(materials);
-                    return true;
                 });
         }
 
@@ -186,14 +184,9 @@ namespace BxPPSBLLModules
                 || line.RowType == BxPPSDataSet.VVBOMRowType.ToInt(BxPPSDataSet.VVBOMRowTypeEnum.SupplierOperation);
         }
 
-        private static string BookingFilter(System.Data.DataColumn bookingCodeColumn, BxPPSDataSet.PDCBookingRow row)
-        {
-            return BxCoreUtility.ClauseEQ(bookingCodeColumn, row.Code);
-        }
-
         private static BxPPSDataSet.PDCProductQuantitiesDataTable ProductQuantities(BxPPSDALModule dal, BxIADONETTransaction tx, BxPPSDataSet.PDCBookingRow row)
         {
-            return dal.PDCProductQuantitiesQueryWithTransient(tx, BookingFilter(BxPPSDataSet.Me.PDCProductQuantities.BookingCodeColumn, row), null);
+            return dal.PDCProductQuantitiesQueryWithTransient(tx, BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.PDCProductQuantities.BookingCodeColumn, row.Code), null);
         }
         #endregion
 
@@ -284,7 +277,7 @@ namespace BxPPSBLLModules
                 }
 
                 BxPPSDataSet.PDCMaterialQuantitiesDataTable bookedMaterials = dal.PDCMaterialQuantitiesQueryWithTransient(tx,
-                    BookingFilter(BxPPSDataSet.Me.NewPDCMaterialQuantitiesDataTable().BookingCodeColumn, row), null);
+                    BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.NewPDCMaterialQuantitiesDataTable().BookingCodeColumn, row.Code), null);
                 Dictionary<string, string> warehouseByLine = dal.ProdOrderLinesQueryByBxIDs(tx, bookedMaterials.Select(m => m.ProductionOrderMaterialLineID).Distinct().ToList(), false)
                     .ToDictionary(l => l.BxID, l => l.WarehouseSBO);
                 foreach (BxPPSDataSet.PDCMaterialQuantitiesRow booked in bookedMaterials.OrderBy(m => m.VisOrderTrans))
@@ -301,7 +294,7 @@ namespace BxPPSBLLModules
                     warehouseByItem[booked.MaterialCode] = material.WarehouseTrans;
                 }
 
-                foreach (BxPPSDataSet.PDCSerialBatchRow sb in dal.PDCSerialBatchesQuery(tx, BookingFilter(BxPPSDataSet.Me.NewPDCSerialBatchDataTable().BookingCodeColumn, row), null))
+                foreach (BxPPSDataSet.PDCSerialBatchRow sb in dal.PDCSerialBatchesQuery(tx, BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.NewPDCSerialBatchDataTable().BookingCodeColumn, row.Code), null))
                 {
                     BxPPSDataSet.IssueReceiptLineSerialBatchRequestRow request = serialsBatches.NewIssueReceiptLineSerialBatchRequestRow();
                     LinkToLine(lineByItem, sb.ItemCode, code => request.ReceiveFromProductionLineReqCodeTrans = code, code => request.GoodsIssueLineReqCodeTrans = code);
@@ -314,7 +307,7 @@ namespace BxPPSBLLModules
                     serialsBatches.AddIssueReceiptLineSerialBatchRequestRow(request);
                 }
 
-                foreach (BxPPSDataSet.PDCBinLocationRow bin in dal.PDCBinLocationsQuery(tx, BookingFilter(BxPPSDataSet.Me.NewPDCBinLocationDataTable().BookingCodeColumn, row), null))
+                foreach (BxPPSDataSet.PDCBinLocationRow bin in dal.PDCBinLocationsQuery(tx, BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.NewPDCBinLocationDataTable().BookingCodeColumn, row.Code), null))
                 {
                     BxPPSDataSet.IssueReceiptLineBinLocationRequestRow request = binLocations.NewIssueReceiptLineBinLocationRequestRow();
                     LinkToLine(lineByItem, bin.ItemCode, code => request.ReceiveFromProductionLineReqCodeTrans = code, code => request.GoodsIssueLineReqCodeTrans = code);
@@ -341,7 +334,6 @@ namespace BxPPSBLLModules
                     operationLines[0].CompletedQuantity += completed;
                     operationLines[0].RejectedQuantity += rejected;
                     dal.ProdOrderLineUpdateCompletedAndRejectedQuantities(sboTx, operationLines);
-                    return true;
                 });
         }
 
