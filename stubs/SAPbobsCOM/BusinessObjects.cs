@@ -208,9 +208,9 @@ namespace SAPbobsCOM
             return Missing(Lines, "AccountCode", "Account code");
         }
 
-        private static double Value(Dictionary<string, object> row, string name)
+        private static decimal Value(Dictionary<string, object> row, string name)
         {
-            return row.ContainsKey(name) ? Convert.ToDouble(row[name]) : 0;
+            return row.ContainsKey(name) ? Convert.ToDecimal(row[name]) : 0;
         }
 
         public bool GetByKey(int transId) { return Load(transId); }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using Mono.Data.Sqlite;
 
 namespace SqlServerStandIn
 {
@@ -17,6 +18,7 @@ namespace SqlServerStandIn
     /// <item>sysobjects and syscolumns become queries of the database's tables and their columns (id, name);</item>
     /// <item>LIKE patterns with [x] become SQLite's escaped form: 'U[_]%' is 'U\_%' ESCAPE '\';</item>
     /// <item>UPDATE T SET [T].[col] = .. loses the table name before the column set;</item>
+    /// <item>a column set twice in UPDATE's SET list is refused, as SQL Server refuses it;</item>
     /// <item>a statement that is one parenthesised query, (SELECT .. UNION SELECT ..) ORDER BY .., loses the parentheses.</item>
     /// </list>
     /// SET NOEXEC ON/OFF is kept by the connection (NoExecSwitch).
@@ -152,6 +154,7 @@ namespace SqlServerStandIn
         {
             int depth = 0;
             bool inSet = false, itemStart = false;
+            HashSet<string> columns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             for (int i = start; i < end; i++)
             {
                 Token token = code[i];
@@ -164,8 +167,11 @@ namespace SqlServerStandIn
                     continue;
                 }
                 if (IsWord(token, "WHERE") || IsWord(token, "FROM")) return;
-                if (itemStart && i + 3 < end && (token.Kind == Kind.Name || token.Kind == Kind.Word)
-                    && IsSymbol(code[i + 1], ".") && IsSymbol(code[i + 3], "="))
+                bool qualified = itemStart && i + 3 < end && (token.Kind == Kind.Name || token.Kind == Kind.Word)
+                    && IsSymbol(code[i + 1], ".") && IsSymbol(code[i + 3], "=");
+                string column = (qualified ? code[i + 2] : token).Text.Trim('[', ']', '"');
+                if (itemStart && !columns.Add(column)) throw new SqliteException("The column name '" + column + "' is specified more than once in the SET clause.");
+                if (qualified)
                 {
                     token.Text = "";
                     code[i + 1].Text = "";

@@ -34,7 +34,8 @@ namespace BxPPS.Tests
                     + "INSERT INTO OITM (ItemCode, LstEvlPric, LastPurPrc, LastPurCur) VALUES ('A1', 9, 10, 'USD');"
                     + "INSERT INTO ITM1 (ItemCode, PriceList, Price, Currency, Ovrwritten) VALUES ('A1', 1, 12.5, 'EUR', 'Y');"
                     + "INSERT INTO WOR1 (DocEntry, LineNum, U_BXPBxID) VALUES (1, 1, 'A'), (1, 2, 'A'), (1, 3, 'B'), (1, 4, 'B'), (1, 5, 'C'), (1, 6, NULL), (1, 7, NULL);"
-                    + "INSERT INTO [@BXPWORKCENTER] (Code, Name, U_BXPIsUnlimited, U_BXPQuantity) VALUES ('WC1', 'Mill 1', 'Y', 2);");
+                    + "INSERT INTO [@BXPWORKCENTER] (Code, Name, U_BXPIsUnlimited, U_BXPQuantity) VALUES ('WC1', 'Mill 1', 'Y', 2);"
+                    + "INSERT INTO [@BXPREASONCODES] (Code, Name) VALUES ('R1', 'Scrap');");
             }
         }
 
@@ -157,6 +158,8 @@ namespace BxPPS.Tests
                 Assert.True(wc.IsUnlimited);
                 Assert.Equal(2m, wc.Quantity);
                 Assert.Null(myDal.GetUserTableRow<BxPPSDataSet.WorkCenterRow>(tx, "WC9"));
+                Assert.Equal("Scrap", myDal.GetUserTableRow<BxPPSDataSet.ReasonCodesRow>(tx, "R1").Name);
+                Assert.Null(myDal.GetUserTableRow<BxPPSDataSet.ReasonCodesRow>(tx, "R9"));
             }
             Assert.True(Directory.Exists(myDal.GetTempDirectory()));
 

@@ -42,11 +42,11 @@ namespace BxPPS.Tests
                     + " ('S1', '2024-03-01 00:00:00'), ('S2', '2024-04-01 00:00:00'), ('S3', '2024-01-01 00:00:00');"
                     + "INSERT INTO OWHS (WhsCode, WhsName) VALUES ('01', 'Main');"
                     + "INSERT INTO OWOR (DocEntry, DocNum, ItemCode, Status, PlannedQty, PostDate, DueDate, U_BXPBeginDate, U_BXPBeginTime)"
-                    + " VALUES (100, 5, 'P1', 'R', 10, '2024-03-01 00:00:00', '2024-03-20 00:00:00', '2024-03-02 00:00:00', 700), (101, 6, 'P1', 'L', 1, NULL, NULL, NULL, NULL);"
+                    + " VALUES (100, 5, 'P1', 'R', 10, '2024-03-01 00:00:00', '2024-03-20 00:00:00', '2024-03-02 00:00:00', 700), (101, 6, 'P1', 'L', 1, NULL, NULL, NULL, NULL), (102, 7, 'P1', 'P', 1, NULL, NULL, NULL, NULL);"
                     + "INSERT INTO WOR1 (DocEntry, LineNum, VisOrder, ItemCode, PlannedQty, IssuedQty, wareHouse, ItemType, U_BXPBxID, U_BXPOperationReference, U_BXPRowType, U_BXPDueDate, U_BXPDueTime)"
                     + " VALUES (100, 0, 1, 'OP10', 10, 0, '01', 4, 'X1', NULL, 2, '2024-03-05 00:00:00', 1430), (100, 1, 2, 'M1', 10, 4, '01', 4, 'L1', 'X1', 3, '2024-03-04 00:00:00', 800),"
                     + " (100, 2, 3, 'M2', 2, 0, '01', 4, 'L2', NULL, 3, NULL, NULL), (100, 3, 4, 'OP20', 10, 0, '01', 4, 'X2', NULL, 2, NULL, NULL),"
-                    + " (101, 0, 1, 'M1', 1, 0, '01', 4, 'L9', 'X1', 3, NULL, NULL);"
+                    + " (101, 0, 1, 'M1', 1, 0, '01', 4, 'L9', 'X1', 3, NULL, NULL), (102, 0, 1, 'M2', 3, 0, '01', 4, 'L8', NULL, 3, NULL, NULL);"
                     + "INSERT INTO [@BXPPRODUCTIONORDEROPERATION] (Code, U_BXPProductionOrderDocEntry, U_BXPProductionOrderDocNum, U_BXPInHouseQuantity, U_BXPBeginDate, U_BXPBeginTime)"
                     + " VALUES ('X1', 100, 5, 1, '2024-03-04 00:00:00', 800), ('X2', 100, 5, 0, NULL, NULL);"
                     + "INSERT INTO [@BXPPRODUCTIONORDEROPERATIONRESOURCEREQUIREMENTS] (Code, U_BXPProductionOrderOperationID) VALUES ('RR1', 'X1');"
@@ -137,6 +137,10 @@ namespace BxPPS.Tests
                 Assert.Equal(6m, requirements[0].PlannedQuantitySBO - requirements[0].IssuedQuantitySBO);
                 Assert.Equal(new BxTime(8, 0), requirements[0].DueTime);
                 Assert.Equal("Pump", requirements[0].MainProductNameTrans);
+                Assert.Equal(new[] { 102 }, myDal.ProdOrderLinesDataQueryForMaterialRequirementsReport(tx,
+                    new BxPPSDataSet.QueryParameters { IncludePlannedProdOrders = true }).Select(r => r.DocumentAbsoluteEntrySBO));
+                Assert.Equal(new[] { 100, 100, 102 }, myDal.ProdOrderLinesDataQueryForMaterialRequirementsReport(tx,
+                    new BxPPSDataSet.QueryParameters { IncludePlannedProdOrders = true, IncludeReleasedProdOrders = true }).Select(r => r.DocumentAbsoluteEntrySBO));
 
                 BxPPSDataSet.PurchaseOrderLineExtensionDataTable overview = myDal.PurchaseOrderLineExtensionQueryOutsorcedManufacturingOverview(tx);
                 Assert.Equal(new[] { "0", "1", "2" }, overview.Select(r => r.Code));

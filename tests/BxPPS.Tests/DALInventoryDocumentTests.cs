@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Diagnostics;
+using System.IO;
 using BxDALforADONET;
 using BxDALforSBODIAPI;
 using BxLibCore;
@@ -94,6 +96,12 @@ namespace BxPPS.Tests
                 Assert.Null(myDal.JournalEntryCreate(tx, lines, Day, Day, Day, null, null, null, false, out err));
                 Assert.EndsWith("Unbalanced transaction", err);
                 Assert.Equal(err, Assert.Throws<SBODIBOException>(() => myDal.JournalEntryCreate(tx, lines, Day, Day, Day, null, null, null, true, out _)).Message);
+
+                var cents = new JournalEntryLinesDataTable();
+                foreach (decimal debit in new[] { 0.10m, 0.20m }) Add(cents, r => { r.AccountCodeSBO = "_SYS10"; r.DebitAmountSBO = debit; });
+                Add(cents, r => { r.AccountCodeSBO = "_SYS20"; r.CreditAmountSBO = 0.30m; });
+                Assert.NotNull(myDal.JournalEntryCreate(tx, cents, Day, Day, Day, null, null, null, false, out err));
+                Assert.Null(err);
             }
         }
 
@@ -282,8 +290,13 @@ namespace BxPPS.Tests
 
             using (var tx = new BxSBODITransaction(myDb.Params))
             {
-                string err;
-                string key = myDal.ReceiptFromProductionByOrUfProduct(tx, lines, serials, null, 77, Day, "R2", "By-product", "Memo", true, out err, Day.AddDays(-1), 4, VVPDCTransactionTypeEnum.None);
+                string err, key;
+                var trace = new TextWriterTraceListener(new StringWriter());
+                Trace.Listeners.Add(trace);
+                try { key = myDal.ReceiptFromProductionByOrUfProduct(tx, lines, serials, null, 77, Day, "R2", "By-product", "Memo", true, out err, Day.AddDays(-1), 4, VVPDCTransactionTypeEnum.None); }
+                finally { Trace.Listeners.Remove(trace); }
+                trace.Flush();
+                Assert.Contains("].CostingCode=CC1", trace.Writer.ToString());
 
                 Assert.Null(err);
                 var doc = Read(tx, BoObjectTypes.oInventoryGenEntry, key);

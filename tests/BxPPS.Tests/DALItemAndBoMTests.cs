@@ -218,6 +218,7 @@ namespace BxPPS.Tests
                     lines.Rows.Add(line);
                 }
                 lines[1].WarehouseSBO = "02";
+                lines[1].RowImage = "c2.png";
 
                 myDal.ProductTreesCreateOrAppend(tx, ado, header, lines);
                 header.TreeCodeSBO = "P2";
@@ -225,8 +226,9 @@ namespace BxPPS.Tests
 
                 var tree = Tree(tx.Company, "P1");
                 Assert.Equal(new[] { "C1", "C2" }, LineItems(tree));
-                Assert.Equal(new object[] { SBODIVVBoItemTreeTypes.iProductionTree, 4.0, 2.0, SBODIVVBoIssueMethod.im_Backflush, "02" },
-                    new object[] { tree.TreeType, tree.Quantity, tree.Items.Quantity, tree.Items.IssueMethod, tree.Items.Warehouse });
+                Assert.Equal(new object[] { SBODIVVBoItemTreeTypes.iProductionTree, 4.0, 2.0, SBODIVVBoIssueMethod.im_Backflush, "02", "c2.png", null },
+                    new object[] { tree.TreeType, tree.Quantity, tree.Items.Quantity, tree.Items.IssueMethod, tree.Items.Warehouse,
+                        tree.Items.UserFields.Fields.Item("U_BXPRowImage").Value, tree.UserFields.Fields.Item("U_BXPRowImage").Value });
                 Assert.Equal("P2", lines[1].ParentItemSBO);
                 Assert.Equal(new[] { "C1", "C1", "C2" }, LineItems(Tree(tx.Company, "P2")));
 

@@ -89,9 +89,9 @@ namespace BxPPS.Tests
                 Assert.Null(myDal.ProdOrderLinesQueryByBxIDs(tx, new List<string> { "L5" }, false)[0].MainProductCodeTrans);
                 Assert.Equal(0, myDal.ProdOrderLinesQueryByBxIDs(tx, new List<string>()).Count);
 
-                var keys = new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(100, 0), new KeyValuePair<int, int>(100, 2), new KeyValuePair<int, int>(101, 1) };
-                Assert.Equal(new[] { "L1", "L5" }, myDal.ProdOrderLinesQuery(tx, keys).Select(r => r.BxID).OrderBy(s => s));
-                Assert.Equal(new[] { "L1", "L3", "L5" }, myDal.ProdOrderLinesQuery(tx, keys, true).Select(r => r.BxID).OrderBy(s => s));
+                var keys = new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(101, 1), new KeyValuePair<int, int>(100, 0), new KeyValuePair<int, int>(100, 2), new KeyValuePair<int, int>(100, 1) };
+                Assert.Equal(new[] { "L2", "L1", "L5" }, myDal.ProdOrderLinesQuery(tx, keys).Select(r => r.BxID));
+                Assert.Equal(new[] { "L2", "L1", "L3", "L5" }, myDal.ProdOrderLinesQuery(tx, keys, true).Select(r => r.BxID));
                 Assert.Throws<Exception>(() => myDal.ProdOrderLinesQuery(tx, new List<KeyValuePair<int, int>>()));
 
                 BxPPSDataObjectSet.ProductionOrders_LinesObjectRow line = myDal.ProdOrderLineQuery(tx, LineBxID("L1"), null);

@@ -23,7 +23,7 @@ namespace BxPPS.Tests
             myDal = BxPPS_DALModulesManager.Get(db.Params).GetDALModule();
         }
 
-        /// <summary>Batch item B1 (lots L1, L2), serial item S1 (SN1 available, SN2 not), both allocated to lines of production order 100.</summary>
+        /// <summary>Batch item B1 (lots L1, L2; B2 has a lot L1 too), serial item S1 (SN1 available, SN2 not), both allocated to lines of production order 100.</summary>
         public class StockDatabase : CompanyDatabase
         {
             public StockDatabase()
@@ -32,9 +32,9 @@ namespace BxPPS.Tests
                     + "INSERT INTO OITW (ItemCode, WhsCode, OnHand) VALUES ('A1', '01', 5), ('A1', '02', 3), ('B1', '01', 9);"
                     + "INSERT INTO OBIN (AbsEntry, BinCode, BarCode) VALUES (1, '01-A1', 'BC1'), (2, '01-B1', NULL);"
                     + "INSERT INTO OIBQ (ItemCode, BinAbs, WhsCode, OnHandQty) VALUES ('A1', 1, '01', 2);"
-                    + "INSERT INTO OBTN (AbsEntry, ItemCode, SysNumber, DistNumber) VALUES (10, 'B1', 1, 'L1'), (11, 'B1', 2, 'L2');"
+                    + "INSERT INTO OBTN (AbsEntry, ItemCode, SysNumber, DistNumber) VALUES (10, 'B1', 1, 'L1'), (11, 'B1', 2, 'L2'), (12, 'B2', 1, 'L1');"
                     + "INSERT INTO OIBT (ItemCode, BatchNum, WhsCode) VALUES ('B1', 'L1', '01'), ('B1', 'L1', '02'), ('B1', 'L2', '01');"
-                    + "INSERT INTO OBBQ (SnBMDAbs, BinAbs, WhsCode, OnHandQty) VALUES (10, 1, '01', 4), (10, 2, '02', 6);"
+                    + "INSERT INTO OBBQ (SnBMDAbs, BinAbs, WhsCode, OnHandQty) VALUES (10, 1, '01', 4), (10, 2, '02', 6), (12, 2, '01', 7);"
                     + "INSERT INTO OSRN (AbsEntry, ItemCode, SysNumber, DistNumber) VALUES (20, 'S1', 1, 'SN1'), (21, 'S1', 2, 'SN2');"
                     + "INSERT INTO OSRI (IntrSerial, Status, ItemCode, SysSerial) VALUES ('SN1', 0, 'S1', 1), ('SN2', 1, 'S1', 2);"
                     + "INSERT INTO OSBQ (SnBMDAbs, BinAbs) VALUES (20, 2);"

@@ -371,7 +371,7 @@ namespace BxPPSDALModules {
 							sbodiBom.ProductTree_Lines_Warehouse = line.WarehouseSBO;
 						}
 
-                        sbodiBom.SetFieldValuesFromDataTableRow(bomRows, line, lDvt,true);
+                        sbodiBom.ProductTree_Lines_SetFieldValuesFromDataTableRow(bomRows, line, lDvt,true);
 
 						lineDvt.Add("Line " + i, lDvt);
 					}

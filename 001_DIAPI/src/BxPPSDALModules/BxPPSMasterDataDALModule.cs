@@ -57,7 +57,7 @@ namespace BxPPSDALModules
             if (query.IsEmpty())
                 return BxPPSDataSet.Me.NewProductionOrders_LinesDataTable();
             else
-                return tx.QueryDataTable<BxPPSDataSet.ProductionOrders_LinesDataTable>(query, null);
+                return tx.QueryDataTable<BxPPSDataSet.ProductionOrders_LinesDataTable>(query, orderBy);
         }
 
         protected virtual void OutsourcingMaterialTransactionsAddBusinessPartnerInfoToHeaderRow(

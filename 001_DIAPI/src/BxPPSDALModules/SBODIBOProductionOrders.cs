@@ -185,6 +185,8 @@ namespace BxPPSDALModules
                 if (col.IsTransientColumn())
                     continue;
                 string dbName = col.DBColumnName();
+                if (fieldNames.Contains(dbName))
+                    continue;
                 if (fieldsData.ContainsKey(dbName))
                 {
                     if (

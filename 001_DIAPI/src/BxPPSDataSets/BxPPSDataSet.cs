@@ -21,8 +21,8 @@ namespace BxPPSDataSets
         public BxPPSDataSet()
         {
             DataSetName = "BxPPSDataSet";
-            foreach (PropertyInfo p in GetType().GetProperties())
-                if (typeof(DataTable).IsAssignableFrom(p.PropertyType) && p.GetIndexParameters().Length == 0) p.GetValue(this, null);
+            foreach (Type t in GetType().GetNestedTypes())
+                if (typeof(DataTable).IsAssignableFrom(t) && !t.IsAbstract) Tables.Add(myTables[t] = (DataTable)Activator.CreateInstance(t));
         }
 
         /// <summary>The dataset whose tables describe the database.</summary>

@@ -424,7 +424,7 @@ namespace BxPPSDALModules
 			{
 				myDIBO.Lines.CostingCode = value;
 
-				SetUpdatedField("Document_Lines[" + myDIBO.Lines.LineNum + "].ProjectCode", value);
+				SetUpdatedField("Document_Lines[" + myDIBO.Lines.LineNum + "].CostingCode", value);
 			}
 		}
 

@@ -684,7 +684,7 @@ namespace BxPPSDALModules
         public virtual List<KeyValuePair<string, decimal>> BatchNumberGetBinLocationByNumberAndItemCode(BxIADONETTransaction tx, string batchNumber, string itemCode, string warehouseCode)
         {
             string cmdText = @"SELECT OIBT.BatchNum, OBIN.BinCode, OBBQ.OnHandQty FROM OIBT 
-						INNER JOIN OBTN ON OIBT.BatchNum = OBTN.DistNumber
+						INNER JOIN OBTN ON OIBT.BatchNum = OBTN.DistNumber AND OIBT.ItemCode = OBTN.ItemCode
 						LEFT OUTER JOIN OBBQ ON OBTN.AbsEntry = OBBQ.SnBMDAbs
 						LEFT OUTER JOIN OBIN ON OBBQ.BinAbs = OBIN.AbsEntry WHERE OBBQ.WhsCode = OIBT.WhsCode AND OIBT.BatchNum = " + BxCoreUtility.StringToSQLString(batchNumber)
                                 + " AND OIBT.ItemCode = " + BxCoreUtility.StringToSQLString(itemCode)

@@ -366,6 +366,11 @@ namespace BxPPSDALModules
             ProductTrees.Items.UserFields.Fields.Item(name).Value = value;
             SetUpdatedField("ProductTree_Lines[" + myProductTree_Lines_CurrentLine + "]." + name, value);
         }
+
+        public void ProductTree_Lines_SetFieldValuesFromDataTableRow(System.Data.DataTable dt, System.Data.DataRow dr, BxDebugValueTrace trace, bool ignoreNulls)
+        {
+            BxDataTableSBODIAdapter.SetFieldValuesFromDataTableRow(ProductTrees.Items.UserFields.Fields, dt, dr, trace, ignoreNulls);
+        }
         #endregion
         public void SaveXML(ref string filename)
         {

@@ -80,7 +80,7 @@ namespace BxPPSDALModules
                 BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.OperationReferenceColumn) + " IS NULL " +
                 " and M." + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.BxIDColumn) + " = O." +
                 BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.BxIDColumn) + ") ) " +
-                " and M.DocEntry = O.DocEntry and I1." + BxCoreUtility.DBColumnName(meta.Me.Items.ItemRoleColumn) + " <> " + BxCoreUtility.ToSQLString(meta.VVItemRole.ToInt(meta.VVItemRoleEnum.Operation)) + " and M.ItemCode = I1.ItemCode and O.ItemCode = I2.ItemCode and M.wareHouse = W.WhsCode and P.Status = 'R' and M.DocEntry = P.DocEntry and P.ItemCode = I3.ItemCode and (M." + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.RowTypeColumn) + " = " + BxCoreUtility.IntToSQLString(meta.VVBOMRowType.ToInt(meta.VVBOMRowTypeEnum.Operation)) + " or M." + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.RowTypeColumn) + " = " + BxCoreUtility.IntToSQLString(meta.VVBOMRowType.ToInt(meta.VVBOMRowTypeEnum.SupplierOperation)) + ")" + 
+                " and M.DocEntry = O.DocEntry and I1." + BxCoreUtility.DBColumnName(meta.Me.Items.ItemRoleColumn) + " <> " + BxCoreUtility.ToSQLString(meta.VVItemRole.ToInt(meta.VVItemRoleEnum.Operation)) + " and M.ItemCode = I1.ItemCode and O.ItemCode = I2.ItemCode and M.wareHouse = W.WhsCode and P.Status IN ('P', 'R') and M.DocEntry = P.DocEntry and P.ItemCode = I3.ItemCode and (M." + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.RowTypeColumn) + " = " + BxCoreUtility.IntToSQLString(meta.VVBOMRowType.ToInt(meta.VVBOMRowTypeEnum.Operation)) + " or M." + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.RowTypeColumn) + " = " + BxCoreUtility.IntToSQLString(meta.VVBOMRowType.ToInt(meta.VVBOMRowTypeEnum.SupplierOperation)) + ")" + 
                 sqlFilter;
             
             // Load non operation components
@@ -91,7 +91,7 @@ namespace BxPPSDALModules
                 BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.BxIDColumn) + " from WOR1 M, OITM I1, OWHS W, OWOR P, OITM I3" +
                 (BxCoreUtility.DBTYPE_HANA ? " where M.DocEntry IS NULL" : " where (M.DocEntry IS NULL OR M.DocEntry = '' OR M.DocEntry = '-')") +
                 " and I1." + BxCoreUtility.DBColumnName(meta.Me.Items.ItemRoleColumn) + " <> " + BxCoreUtility.ToSQLString(meta.VVItemRole.ToInt(meta.VVItemRoleEnum.Operation)) + " and M.ItemCode = I1.ItemCode " +
-                " and M.wareHouse = W.WhsCode and P.Status = 'R' and M.DocEntry = P.DocEntry and P.ItemCode = I3.ItemCode" +
+                " and M.wareHouse = W.WhsCode and P.Status IN ('P', 'R') and M.DocEntry = P.DocEntry and P.ItemCode = I3.ItemCode" +
                 sqlFilter.Replace("O.ItemCode", "M.ItemCode");
 
             // Merge
