@@ -453,6 +453,7 @@ CREATE TABLE OQUT (
 
 -- The add-on's user tables
 CREATE TABLE [@BXPMACCCOSTAMOUNT] (
+    Code nvarchar(254),
     U_BXPCostType nvarchar(254),
     U_BXPProductTreeOperation nvarchar(254),
     U_BXPManufacturingOperation nvarchar(254)
@@ -464,6 +465,7 @@ CREATE TABLE [@BXPMACCCOSTSCHEMA] (
 );
 
 CREATE TABLE [@BXPMACCCOSTSCHEMALINE] (
+    Code nvarchar(254),
     U_BXPCostSchema nvarchar(254),
     U_BXPCostType0 nvarchar(254),
     U_BXPCostType1 nvarchar(254),
@@ -483,6 +485,7 @@ CREATE TABLE [@BXPMACCPRICESCHEMA] (
 );
 
 CREATE TABLE [@BXPMACCPRICESCHEMALINE] (
+    Code nvarchar(254),
     U_BXPPriceSchema nvarchar(254)
 );
 
@@ -547,10 +550,12 @@ CREATE TABLE [@BXPPDCOPERATIONPARAMETERS] (
 );
 
 CREATE TABLE [@BXPPDCTERMINALCONFIGURATION] (
+    Code nvarchar(254),
     U_BXPTerminalID nvarchar(254)
 );
 
 CREATE TABLE [@BXPPDCEXTENDEDCONFIGURATION] (
+    Code nvarchar(254),
     U_BXPEmployeeID int,
     U_BXPWorkCenter nvarchar(254),
     U_BXPIsDefault char(1),
@@ -595,6 +600,7 @@ CREATE TABLE [@BXPPRODUCTIONORDEROPERATIONSUPPLIERS] (
 );
 
 CREATE TABLE [@BXPOPERATIONRESOURCEREQUIREMENTS] (
+    Code nvarchar(254),
     U_BXPOperationCode nvarchar(254),
     U_BXPResourceType int,
     U_BXPFeature nvarchar(254),
@@ -603,20 +609,24 @@ CREATE TABLE [@BXPOPERATIONRESOURCEREQUIREMENTS] (
 );
 
 CREATE TABLE [@BXPMANUFACTURINGOPERATION] (
+    Code nvarchar(254),
     Name nvarchar(254),
     U_BXPOperationCode nvarchar(254),
     U_BXPOperationTimeUoM nvarchar(254)
 );
 
 CREATE TABLE [@BXPMANUFACTURINGOPERATIONPARAMETERS] (
+    Code nvarchar(254),
     U_BXPOperationCode nvarchar(254)
 );
 
 CREATE TABLE [@BXPQUALITYASSURANCEJOURNAL] (
+    Code nvarchar(254),
     U_BXPOperationCode nvarchar(254)
 );
 
 CREATE TABLE [@BXPQUALITYASSURANCEJOURNALHEAD] (
+    Code nvarchar(254),
     U_BXPOperationCode nvarchar(254)
 );
 
@@ -626,14 +636,17 @@ CREATE TABLE [@BXPPRODUCTTREEOPERATION] (
 );
 
 CREATE TABLE [@BXPPRODUCTTREEOPERATIONRESOURCEREQUIREMENTS] (
+    Code nvarchar(254),
     U_BXPProductTreeOperationID nvarchar(254)
 );
 
 CREATE TABLE [@BXPPRODUCTTREEOPERATIONSUPPLIERS] (
+    Code nvarchar(254),
     U_BXPProductTreeOperationID nvarchar(254)
 );
 
 CREATE TABLE [@BXPORDERRECOMTOPORDERLINESREFERENCE] (
+    Code nvarchar(254),
     U_BXPMTOScenario nvarchar(254),
     U_BXPTopOrderLineDueDate datetime
 );
@@ -668,10 +681,12 @@ CREATE TABLE [@BXPPURCHASEQUOTATIONLINEEXTENSION] (
 );
 
 CREATE TABLE [@BXPPURCHASEORDERLINEMATERIALS] (
+    Code nvarchar(254),
     U_BXPMaterialCode nvarchar(254)
 );
 
 CREATE TABLE [@BXPPURCHASEORDERLINEPRODUCTS] (
+    Code nvarchar(254),
     U_BXPProductCode nvarchar(254)
 );
 
@@ -793,6 +808,7 @@ CREATE TABLE [@BXPSHIFTPLAN] (
 );
 
 CREATE TABLE [@BXPSHIFTPLANDAY] (
+    Code nvarchar(254),
     U_BXPShiftPlan nvarchar(254),
     U_BXPDate datetime,
     U_BXPShiftDayType nvarchar(254)

@@ -160,6 +160,7 @@ namespace BxPPS.Tests
                 Assert.Null(myDal.GetUserTableRow<BxPPSDataSet.WorkCenterRow>(tx, "WC9"));
                 Assert.Equal("Scrap", myDal.GetUserTableRow<BxPPSDataSet.ReasonCodesRow>(tx, "R1").Name);
                 Assert.Null(myDal.GetUserTableRow<BxPPSDataSet.ReasonCodesRow>(tx, "R9"));
+                Assert.Null(myDal.GetUserTableRow<BxPPSDataSet.ShiftPlanDayRow>(tx, "S9"));
             }
             Assert.True(Directory.Exists(myDal.GetTempDirectory()));
 

@@ -14,6 +14,7 @@ namespace BxPPSDataSets
         {
             public MaCCCostAmountDataTable() : base("MaCCCostAmount", "@BXPMACCCOSTAMOUNT")
             {
+                AddColumn("Code", typeof(string));
                 CostTypeColumn = AddColumn("U_BXPCostType", typeof(string));
                 ProductTreeOperationColumn = AddColumn("U_BXPProductTreeOperation", typeof(string));
                 ManufacturingOperationColumn = AddColumn("U_BXPManufacturingOperation", typeof(string));
@@ -55,6 +56,7 @@ namespace BxPPSDataSets
         {
             public MaCCCostSchemaLineDataTable() : base("MaCCCostSchemaLine", "@BXPMACCCOSTSCHEMALINE")
             {
+                AddColumn("Code", typeof(string));
                 CostSchemaColumn = AddColumn("U_BXPCostSchema", typeof(string));
                 CostType0Column = AddColumn("U_BXPCostType0", typeof(string));
                 CostType1Column = AddColumn("U_BXPCostType1", typeof(string));
@@ -112,6 +114,7 @@ namespace BxPPSDataSets
         {
             public MaCCPriceSchemaLineDataTable() : base("MaCCPriceSchemaLine", "@BXPMACCPRICESCHEMALINE")
             {
+                AddColumn("Code", typeof(string));
                 PriceSchemaColumn = AddColumn("U_BXPPriceSchema", typeof(string));
             }
             public DataColumn PriceSchemaColumn { get; private set; }

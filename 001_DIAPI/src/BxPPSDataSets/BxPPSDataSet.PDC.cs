@@ -293,6 +293,7 @@ namespace BxPPSDataSets
         {
             public PDCTerminalConfigurationDataTable() : base("PDCTerminalConfiguration", "@BXPPDCTERMINALCONFIGURATION")
             {
+                AddColumn("Code", typeof(string));
                 TerminalIDColumn = AddColumn("U_BXPTerminalID", typeof(string));
             }
             public DataColumn TerminalIDColumn { get; private set; }
@@ -311,6 +312,7 @@ namespace BxPPSDataSets
         {
             public PDCExtendedConfigurationDataTable() : base("PDCExtendedConfiguration", "@BXPPDCEXTENDEDCONFIGURATION")
             {
+                AddColumn("Code", typeof(string));
                 EmployeeIDColumn = AddColumn("U_BXPEmployeeID", typeof(int));
                 WorkCenterColumn = AddColumn("U_BXPWorkCenter", typeof(string));
                 IsDefaultColumn = AddColumn("U_BXPIsDefault", typeof(bool));

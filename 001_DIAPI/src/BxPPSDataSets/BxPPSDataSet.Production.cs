@@ -388,6 +388,7 @@ namespace BxPPSDataSets
         {
             public OperationResourceRequirementsDataTable() : base("OperationResourceRequirements", "@BXPOPERATIONRESOURCEREQUIREMENTS")
             {
+                AddColumn("Code", typeof(string));
                 OperationCodeColumn = AddColumn("U_BXPOperationCode", typeof(string));
                 ResourceTypeColumn = AddColumn("U_BXPResourceType", typeof(int));
                 FeatureColumn = AddColumn("U_BXPFeature", typeof(string));
@@ -433,6 +434,7 @@ namespace BxPPSDataSets
         {
             public ManufacturingOperationDataTable() : base("ManufacturingOperation", "@BXPMANUFACTURINGOPERATION")
             {
+                AddColumn("Code", typeof(string));
                 NameColumn = AddColumn("Name", typeof(string));
                 OperationCodeColumn = AddColumn("U_BXPOperationCode", typeof(string));
                 OperationTimeUoMColumn = AddColumn("U_BXPOperationTimeUoM", typeof(string));
@@ -493,6 +495,7 @@ namespace BxPPSDataSets
         {
             public ManufacturingOperationParametersDataTable() : base("ManufacturingOperationParameters", "@BXPMANUFACTURINGOPERATIONPARAMETERS")
             {
+                AddColumn("Code", typeof(string));
                 OperationCodeColumn = AddColumn("U_BXPOperationCode", typeof(string));
             }
 
@@ -508,6 +511,7 @@ namespace BxPPSDataSets
         {
             public QualityAssuranceJournalDataTable() : base("QualityAssuranceJournal", "@BXPQUALITYASSURANCEJOURNAL")
             {
+                AddColumn("Code", typeof(string));
                 OperationCodeColumn = AddColumn("U_BXPOperationCode", typeof(string));
             }
 
@@ -523,6 +527,7 @@ namespace BxPPSDataSets
         {
             public QualityAssuranceJournalHeadDataTable() : base("QualityAssuranceJournalHead", "@BXPQUALITYASSURANCEJOURNALHEAD")
             {
+                AddColumn("Code", typeof(string));
                 OperationCodeColumn = AddColumn("U_BXPOperationCode", typeof(string));
             }
 
@@ -563,6 +568,7 @@ namespace BxPPSDataSets
             public ProductTreeOperationResourceRequirementsDataTable()
                 : base("ProductTreeOperationResourceRequirements", "@BXPPRODUCTTREEOPERATIONRESOURCEREQUIREMENTS")
             {
+                AddColumn("Code", typeof(string));
                 ProductTreeOperationIDColumn = AddColumn("U_BXPProductTreeOperationID", typeof(string));
             }
 
@@ -581,6 +587,7 @@ namespace BxPPSDataSets
         {
             public ProductTreeOperationSuppliersDataTable() : base("ProductTreeOperationSuppliers", "@BXPPRODUCTTREEOPERATIONSUPPLIERS")
             {
+                AddColumn("Code", typeof(string));
                 ProductTreeOperationIDColumn = AddColumn("U_BXPProductTreeOperationID", typeof(string));
             }
 
@@ -603,6 +610,7 @@ namespace BxPPSDataSets
         {
             public OrderRecomTopOrderLinesReferenceDataTable() : base("OrderRecomTopOrderLinesReference", "@BXPORDERRECOMTOPORDERLINESREFERENCE")
             {
+                AddColumn("Code", typeof(string));
                 MTOScenarioColumn = AddColumn("U_BXPMTOScenario", typeof(string));
                 TopOrderLineDueDateColumn = AddColumn("U_BXPTopOrderLineDueDate", typeof(DateTime));
             }

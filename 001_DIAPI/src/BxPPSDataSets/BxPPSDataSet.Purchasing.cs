@@ -408,6 +408,7 @@ namespace BxPPSDataSets
         {
             public PurchaseOrderLineMaterialsDataTable() : base("PurchaseOrderLineMaterials", "@BXPPURCHASEORDERLINEMATERIALS")
             {
+                AddColumn("Code", typeof(string));
                 MaterialCodeColumn = AddColumn("U_BXPMaterialCode", typeof(string));
                 MaterialNameTransColumn = AddColumn("MaterialNameTrans", typeof(string));
             }
@@ -431,6 +432,7 @@ namespace BxPPSDataSets
         {
             public PurchaseOrderLineProductsDataTable() : base("PurchaseOrderLineProducts", "@BXPPURCHASEORDERLINEPRODUCTS")
             {
+                AddColumn("Code", typeof(string));
                 ProductCodeColumn = AddColumn("U_BXPProductCode", typeof(string));
                 ProductNameTransColumn = AddColumn("ProductNameTrans", typeof(string));
             }

@@ -498,6 +498,7 @@ namespace BxPPSDataSets
         {
             public ShiftPlanDayDataTable() : base("ShiftPlanDay", "@BXPSHIFTPLANDAY")
             {
+                AddColumn("Code", typeof(string));
                 ShiftPlanColumn = AddColumn("U_BXPShiftPlan", typeof(string));
                 DateColumn = AddColumn("U_BXPDate", typeof(DateTime));
                 ShiftDayTypeColumn = AddColumn("U_BXPShiftDayType", typeof(string));
