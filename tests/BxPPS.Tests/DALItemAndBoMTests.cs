@@ -93,6 +93,7 @@ namespace BxPPS.Tests
 
                 myDal.ItemDuplicateNotExisting(ado, tx, source, Op("NEW", "New pump", false));
                 myDal.ItemDuplicateAlreadyExisting(ado, tx, source, Op("DST", "Ignored", false));
+                Assert.Throws<SBODIBOException>(() => myDal.ItemDuplicateNotExisting(ado, tx, source, Op("DST", "", false)));
 
                 using (SBODIBOItems item = Item(tx.Company, "NEW")) Assert.Equal(new object[] { "New pump", 105 }, new object[] { item.ItemName, item.ItemsGroupCode });
                 using (SBODIBOItems item = Item(tx.Company, "DST")) Assert.Equal(new object[] { "Pump", 105 }, new object[] { item.ItemName, item.ItemsGroupCode });
@@ -218,6 +219,7 @@ namespace BxPPS.Tests
                     lines.Rows.Add(line);
                 }
                 lines[1].WarehouseSBO = "02";
+                lines[1].RowImage = "c2.png";
 
                 myDal.ProductTreesCreateOrAppend(tx, ado, header, lines);
                 header.TreeCodeSBO = "P2";
@@ -227,6 +229,7 @@ namespace BxPPS.Tests
                 Assert.Equal(new[] { "C1", "C2" }, LineItems(tree));
                 Assert.Equal(new object[] { SBODIVVBoItemTreeTypes.iProductionTree, 4.0, 2.0, SBODIVVBoIssueMethod.im_Backflush, "02" },
                     new object[] { tree.TreeType, tree.Quantity, tree.Items.Quantity, tree.Items.IssueMethod, tree.Items.Warehouse });
+                Assert.Equal("c2.png", tree.UserFields.Fields.Item("U_BXPRowImage").Value);
                 Assert.Equal("P2", lines[1].ParentItemSBO);
                 Assert.Equal(new[] { "C1", "C1", "C2" }, LineItems(Tree(tx.Company, "P2")));
 
