@@ -25,13 +25,13 @@ namespace SAPbobsCOM
 
     public enum BoFormattedSearchActionEnum { bofsaNone = 0, bofsaValidValues, bofsaQuery }
 
-    public enum BoUTBTableType { bott_NoObject = 0, bott_MasterData, bott_MasterDataLines, bott_Document, bott_DocumentLines, bott_NoObjectAutoIncrement }
+    public enum BoUTBTableType { }
 
     public enum BoDataServerTypes { dst_MSSQL2005 = 4, dst_MSSQL2008 = 6, dst_MSSQL2012 = 7, dst_HANADB = 9 }
 
     public enum BoWfTransOpt { wf_RollBack = 0, wf_Commit = 1 }
 
-    public enum BoXmlExportTypes { xet_AllNodes = 0, xet_ValidNodesOnly = 1, xet_NodesAsProperties = 2, xet_ExportImportMode = 3 }
+    public enum BoXmlExportTypes { xet_AllNodes = 0, xet_ExportImportMode = 3 }
 
     public interface ICompany
     {

@@ -44,11 +44,6 @@ namespace BxLibCore
             return value == NULL_Int || value == 0;
         }
 
-        public static bool IsEmpty(this decimal value)
-        {
-            return value == 0m;
-        }
-
         /// <summary>True for NULL_Date and DateTime.MinValue.</summary>
         public static bool IsEmpty(this DateTime value)
         {

@@ -10,30 +10,17 @@ namespace BxLibCore
     public static class BxUtility
     {
         /// <summary>
-        /// The SAP language for a text such as "hu_hu", "hu-HU", "hu", "Hungarian", "ln_Hungarian" or SAP's code "14";
+        /// The SAP language for SAP's language name such as "ln_Hungarian" (a database entry's Language) or the enum's own name "hu_hu";
         /// en_us when the text names no known language.
         /// </summary>
         public static SBODIVVLanguageEnum GetSAPLangForString(string language)
         {
             string text = (language ?? "").Trim();
-            if (text.StartsWith("ln_", StringComparison.OrdinalIgnoreCase)) text = text.Substring(3);
-            if (text.Length == 0) return SBODIVVLanguageEnum.en_us;
-
-            int code;
-            if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out code))
-                return Enum.IsDefined(typeof(SBODIVVLanguageEnum), code) ? (SBODIVVLanguageEnum)code : SBODIVVLanguageEnum.en_us;
-
-            string name = text.Replace('-', '_');
-            foreach (SBODIVVLanguageEnum lang in Enum.GetValues(typeof(SBODIVVLanguageEnum)))
-                if (lang.ToString().Equals(name, StringComparison.OrdinalIgnoreCase)) return lang;
-
+            bool sapName = text.StartsWith("ln_", StringComparison.OrdinalIgnoreCase);
             foreach (SBODIVVLanguageEnum lang in Enum.GetValues(typeof(SBODIVVLanguageEnum)))
             {
-                CultureInfo culture = new CultureInfo(GetCultureString(lang));
-                if (culture.TwoLetterISOLanguageName.Equals(name, StringComparison.OrdinalIgnoreCase)
-                    || culture.Parent.EnglishName.Equals(name, StringComparison.OrdinalIgnoreCase)
-                    || culture.Parent.NativeName.Equals(name, StringComparison.OrdinalIgnoreCase))
-                    return lang;
+                string name = sapName ? "ln_" + new CultureInfo(GetCultureString(lang)).Parent.EnglishName : lang.ToString();
+                if (name.Equals(text, StringComparison.OrdinalIgnoreCase)) return lang;
             }
             return SBODIVVLanguageEnum.en_us;
         }

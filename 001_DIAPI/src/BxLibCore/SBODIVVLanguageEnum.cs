@@ -6,7 +6,6 @@ namespace BxLibCore
         he_il = 1,
         en_us = 3,
         pl_pl = 5,
-        en_gb = 8,
         de_de = 9,
         da_dk = 11,
         nb_no = 12,
@@ -24,7 +23,6 @@ namespace BxLibCore
         cs_cz = 26,
         sk_sk = 27,
         ko_kr = 28,
-        pt_br = 29,
         ja_jp = 30,
         tr_tr = 35
     }

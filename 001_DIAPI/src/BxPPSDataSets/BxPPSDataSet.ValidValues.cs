@@ -65,7 +65,6 @@ namespace BxPPSDataSets
         public static class VVPDCTransactionType
         {
             public static int ToInt(VVPDCTransactionTypeEnum value) { return (int)value; }
-            public static VVPDCTransactionTypeEnum ToEnum(int value) { return (VVPDCTransactionTypeEnum)value; }
         }
 
         public static class VVOperationResourceType
@@ -86,19 +85,16 @@ namespace BxPPSDataSets
         public static class VVItemRole
         {
             public static int ToInt(VVItemRoleEnum value) { return (int)value; }
-            public static VVItemRoleEnum ToEnum(int value) { return (VVItemRoleEnum)value; }
         }
 
         public static class VVBOMItemType
         {
             public static int ToInt(VVBOMItemTypeEnum value) { return (int)value; }
-            public static VVBOMItemTypeEnum ToEnum(int value) { return (VVBOMItemTypeEnum)value; }
         }
 
         public static class VVBOMRowType
         {
             public static int ToInt(VVBOMRowTypeEnum value) { return (int)value; }
-            public static VVBOMRowTypeEnum ToEnum(int value) { return (VVBOMRowTypeEnum)value; }
         }
 
         public static class VVMilestoneType
@@ -121,7 +117,6 @@ namespace BxPPSDataSets
 
         public static class VVTreeTypes
         {
-            public static string ToString(VVTreeTypesEnum value) { return VVCodeToString((int)value); }
             public static VVTreeTypesEnum ToEnum(string code) { return (VVTreeTypesEnum)VVCodeToInt(code); }
         }
 
@@ -139,7 +134,6 @@ namespace BxPPSDataSets
 
         public static class VVGLMethod
         {
-            public static string ToString(VVGLMethodEnum value) { return VVCodeToString((int)value); }
             public static VVGLMethodEnum ToEnum(string code) { return (VVGLMethodEnum)VVCodeToInt(code); }
         }
         #endregion
