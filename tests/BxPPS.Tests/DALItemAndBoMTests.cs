@@ -93,6 +93,7 @@ namespace BxPPS.Tests
 
                 myDal.ItemDuplicateNotExisting(ado, tx, source, Op("NEW", "New pump", false));
                 myDal.ItemDuplicateAlreadyExisting(ado, tx, source, Op("DST", "Ignored", false));
+                Assert.Throws<SBODIBOException>(() => myDal.ItemDuplicateNotExisting(ado, tx, source, Op("DST", "", false)));
 
                 using (SBODIBOItems item = Item(tx.Company, "NEW")) Assert.Equal(new object[] { "New pump", 105 }, new object[] { item.ItemName, item.ItemsGroupCode });
                 using (SBODIBOItems item = Item(tx.Company, "DST")) Assert.Equal(new object[] { "Pump", 105 }, new object[] { item.ItemName, item.ItemsGroupCode });
