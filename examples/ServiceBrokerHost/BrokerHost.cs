@@ -3,6 +3,7 @@
 // checks each request's company with the module, and then tells the module that the broker is ready.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -74,8 +75,15 @@ namespace ServiceBrokerHost
                     byte[] body = response.Content == null ? new byte[0] : response.Content.ReadAsByteArrayAsync().Result;
                     if (response.Content != null && response.Content.Headers.ContentType != null) context.Response.ContentType = response.Content.Headers.ContentType.ToString();
                     context.Response.ContentLength64 = body.Length;
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
+                    try
+                    {
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                    catch (Exception e) when (e is IOException || e is HttpListenerException)
+                    {
+                        context.Response.Abort(); // the client went away before the reply was written
+                    }
                 }
             }
         }

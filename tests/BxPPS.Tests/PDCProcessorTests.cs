@@ -195,7 +195,7 @@ namespace BxPPS.Tests
             using (ProcessorDatabase c = new ProcessorDatabase())
             {
                 DateTime now = DateTime.Now;
-                a.Execute("INSERT INTO Configuration (Code, Value) VALUES ('BXDBV', '1'), ('BXPDCPIT', '1'), ('BXPPS006', '5;5');"
+                a.Execute("INSERT INTO Configuration (Code, Value) VALUES ('BXDBV', '1'), ('BXPDCPIT', '1'), ('BXPPS006', '5');"
                     + a.Booking("401", "OPR1", 1, 0, "M1") + a.Booking("402", "OPR1", 1, 0, null, 2, now.AddDays(-2))
                     + a.Booking("403", "OPR1", 1, 0, null, 2, now));
                 c.Execute("INSERT INTO Configuration (Code, Value) VALUES ('BXDBV', '1'), ('BXPDCPIT', '1'), ('BXPPBSDT', '" + now.ToString("yyyy-MM-dd") + "'),"
@@ -203,15 +203,23 @@ namespace BxPPS.Tests
                 string entries = Path.GetTempFileName();
                 File.WriteAllText(entries, "[" + a.Entry() + "," + b.Entry() + "," + c.Entry() + "]");
                 List<string> log = new List<string>();
-                Process host = Process.Start(new ProcessStartInfo("mono", "ServiceBrokerHost.exe \"" + entries + "\" " + ProcessorDatabase.FreePort())
+                int port = ProcessorDatabase.FreePort();
+                Process host = Process.Start(new ProcessStartInfo("mono", "ServiceBrokerHost.exe \"" + entries + "\" " + port)
                 {
                     WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true
                 });
                 host.OutputDataReceived += (sender, e) => { lock (log) log.Add(e.Data); };
                 host.BeginOutputReadLine();
                 Func<string, bool> logged = text => { lock (log) return log.Any(l => l != null && l.Contains(text)); };
+                for (int i = 0; i < 300 && !logged("listening"); i++) Thread.Sleep(100);
+                using (TcpClient client = new TcpClient("localhost", port)) // a client that resets its connection before the reply
+                {
+                    client.Client.Send(Encoding.ASCII.GetBytes("GET /api/bxppspdcprocessor/?trigger=1 HTTP/1.1\r\nHost: localhost\r\nAuthorization: Basic " + BxCoreUtility.EncodeTo64(a.Params.CompanyDB + "\\:") + "\r\n\r\n"));
+                    client.LingerState = new LingerOption(true, 0);
+                }
                 for (int i = 0; i < 600 && !(logged("booking 401 successful!") && logged("booking 402 successful!")); i++) Thread.Sleep(100);
                 Thread.Sleep(3000);
+                Assert.False(host.HasExited, string.Join("\n", log));
                 host.StandardInput.Close();
                 Assert.True(host.WaitForExit(30000));
                 File.Delete(entries);

@@ -31,7 +31,7 @@ namespace BXManufacturing.PDCProcessor
             string database = null;
             if (!common)
             {
-                database = Request.Properties["BX_DATABASE"].ToString();
+                database = Request.Properties.ContainsKey("BX_DATABASE") ? Convert.ToString(Request.Properties["BX_DATABASE"]) : null;
                 if (string.IsNullOrEmpty(database))
                 {
                     throw new Exception("RequestContext: DATABASE not specified");

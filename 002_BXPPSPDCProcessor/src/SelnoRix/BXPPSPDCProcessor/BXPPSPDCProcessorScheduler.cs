@@ -200,7 +200,7 @@ namespace BXManufacturing.PDCProcessor
             DateTime failureTime = BxCoreUtility.JoinDateTimeComposite(row.InventoryProcessDate, row.InventoryProcessTime);
             TimeSpan failureDuration = dbCon.DBConnectionParams.GetDateTimeNow() - failureTime;
 
-            int retryNum = row.InventoryProcessRetryNumber;
+            int retryNum = row.InventoryProcessRetryNumber - 1; // the first retry waits the first configured time
             if ((dbCon.RetryTimeMinutes != null) && (dbCon.RetryTimeMinutes.Count > retryNum))
             {
                 int retryMinuteLimit = dbCon.RetryTimeMinutes[retryNum];
