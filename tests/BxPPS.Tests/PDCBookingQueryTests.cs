@@ -74,6 +74,14 @@ namespace BxPPS.Tests
         }
 
         [Fact]
+        public void BookingsQueryPutsTheFamilyNameFirstForTheChineseLanguage()
+        {
+            BxDBConnectionParams chinese = new BxDBConnectionParams(myDb.Params.Server, myDb.Params.CompanyDB, "manager", "manager", "ln_Chinese", "sa", "");
+            using (BxADONETTransaction tx = new BxADONETTransaction(chinese))
+                Assert.Equal("Kovacs Anna", myDal.PDCBookingsQuery(tx, null, null)[0].EmployeeNameTrans);
+        }
+
+        [Fact]
         public void BookingExistsForAProductionOrderWithOrWithoutUndoneBookings()
         {
             using (BxADONETTransaction tx = new BxADONETTransaction(myDb.Params))

@@ -19,7 +19,7 @@ namespace BxLibCore
             bool sapName = text.StartsWith("ln_", StringComparison.OrdinalIgnoreCase);
             foreach (SBODIVVLanguageEnum lang in Enum.GetValues(typeof(SBODIVVLanguageEnum)))
             {
-                string name = sapName ? "ln_" + new CultureInfo(GetCultureString(lang)).Parent.EnglishName : lang.ToString();
+                string name = sapName ? "ln_" + new CultureInfo(GetCultureString(lang)).Parent.EnglishName.Split(' ')[0] : lang.ToString();
                 if (name.Equals(text, StringComparison.OrdinalIgnoreCase)) return lang;
             }
             return SBODIVVLanguageEnum.en_us;
