@@ -16,10 +16,11 @@ namespace BxLibCore
         private readonly int myMinute;
         #endregion
 
-        /// <summary>From SAP's HHMM integer (930 is 09:30).</summary>
+        /// <summary>From SAP's HHMM integer (930 is 09:30); a negative one (BxCoreUtility.NULL_Int) gives the null time.</summary>
         public BxTime(int sboHHMM)
-            : this(sboHHMM < 0 ? -1 : sboHHMM / 100, sboHHMM < 0 ? -1 : sboHHMM % 100)
+            : this(sboHHMM < 0 ? 0 : sboHHMM / 100, sboHHMM < 0 ? 0 : sboHHMM % 100)
         {
+            if (sboHHMM < 0) this = new BxTime();
         }
 
         public BxTime(int hour, int minute)
