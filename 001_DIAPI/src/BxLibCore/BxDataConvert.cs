@@ -40,6 +40,7 @@ namespace BxLibCore
             if (type.IsInstanceOfType(value)) return value;
             if (type == typeof(string)) return AsString(value);
             if (type == typeof(DateTime)) return AsDate(value);
+            if (type.IsEnum) return Enum.ToObject(type, Convert.ChangeType(value, Enum.GetUnderlyingType(type), CultureInfo.InvariantCulture));
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
 
