@@ -211,7 +211,7 @@ namespace BxPPSDALModules
         public void ProductTree_Lines_Add()
         {
             ProductTrees.Items.Add();
-			myProductTree_Lines_CurrentLine += 1;
+			myProductTree_Lines_CurrentLine = ProductTrees.Items.Count - 1;
         }
 
         public string ProductTree_Lines_ItemCode
@@ -223,7 +223,7 @@ namespace BxPPSDALModules
             set
             {
                 ProductTrees.Items.ItemCode = value;
-                SetUpdatedField("ItemCode", value);
+                SetUpdatedField("ProductTree_Lines[" + myProductTree_Lines_CurrentLine + "].ItemCode", value);
             }
         }
 
@@ -236,7 +236,7 @@ namespace BxPPSDALModules
             set
             {
                 ProductTrees.Items.ItemType = value;
-                SetUpdatedField("ItemType", value);
+                SetUpdatedField("ProductTree_Lines[" + myProductTree_Lines_CurrentLine + "].ItemType", value);
             }
         }
 
