@@ -214,7 +214,7 @@ namespace SAPbobsCOM
         }
 
         public bool GetByKey(int transId) { return Load(transId); }
-        public string TransactionCode { get { return Get<string>(); } set { Set(value); } }
+        public int JdtNum { get { return Get<int>(); } }
         public string Reference { get { return Get<string>(); } set { Set(value); } }
         public string Reference2 { get { return Get<string>(); } set { Set(value); } }
         public string Memo { get { return Get<string>(); } set { Set(value); } }

@@ -33,7 +33,7 @@ namespace BxPPSDALModules
 
     protected string AddRemoveUpdateInner(int errorCode, AddRemoveUpdateEnum command, bool throwExceptionOnError)
     {
-      return base.AddRemoveUpdate(errorCode, command, this.GetType().Name + " document", (errorCode == 0) ? Documents.TransactionCode : "", "DocNum", throwExceptionOnError);
+      return base.AddRemoveUpdate(errorCode, command, this.GetType().Name + " document", (errorCode == 0) ? Documents.JdtNum : -1, "DocNum", throwExceptionOnError);
     }
 
     public string Remove(bool throwExceptionOnError)
