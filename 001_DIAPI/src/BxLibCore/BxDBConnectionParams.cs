@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 
 namespace BxLibCore
 {
@@ -78,9 +79,11 @@ namespace BxLibCore
             get
             {
                 if (DbServerType == DbServerTypeEnum.HanaDB)
-                    return "Driver={HDBODBC};ServerNode=" + Server + ";UID=" + SAUser + ";PWD=" + SAPassword + ";CS=\"" + CompanyDB + "\"";
-                return "Data Source=" + Server + ";Initial Catalog=" + CompanyDB + ";"
-                    + (UseTrusted ? "Integrated Security=True" : "User ID=" + SAUser + ";Password=" + SAPassword);
+                    return new DbConnectionStringBuilder(true) { { "Driver", "{HDBODBC}" }, { "ServerNode", Server }, { "UID", SAUser }, { "PWD", SAPassword }, { "CS", "\"" + CompanyDB + "\"" } }.ConnectionString;
+                DbConnectionStringBuilder builder = new DbConnectionStringBuilder { { "Data Source", Server }, { "Initial Catalog", CompanyDB } };
+                if (UseTrusted) builder.Add("Integrated Security", "True");
+                else { builder.Add("User ID", SAUser); builder.Add("Password", SAPassword); }
+                return builder.ConnectionString;
             }
         }
         #endregion
