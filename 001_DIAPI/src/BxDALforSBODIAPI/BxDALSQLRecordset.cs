@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using BxDALInterfaces;
 using BxLibCore;
 using SAPbobsCOM;
@@ -45,6 +46,8 @@ namespace BxDALforSBODIAPI
 
         public void Close()
         {
+            if (myRecordset != null && Marshal.IsComObject(myRecordset))
+                Marshal.ReleaseComObject(myRecordset);
             myRecordset = null;
         }
 
