@@ -37,6 +37,9 @@ namespace BxPPS.Tests
         {
             Assert.Equal(L.SequenceServiceNotInitializedCallInitializeSequenceServiceFirst,
                 Assert.Throws<Exception>(() => new BxPPS_DALModulesManager(myDb.Params).GetSequenceService()).Message);
+            BxPPS_DALModulesManager own = new BxPPS_DALModulesManagerImpl(myDb.Params);
+            own.InitializeSequenceService();
+            Assert.Equal("00000007", own.LongToSequence(7));
 
             BxPPS_DALModulesManager manager = BxPPS_DALModulesManager.Get(myDb.Params);
             manager.InitializeSequenceService();

@@ -58,22 +58,22 @@ namespace BxPPS_DAL
 
 		public virtual string IncrementSequence( ref string sequence )
 		{
-			return Get( myDBConnectionParams ).GetSequenceService().IncrementSequence( ref sequence );
+			return GetSequenceService().IncrementSequence( ref sequence );
 		}
 
 		public virtual string IncrementSequence( ref string sequence, long n )
 		{
-			return Get( myDBConnectionParams ).GetSequenceService().IncrementSequence( ref sequence, n );
+			return GetSequenceService().IncrementSequence( ref sequence, n );
 		}
 
 		public virtual string LongToSequence( long sequence )
 		{
-			return Get( myDBConnectionParams ).GetSequenceService().LongToSequence( sequence );
+			return GetSequenceService().LongToSequence( sequence );
 		}
 
 		public virtual long SequenceToLong( string sequence )
 		{
-			return Get( myDBConnectionParams ).GetSequenceService().SequenceToLong( sequence );
+			return GetSequenceService().SequenceToLong( sequence );
 		}
 
 		public bool IsSequenceServiceInitialized
