@@ -58,7 +58,7 @@ namespace BxPPS.Tests
                     + "INSERT INTO [@BXPPURCHASEORDERLINEEXTENSION] (Code, U_BXPPurchaseOrderDocEntry, U_BXPPurchaseOrderDocNum, U_BXPOperationCode, U_BXPQuantityOnOrder, U_BXPQuantityReceived,"
                     + " U_BXPProductionOrderOperationLineID, U_BXPSupplier, U_BXPProductionOrderDocEntry, U_BXPProductionOrderDocNum, U_BXPMainProductCode) VALUES ('E1', 7, 70, 'OP10', 5, 2, 'X1', 'S1', 100, 5, 'P1');"
                     + "INSERT INTO [@BXPPRODUCTIONORDEROPERATIONSUPPLIERS] (Code, U_BXPProductionOrderOperationID, U_BXPOperationCode, U_BXPSupplierCode, U_BXPPlannedQuantity)"
-                    + " VALUES ('SUP1', 'X1', 'OP10', 'S1', 3), ('SUP2', 'X2', 'OP20', 'S2', 4);"
+                    + " VALUES ('SUP1', 'X1', 'OP10', 'S1', 3), ('SUP2', 'X2', 'OP20', 'S2', 4), ('SUP3', 'X2', 'OP20', 'S1', 2);"
                     + "INSERT INTO JDT1 (CreatedBy, TransType, SourceID, Account) VALUES (50, 59, 1, 'A1'), (50, 59, NULL, 'A2'), (60, 60, NULL, 'A3'), (50, 60, NULL, 'A4'), (60, 59, 2, 'A5');");
             }
         }
@@ -143,8 +143,8 @@ namespace BxPPS.Tests
                     new BxPPSDataSet.QueryParameters { IncludePlannedProdOrders = true, IncludeReleasedProdOrders = true }).Select(r => r.DocumentAbsoluteEntrySBO));
 
                 BxPPSDataSet.PurchaseOrderLineExtensionDataTable overview = myDal.PurchaseOrderLineExtensionQueryOutsorcedManufacturingOverview(tx);
-                Assert.Equal(new[] { "0", "1", "2" }, overview.Select(r => r.Code));
-                Assert.Equal(new[] { "OP10 5 7 Supplier 1", "OP10 6 7 Supplier 1", "OP20 0 " + BxCoreUtility.NULL_Int + " Supplier 2" },
+                Assert.Equal(new[] { "0", "1", "2", "3" }, overview.Select(r => r.Code));
+                Assert.Equal(new[] { "OP10 5 7 Supplier 1", "OP10 6 7 Supplier 1", "OP20 0 " + BxCoreUtility.NULL_Int + " Supplier 1", "OP20 0 " + BxCoreUtility.NULL_Int + " Supplier 2" },
                     overview.Select(r => r.OperationCode + " " + r.QuantityOnOrder.ToString("0.##") + " " + r.PurchaseOrderDocEntry + " " + r.SupplierNameTrans).OrderBy(s => s));
                 BxPPSDataSet.PurchaseOrderLineExtensionRow ordered = overview.Single(r => r.QuantityOnOrder == 5m);
                 Assert.Equal((short)1430, ordered[overview.OperationDueTimeTransColumn]);

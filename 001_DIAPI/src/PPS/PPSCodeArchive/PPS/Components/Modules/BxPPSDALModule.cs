@@ -187,6 +187,7 @@ namespace BxPPSDALModules {
 			where = " WHERE " + base.ClauseEQ(t_pldt.BxIDColumn, t_peleidt.CodeColumn);
 			where += " AND " + base.ClauseEQ(t_pldt.DocEntryColumn, t_pdt.DocEntryColumn);
 			where += " AND " + base.ClauseEQ(t_pdt.CardCodeColumn, t_poolsdt.SupplierCodeColumn);
+			where += " AND " + base.ClauseEQ(t_peleidt.ProductionOrderOperationLineIDColumn, t_poolsdt.ProductionOrderOperationIDColumn);
 
 			outSourced += from + where;
 			outSourced += " GROUP BY " + base.QDBColumnName(t_poolsdt.CodeColumn);
