@@ -410,6 +410,8 @@ namespace BxPPSDALModules
         public virtual bool UDFCategoryIsAssignedToForm(BxIADONETTransaction tx, string formID, string itemID, int categoryCodeID, int visualIndex, int userSign)
         {
             string strCmd = "SELECT 1 FROM [CPRF] WHERE FormID = " + BxCoreUtility.ToSQLString("-" + formID) + " AND ItemID = " + BxCoreUtility.ToSQLString(itemID) + " AND ColID = " + BxCoreUtility.ToSQLString(-1) + " AND UserSign = " + BxCoreUtility.ToSQLString(userSign);
+            if (BxCoreUtility.DBTYPE_HANA)
+                strCmd = "SELECT 1 FROM \"CPRF\" WHERE \"FormID\" = " + BxCoreUtility.ToSQLString("-" + formID) + " AND \"ItemID\" = " + BxCoreUtility.ToSQLString(itemID) + " AND \"ColID\" = " + BxCoreUtility.ToSQLString(-1) + " AND \"UserSign\" = " + BxCoreUtility.ToSQLString(userSign);
 
             BxSqlCommand cmd = new BxSqlCommand(strCmd, tx);
             BxSQLDataReader reader = new BxSQLDataReader(cmd.ExecuteReader());
@@ -482,6 +484,8 @@ namespace BxPPSDALModules
         public virtual bool UDFCategoryCodeIDExists(BxIADONETTransaction tx, int codeID)
         {
 		    string strCmd = "SELECT 1 FROM [CUDC] WHERE CodeID = " + BxCoreUtility.ToSQLString(codeID);
+		    if (BxCoreUtility.DBTYPE_HANA)
+		        strCmd = "SELECT 1 FROM \"CUDC\" WHERE \"CodeID\" = " + BxCoreUtility.ToSQLString(codeID);
 
 		    BxSqlCommand cmd = new BxSqlCommand(strCmd, tx);
 		    BxSQLDataReader reader = new BxSQLDataReader(cmd.ExecuteReader());
@@ -498,6 +502,8 @@ namespace BxPPSDALModules
         public virtual int UDFCategoryGetCodeIDForNameIDAndFormID(BxIADONETTransaction tx, string nameID, int formID)
         {
 		    string strCmd = "SELECT CodeID FROM [CUDC] WHERE NameID = " + BxCoreUtility.ToSQLString(nameID) + " AND FormID = " + BxCoreUtility.ToSQLString("-" + formID);
+		    if (BxCoreUtility.DBTYPE_HANA)
+		        strCmd = "SELECT \"CodeID\" FROM \"CUDC\" WHERE \"NameID\" = " + BxCoreUtility.ToSQLString(nameID) + " AND \"FormID\" = " + BxCoreUtility.ToSQLString("-" + formID);
 
 		    BxSqlCommand cmd = new BxSqlCommand(strCmd, tx);
 		    BxSQLDataReader reader = new BxSQLDataReader(cmd.ExecuteReader());
