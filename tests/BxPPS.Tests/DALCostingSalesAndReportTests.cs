@@ -46,7 +46,7 @@ namespace BxPPS.Tests
                     + "INSERT INTO WOR1 (DocEntry, LineNum, VisOrder, ItemCode, PlannedQty, IssuedQty, wareHouse, ItemType, U_BXPBxID, U_BXPOperationReference, U_BXPRowType, U_BXPDueDate, U_BXPDueTime)"
                     + " VALUES (100, 0, 1, 'OP10', 10, 0, '01', 4, 'X1', NULL, 2, '2024-03-05 00:00:00', 1430), (100, 1, 2, 'M1', 10, 4, '01', 4, 'L1', 'X1', 3, '2024-03-04 00:00:00', 800),"
                     + " (100, 2, 3, 'M2', 2, 0, '01', 4, 'L2', NULL, 3, NULL, NULL), (100, 3, 4, 'OP20', 10, 0, '01', 4, 'X2', NULL, 2, NULL, NULL),"
-                    + " (101, 0, 1, 'M1', 1, 0, '01', 4, 'L9', 'X1', 3, NULL, NULL), (102, 0, 1, 'M2', 3, 0, '01', 4, 'L8', NULL, 3, NULL, NULL);"
+                    + " (101, 0, 1, 'M1', 1, 0, '01', 4, 'L9', 'X1', 3, NULL, NULL), (102, 0, 1, 'M2', 3, 0, '01', 4, 'L8', NULL, 3, NULL, NULL), (100, 4, 5, 'M2', 1, 0, '01', 4, NULL, NULL, NULL, NULL, NULL);"
                     + "INSERT INTO [@BXPPRODUCTIONORDEROPERATION] (Code, U_BXPProductionOrderDocEntry, U_BXPProductionOrderDocNum, U_BXPInHouseQuantity, U_BXPBeginDate, U_BXPBeginTime)"
                     + " VALUES ('X1', 100, 5, 1, '2024-03-04 00:00:00', 800), ('X2', 100, 5, 0, NULL, NULL);"
                     + "INSERT INTO [@BXPPRODUCTIONORDEROPERATIONRESOURCEREQUIREMENTS] (Code, U_BXPProductionOrderOperationID) VALUES ('RR1', 'X1');"
@@ -130,7 +130,7 @@ namespace BxPPS.Tests
 
                 BxPPSDataObjectSet.ProductionOrders_LinesObjectList requirements = myDal.ProdOrderLinesDataQueryForMaterialRequirementsReport(tx,
                     new BxPPSDataSet.QueryParameters { IncludeReleasedProdOrders = true });
-                Assert.Equal(new[] { "M1 OP10 X1 WC1, WC2", "M2 M2 X2 " },
+                Assert.Equal(new[] { "M1 OP10 X1 WC1, WC2", "M2 M2 X2 ", "M2   " },
                     requirements.Select(r => r.ItemNoSBO + " " + r.OperationCodeTrans + " " + r.BxID + " " + r.WorkCenterListTrans));
                 Assert.Equal("Steel", requirements[0].ItemNameTrans);
                 Assert.Equal("Main", requirements[0].WarehouseNameTrans);
@@ -139,8 +139,10 @@ namespace BxPPS.Tests
                 Assert.Equal("Pump", requirements[0].MainProductNameTrans);
                 Assert.Equal(new[] { 102 }, myDal.ProdOrderLinesDataQueryForMaterialRequirementsReport(tx,
                     new BxPPSDataSet.QueryParameters { IncludePlannedProdOrders = true }).Select(r => r.DocumentAbsoluteEntrySBO));
-                Assert.Equal(new[] { 100, 100, 102 }, myDal.ProdOrderLinesDataQueryForMaterialRequirementsReport(tx,
+                Assert.Equal(new[] { 100, 100, 100, 102 }, myDal.ProdOrderLinesDataQueryForMaterialRequirementsReport(tx,
                     new BxPPSDataSet.QueryParameters { IncludePlannedProdOrders = true, IncludeReleasedProdOrders = true }).Select(r => r.DocumentAbsoluteEntrySBO));
+                Assert.Equal(new[] { "M1" }, myDal.ProdOrderLinesDataQueryForMaterialRequirementsReport(tx,
+                    new BxPPSDataSet.QueryParameters { IncludeReleasedProdOrders = true, WorkCenterFrom = "WC2", WorkCenterTo = "WC2" }).Select(r => r.ItemNoSBO));
 
                 BxPPSDataSet.PurchaseOrderLineExtensionDataTable overview = myDal.PurchaseOrderLineExtensionQueryOutsorcedManufacturingOverview(tx);
                 Assert.Equal(new[] { "0", "1", "2", "3" }, overview.Select(r => r.Code));

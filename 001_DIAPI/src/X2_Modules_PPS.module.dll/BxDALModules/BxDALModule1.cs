@@ -89,7 +89,7 @@ namespace BxPPSDALModules
                 BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.DueDateColumn) + " as " + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.DueDateColumn) + ", M." +
                 BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.DueTimeColumn) + " as " + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.DueTimeColumn) + ", P.DocNum as DocNum, P.ItemCode as ProdCode, I3.ItemName as ProdName, '' as " +
                 BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.BxIDColumn) + " from WOR1 M, OITM I1, OWHS W, OWOR P, OITM I3" +
-                (BxCoreUtility.DBTYPE_HANA ? " where M.DocEntry IS NULL" : " where (M.DocEntry IS NULL OR M.DocEntry = '' OR M.DocEntry = '-')") +
+                (BxCoreUtility.DBTYPE_HANA ? " where M." + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.RowTypeColumn) + " IS NULL" : " where (M." + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.RowTypeColumn) + " IS NULL OR M." + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.RowTypeColumn) + " = '' OR M." + BxCoreUtility.DBColumnName(meta.Me.ProductionOrders_Lines.RowTypeColumn) + " = '-')") +
                 " and I1." + BxCoreUtility.DBColumnName(meta.Me.Items.ItemRoleColumn) + " <> " + BxCoreUtility.ToSQLString(meta.VVItemRole.ToInt(meta.VVItemRoleEnum.Operation)) + " and M.ItemCode = I1.ItemCode " +
                 " and M.wareHouse = W.WhsCode and P.Status IN ('P', 'R') and M.DocEntry = P.DocEntry and P.ItemCode = I3.ItemCode" +
                 sqlFilter.Replace("O.ItemCode", "M.ItemCode");
@@ -124,6 +124,9 @@ namespace BxPPSDALModules
                     // Filter out components not on work center
                     if (!BxCoreUtility.IsEmpty(parameters.WorkCenterFrom) || !BxCoreUtility.IsEmpty(parameters.WorkCenterTo))
                     {
+                        // The lowest of the operation's work centers from WorkCenterFrom on: the row is in range when any of them is
+                        foreach (meta.WorkCenterRow wc in WorkCentersQueryForProdOrderOperation(tx, BxID))
+                            if (wc.Code.CompareTo(parameters.WorkCenterFrom ?? "") >= 0 && (r.WorkCenterTrans == null || wc.Code.CompareTo(r.WorkCenterTrans) < 0)) r.WorkCenterTrans = wc.Code;
                         if (r.WorkCenterTrans == null)
                         {
                             rs.MoveNext();
