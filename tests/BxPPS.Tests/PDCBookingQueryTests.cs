@@ -74,6 +74,26 @@ namespace BxPPS.Tests
         }
 
         [Fact]
+        public void BookingOfAnUnknownOperationWorkCenterOrderAndBinStillLoads()
+        {
+            myDb.Execute("INSERT INTO [@BXPPDCBOOKING] (Code, U_BXPProductionOrderDocEntry, U_BXPOperationCode, U_BXPWorkCenter, U_BXPEmployeeID, U_BXPBinLocation)"
+                + " VALUES ('9', 999, 'OP99', 'WC9', 7, 9)");
+            try
+            {
+                using (BxADONETTransaction tx = new BxADONETTransaction(myDb.Params))
+                {
+                    BxPPSDataSet.PDCBookingRow row = Assert.Single(myDal.PDCBookingsQuery(tx, BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.PDCBooking.CodeColumn, "9"), null));
+                    Assert.Equal("Anna Kovacs", row.EmployeeNameTrans);
+                    Assert.Equal(new string[4], new[] { row.OperationNameTrans, row.WorkCenterNameTrans, row.MainProductCodeTrans, row.BinLocationNameTrans });
+                }
+            }
+            finally
+            {
+                myDb.Execute("DELETE FROM [@BXPPDCBOOKING] WHERE Code = '9'");
+            }
+        }
+
+        [Fact]
         public void BookingExistsForAProductionOrderWithOrWithoutUndoneBookings()
         {
             using (BxADONETTransaction tx = new BxADONETTransaction(myDb.Params))

@@ -252,17 +252,21 @@ namespace BxPPSDALModules {
         }
 
         BxPPSDataSet.ItemsRow itemRow = itemsData.FindByItemCode(row.OperationCode);
-        row.OperationNameTrans = itemRow.ItemNameSBO;
+        if (itemRow != null)
+          row.OperationNameTrans = itemRow.ItemNameSBO;
 
         BxPPSDataSet.WorkCenterRow workCenterRow = workCenters[row.WorkCenter];
-        row.WorkCenterNameTrans = workCenterRow.Name;
+        if (workCenterRow != null)
+          row.WorkCenterNameTrans = workCenterRow.Name;
 
         BxPPSDataSet.ProductionOrdersRow productionOrderRow = productionOrders[row.ProductionOrderDocEntry];
-        row.MainProductCodeTrans = productionOrderRow.ItemNoSBO;
+        if (productionOrderRow != null)
+          row.MainProductCodeTrans = productionOrderRow.ItemNoSBO;
 
         if (row.BinLocation > 0) {
           BxPPSDataSet.BinLocationsRow binLocationRow = binLocations[row.BinLocation];
-          row.BinLocationNameTrans = binLocationRow.BinLocationCodeSBO;
+          if (binLocationRow != null)
+            row.BinLocationNameTrans = binLocationRow.BinLocationCodeSBO;
         }
 
       }
