@@ -166,8 +166,11 @@ namespace BxPPS.Tests
                 foreach (int bin in new[] { 11, 12 })
                     Add(serialsBatches, r => { r.GoodsIssueLineReqCodeTrans = "2"; r.SerialBatchNoTrans = "LOT-A"; r.ItemCodeTrans = "M1"; r.WarehouseCodeTrans = "01"; r.BinLocationTrans = bin; r.QuantityTrans = bin - 9; });
 
+                var bins = Me.NewIssueReceiptLineBinLocationRequestDataTable();
+                Add(bins, r => { r.GoodsIssueLineReqCodeTrans = "3"; r.WarehouseCodeTrans = "03"; r.BinLocationTrans = 13; r.QuantityTrans = 1m; });
+
                 string err;
-                string key = myDal.GoodsIssue(tx, lines, serialsBatches, null, Day, "R2", "Scrap", "Memo", true, out err, Day.AddDays(-2), 5);
+                string key = myDal.GoodsIssue(tx, lines, serialsBatches, bins, Day, "R2", "Scrap", "Memo", true, out err, Day.AddDays(-2), 5);
 
                 Assert.Null(err);
                 var doc = Read(tx, BoObjectTypes.oInventoryGenExit, key);
@@ -184,7 +187,8 @@ namespace BxPPS.Tests
                 Assert.Equal(new object[] { 1, "LOT-A", 5.0, "01", 2, 12, 3.0, 0 }, new object[] { l.BatchNumbers.Count, l.BatchNumbers.BatchNumber, l.BatchNumbers.Quantity,
                     l.WarehouseCode, l.BinAllocations.Count, l.BinAllocations.BinAbsEntry, l.BinAllocations.Quantity, l.BinAllocations.SerialAndBatchNumbersBaseLine });
                 l.SetCurrentLine(2);
-                Assert.Equal(new object[] { "A1", 4.5, "_SYS30", "03" }, new object[] { l.ItemCode, l.UnitPrice, l.AccountCode, l.WarehouseCode });
+                Assert.Equal(new object[] { "A1", 4.5, "_SYS30", "03", 1, 13, 1.0 }, new object[] { l.ItemCode, l.UnitPrice, l.AccountCode, l.WarehouseCode,
+                    l.BinAllocations.Count, l.BinAllocations.BinAbsEntry, l.BinAllocations.Quantity });
 
                 lines.Rows.RemoveAt(0);
                 key = myDal.GoodsIssue(tx, lines, null, null, Day, null, null, null, true, out err, 0);

@@ -318,6 +318,8 @@ namespace BxPPSDALModules
                     {
                         addedSB = AddSerialOrBatchNumbersWithBinLocationsToDocLine(line, serialsBatches, binLocations, documentAPI, tx, false, postingDate);
                     }
+                    if (!addedSB && binLocations != null && binLocations.Count > 0)
+                        AddBinLocationsToDocLine(line, binLocations, line.WarehouseTrans, 0, line.QuantityTrans, documentAPI, tx, false, postingDate);
 
                     if (lineNum != lines.Count)
                         documentAPI.Document_Lines_Add();
