@@ -301,6 +301,7 @@ namespace BxPPSDALModules {
             sql = "UPDATE " + BxCoreUtility.QDBTableName(Me.Items) + " SET " + BxCoreUtility.DBColumnName(Me.Items.PurchaseItemSBOColumn) + " = " + BxCoreUtility.ToSQLString(purchased) + " WHERE " + BxCoreUtility.DBColumnName(Me.Items.ItemCodeColumn) + " = " + BxCoreUtility.ToSQLString(itemCode);
 
             BxDALSQLRecordset rs = new BxDALSQLRecordset((BxIDALTransaction)tx, sql);
+            rs.Close();
 		}
 
         #region Product Tree
@@ -519,26 +520,29 @@ namespace BxPPSDALModules {
 
             BxSQLDataReader dr = new BxSQLDataReader(sqlCmd.ExecuteReader());
 
-            var dt = Me.NewCompanyInventoryPlanningSettingsDataTable();
-            var dr2 = dt.NewCompanyInventoryPlanningSettingsRow();
+            using (sqlCmd)
+            using (dr.DataReader) {
+                var dt = Me.NewCompanyInventoryPlanningSettingsDataTable();
+                var dr2 = dt.NewCompanyInventoryPlanningSettingsRow();
 
-            while (dr.DataReader.Read()) {
+                while (dr.DataReader.Read()) {
                 
-                dr2.ConsumeForecastTrans = dr.GetValueBool("ConsumeFCT");
-                var confMet = dr.GetValueString("ConsumeMtd");
-                dr2.ConsumeMethodTrans = VVConsumeMethod.ToEnum(confMet);
+                    dr2.ConsumeForecastTrans = dr.GetValueBool("ConsumeFCT");
+                    var confMet = dr.GetValueString("ConsumeMtd");
+                    dr2.ConsumeMethodTrans = VVConsumeMethod.ToEnum(confMet);
 
-                dr2.DaysBackwardTrans = dr.GetValueInt("DaysBack");
-                dr2.DaysForwardTrans = dr.GetValueInt("DaysFwrd");
+                    dr2.DaysBackwardTrans = dr.GetValueInt("DaysBack");
+                    dr2.DaysForwardTrans = dr.GetValueInt("DaysFwrd");
+
+                    dr.DataReader.Close();
+
+                    return dr2;
+                }
 
                 dr.DataReader.Close();
 
-                return dr2;
+                return null;
             }
-
-            dr.DataReader.Close();
-
-            return null;
         }
 
         public virtual bool CompanyGetUsePerpetualInventory(BxIDALTransaction tx) {
@@ -562,17 +566,20 @@ namespace BxPPSDALModules {
 
             BxSQLDataReader dr = new BxSQLDataReader(sqlCmd.ExecuteReader());
 
-            while (dr.DataReader.Read()) {
+            using (sqlCmd)
+            using (dr.DataReader) {
+                while (dr.DataReader.Read()) {
 
-                var t = dr.GetValueString("DfltWhs");
+                    var t = dr.GetValueString("DfltWhs");
+
+                    dr.DataReader.Close();
+
+                    return t;
+                }
 
                 dr.DataReader.Close();
-
-                return t;
+                return null;
             }
-
-            dr.DataReader.Close();
-            return null;
         }
 
         public virtual string UserGetDefaultWarehouse(BxIADONETTransaction tx, int userSign) {
@@ -608,18 +615,22 @@ namespace BxPPSDALModules {
 
             BxSQLDataReader dr = new BxSQLDataReader(sqlCmd.ExecuteReader());
 
-            while (dr.DataReader.Read())
+            using (sqlCmd)
+            using (dr.DataReader)
             {
+                while (dr.DataReader.Read())
+                {
 
-                var t = dr.GetValueString("HldCode");
+                    var t = dr.GetValueString("HldCode");
+
+                    dr.DataReader.Close();
+
+                    return t;
+                }
 
                 dr.DataReader.Close();
-
-                return t;
+                return null;
             }
-
-            dr.DataReader.Close();
-            return null;
         }
     }
 }
