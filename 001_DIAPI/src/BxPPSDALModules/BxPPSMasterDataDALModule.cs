@@ -480,7 +480,8 @@ namespace BxPPSDALModules
             fieldNames.Add("LineNum");
             fieldValues.Add(line.LineNumberSBO);
 
-            new TxADONETRecordset(tx, null).UpdateOrInsertRecord(BxCoreUtility.DBTableName(BxPPSDataSet.Me.ProductionOrders_Lines), fieldNames, fieldValues, false, primaryKeyNames);
+            using (TxADONETRecordset rs = new TxADONETRecordset(tx, null))
+                rs.UpdateOrInsertRecord(BxCoreUtility.DBTableName(BxPPSDataSet.Me.ProductionOrders_Lines), fieldNames, fieldValues, false, primaryKeyNames);
         }
 
         protected virtual void UpdateSBOProdOrder(BxIADONETTransaction tx, ProductionOrdersObjectRow prodOrder)
@@ -504,7 +505,8 @@ namespace BxPPSDALModules
             fieldNames.Add(BxPPSDataSet.Me.ProductionOrders.DueDateSBOColumn.DBColumnName());
             fieldValues.Add(prodOrder.DueDateSBO);
 
-            new TxADONETRecordset(tx, null).UpdateOrInsertRecord(BxCoreUtility.DBTableName(BxPPSDataSet.Me.ProductionOrders), fieldNames, fieldValues, false, primaryKeyNames);
+            using (TxADONETRecordset rs = new TxADONETRecordset(tx, null))
+                rs.UpdateOrInsertRecord(BxCoreUtility.DBTableName(BxPPSDataSet.Me.ProductionOrders), fieldNames, fieldValues, false, primaryKeyNames);
         }
         /// <summary>
         /// Store the prod order and its lines to SAP using direct database access.
