@@ -121,6 +121,10 @@ namespace BxPPSDALModules
             finally
             {
                 fs.Close();
+                if (BxCoreUtility.DBTYPE_HANA)
+                    (((BxADONETTransaction)tx).Connection as OdbcConnection).InfoMessage -= new OdbcInfoMessageEventHandler(OnInfoMessage_ODBC);
+                else
+                    (((BxADONETTransaction)tx).Connection as SqlConnection).InfoMessage -= new SqlInfoMessageEventHandler(OnInfoMessage);
             }            
         }
 
