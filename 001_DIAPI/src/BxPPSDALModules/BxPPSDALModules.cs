@@ -520,29 +520,28 @@ namespace BxPPSDALModules {
 
             BxSQLDataReader dr = new BxSQLDataReader(sqlCmd.ExecuteReader());
 
+            var dt = Me.NewCompanyInventoryPlanningSettingsDataTable();
+            var dr2 = dt.NewCompanyInventoryPlanningSettingsRow();
+
             using (sqlCmd)
-            using (dr.DataReader) {
-                var dt = Me.NewCompanyInventoryPlanningSettingsDataTable();
-                var dr2 = dt.NewCompanyInventoryPlanningSettingsRow();
-
-                while (dr.DataReader.Read()) {
+            using (dr.DataReader)
+            while (dr.DataReader.Read()) {
                 
-                    dr2.ConsumeForecastTrans = dr.GetValueBool("ConsumeFCT");
-                    var confMet = dr.GetValueString("ConsumeMtd");
-                    dr2.ConsumeMethodTrans = VVConsumeMethod.ToEnum(confMet);
+                dr2.ConsumeForecastTrans = dr.GetValueBool("ConsumeFCT");
+                var confMet = dr.GetValueString("ConsumeMtd");
+                dr2.ConsumeMethodTrans = VVConsumeMethod.ToEnum(confMet);
 
-                    dr2.DaysBackwardTrans = dr.GetValueInt("DaysBack");
-                    dr2.DaysForwardTrans = dr.GetValueInt("DaysFwrd");
-
-                    dr.DataReader.Close();
-
-                    return dr2;
-                }
+                dr2.DaysBackwardTrans = dr.GetValueInt("DaysBack");
+                dr2.DaysForwardTrans = dr.GetValueInt("DaysFwrd");
 
                 dr.DataReader.Close();
 
-                return null;
+                return dr2;
             }
+
+            dr.DataReader.Close();
+
+            return null;
         }
 
         public virtual bool CompanyGetUsePerpetualInventory(BxIDALTransaction tx) {
@@ -567,19 +566,18 @@ namespace BxPPSDALModules {
             BxSQLDataReader dr = new BxSQLDataReader(sqlCmd.ExecuteReader());
 
             using (sqlCmd)
-            using (dr.DataReader) {
-                while (dr.DataReader.Read()) {
+            using (dr.DataReader)
+            while (dr.DataReader.Read()) {
 
-                    var t = dr.GetValueString("DfltWhs");
-
-                    dr.DataReader.Close();
-
-                    return t;
-                }
+                var t = dr.GetValueString("DfltWhs");
 
                 dr.DataReader.Close();
-                return null;
+
+                return t;
             }
+
+            dr.DataReader.Close();
+            return null;
         }
 
         public virtual string UserGetDefaultWarehouse(BxIADONETTransaction tx, int userSign) {
@@ -617,20 +615,18 @@ namespace BxPPSDALModules {
 
             using (sqlCmd)
             using (dr.DataReader)
+            while (dr.DataReader.Read())
             {
-                while (dr.DataReader.Read())
-                {
 
-                    var t = dr.GetValueString("HldCode");
-
-                    dr.DataReader.Close();
-
-                    return t;
-                }
+                var t = dr.GetValueString("HldCode");
 
                 dr.DataReader.Close();
-                return null;
+
+                return t;
             }
+
+            dr.DataReader.Close();
+            return null;
         }
     }
 }

@@ -241,37 +241,35 @@ namespace BxPPSDALModules
 			BxSQLDataReader qrd = new BxSQLDataReader(cmd.ExecuteReader());
 			using (cmd)
 			using (qrd.DataReader)
+			while (qrd.DataReader.Read())
 			{
-				while (qrd.DataReader.Read())
-				{
-					BxPPSDataSet.ResourceCapacitySegmentRow r = result.NewResourceCapacitySegmentRow();
-					r.Code = qrd.GetValueString(0);
-					r.Name = qrd.GetValueString(1);
-					r.DateFrom = qrd.GetValueDate(2);
-					r.TimeFrom = new BxTime(qrd.GetValueShort(3));
-					r.DateTo = qrd.GetValueDate(4);
-					r.TimeTo = new BxTime(qrd.GetValueShort(5));
-					r.WorkCenterCode = qrd.GetValueString(6);
-					r.ShiftCode = qrd.GetValueString(7);
-					r.Shift = qrd.GetValueString(8);
-					r.ShiftDay = qrd.GetValueString(9);
-					r.Duration = qrd.GetValueDecimal(10);
-					r.IsFree = qrd.GetValueBool(11);
-					r.IsOvertime = qrd.GetValueBool(12);
-					r.IsProductive = qrd.GetValueBool(13);
-					r.IsUnlimited = qrd.GetValueBool(14);
-					string nextCode = qrd.GetValueString(15);
-					if (!BxCoreUtility.IsEmpty(nextCode)) r.NextCode = nextCode;
-					string prevCode = qrd.GetValueString(16);
-					if (!BxCoreUtility.IsEmpty(prevCode)) r.PrevCode = prevCode;
-					r.ProductiveRatio = qrd.GetValueDecimal(17);
-					r.ResourceAllocationCode = qrd.GetValueString(18);
-					r.ResourceType = BxPPSDataSet.VVOperationResourceTypeEnum.WorkCenter;
-					r.WorkCenterNameTrans = qrd.GetValueString(20);
-					result.Rows.Add(r);
-				}
-				qrd.DataReader.Close();
+				BxPPSDataSet.ResourceCapacitySegmentRow r = result.NewResourceCapacitySegmentRow();
+				r.Code = qrd.GetValueString(0);
+				r.Name = qrd.GetValueString(1);
+				r.DateFrom = qrd.GetValueDate(2);
+				r.TimeFrom = new BxTime(qrd.GetValueShort(3));
+				r.DateTo = qrd.GetValueDate(4);
+				r.TimeTo = new BxTime(qrd.GetValueShort(5));
+				r.WorkCenterCode = qrd.GetValueString(6);
+				r.ShiftCode = qrd.GetValueString(7);
+				r.Shift = qrd.GetValueString(8);
+				r.ShiftDay = qrd.GetValueString(9);
+				r.Duration = qrd.GetValueDecimal(10);
+				r.IsFree = qrd.GetValueBool(11);
+				r.IsOvertime = qrd.GetValueBool(12);
+				r.IsProductive = qrd.GetValueBool(13);
+				r.IsUnlimited = qrd.GetValueBool(14);
+				string nextCode = qrd.GetValueString(15);
+				if (!BxCoreUtility.IsEmpty(nextCode)) r.NextCode = nextCode;
+				string prevCode = qrd.GetValueString(16);
+				if (!BxCoreUtility.IsEmpty(prevCode)) r.PrevCode = prevCode;
+				r.ProductiveRatio = qrd.GetValueDecimal(17);
+				r.ResourceAllocationCode = qrd.GetValueString(18);
+				r.ResourceType = BxPPSDataSet.VVOperationResourceTypeEnum.WorkCenter;
+				r.WorkCenterNameTrans = qrd.GetValueString(20);
+				result.Rows.Add(r);
 			}
+			qrd.DataReader.Close();
 
 			return result;
 		}
@@ -407,68 +405,66 @@ namespace BxPPSDALModules
 			BxSQLDataReader qrd = new BxSQLDataReader(cmd.ExecuteReader());
 			using (cmd)
 			using (qrd.DataReader)
+			while (qrd.DataReader.Read())
 			{
-				while (qrd.DataReader.Read())
+				BxPPSDataSet.ResourceAllocationRow r = result.NewResourceAllocationRow();
+				r.Code = qrd.GetValueString(0);
+				r.Name = qrd.GetValueString(1);
+				r.AllocationType = BxPPSDataSet.VVAllocationType.ToEnum(qrd.GetValueInt(2));
+				r.WorkCenterCode = qrd.GetValueString(3);
+				r.EmployeeResCode = qrd.GetValueString(4);
+				r.ToolCode = qrd.GetValueString(5);
+				r.ConstraintCode = qrd.GetValueString(6);
+				r.ResourceType = BxPPSDataSet.VVOperationResourceType.ToEnum(qrd.GetValueInt(7));
+				switch (r.ResourceType)
 				{
-					BxPPSDataSet.ResourceAllocationRow r = result.NewResourceAllocationRow();
-					r.Code = qrd.GetValueString(0);
-					r.Name = qrd.GetValueString(1);
-					r.AllocationType = BxPPSDataSet.VVAllocationType.ToEnum(qrd.GetValueInt(2));
-					r.WorkCenterCode = qrd.GetValueString(3);
-					r.EmployeeResCode = qrd.GetValueString(4);
-					r.ToolCode = qrd.GetValueString(5);
-					r.ConstraintCode = qrd.GetValueString(6);
-					r.ResourceType = BxPPSDataSet.VVOperationResourceType.ToEnum(qrd.GetValueInt(7));
-					switch (r.ResourceType)
-					{
-						case BxPPSDataSet.VVOperationResourceTypeEnum.WorkCenter:
-							r.WorkCenterNameTrans = qrd.GetValueString(8);
-							break;
+					case BxPPSDataSet.VVOperationResourceTypeEnum.WorkCenter:
+						r.WorkCenterNameTrans = qrd.GetValueString(8);
+						break;
 
-						case BxPPSDataSet.VVOperationResourceTypeEnum.Employee:
-							r.EmpResourceNameTrans = qrd.GetValueString(8);
-							break;
+					case BxPPSDataSet.VVOperationResourceTypeEnum.Employee:
+						r.EmpResourceNameTrans = qrd.GetValueString(8);
+						break;
 
 
-						case BxPPSDataSet.VVOperationResourceTypeEnum.Tool:
-							r.ToolNameTrans = qrd.GetValueString(8);
-							break;
+					case BxPPSDataSet.VVOperationResourceTypeEnum.Tool:
+						r.ToolNameTrans = qrd.GetValueString(8);
+						break;
 
-						case BxPPSDataSet.VVOperationResourceTypeEnum.Constraint:
-							r.ConstraintNameTrans = qrd.GetValueString(8);
-							break;
-
-
-						default:
-							throw new Exception(C.ExceptionUnhandledResourceType(r.ResourceType.ToString()));
-					}
+					case BxPPSDataSet.VVOperationResourceTypeEnum.Constraint:
+						r.ConstraintNameTrans = qrd.GetValueString(8);
+						break;
 
 
-					r.DateFrom = qrd.GetValueDate(9);
-					r.TimeFrom = new BxTime(qrd.GetValueShort(10));
-					r.DateTo = qrd.GetValueDate(11);
-					r.TimeTo = new BxTime(qrd.GetValueShort(12));
-					r.Duration = qrd.GetValueDecimal(13);
+					default:
+						throw new Exception(C.ExceptionUnhandledResourceType(r.ResourceType.ToString()));
+				}
 
-					string feature_code = qrd.GetValueString(18);
-					if (!BxCoreUtility.IsEmpty(feature_code))
-					{
-						r.ProductionOrderDocEntry = qrd.GetValueInt(14);
-						r.ProductionOrderDocNum = qrd.GetValueInt(15);
-						r.ProductionOrderDocLineID = qrd.GetValueInt(16);
-						r.PlannedQuantity = qrd.GetValueDecimal(17);
-						r.FeatureTrans = qrd.GetValueString(18);
-						r.FeatureNameTrans = qrd.GetValueString(19);
-						r.OperationCodeTrans = qrd.GetValueString(20);
-						r.OperationNameTrans = qrd.GetValueString(21);
-						r.MainProductCodeTrans = qrd.GetValueString(22);
-					}
-					r.IsHeader = false;
-					r.OperationState = BxPPSDataSet.VVOperationResourceStateEnum.None;
-					result.Rows.Add(r);
-				} // while (qrd.DataReader.Read())
-				qrd.DataReader.Close();
-			}
+
+				r.DateFrom = qrd.GetValueDate(9);
+				r.TimeFrom = new BxTime(qrd.GetValueShort(10));
+				r.DateTo = qrd.GetValueDate(11);
+				r.TimeTo = new BxTime(qrd.GetValueShort(12));
+				r.Duration = qrd.GetValueDecimal(13);
+
+				string feature_code = qrd.GetValueString(18);
+				if (!BxCoreUtility.IsEmpty(feature_code))
+				{
+					r.ProductionOrderDocEntry = qrd.GetValueInt(14);
+					r.ProductionOrderDocNum = qrd.GetValueInt(15);
+					r.ProductionOrderDocLineID = qrd.GetValueInt(16);
+					r.PlannedQuantity = qrd.GetValueDecimal(17);
+					r.FeatureTrans = qrd.GetValueString(18);
+					r.FeatureNameTrans = qrd.GetValueString(19);
+					r.OperationCodeTrans = qrd.GetValueString(20);
+					r.OperationNameTrans = qrd.GetValueString(21);
+					r.MainProductCodeTrans = qrd.GetValueString(22);
+				}
+				r.IsHeader = false;
+				r.OperationState = BxPPSDataSet.VVOperationResourceStateEnum.None;
+				result.Rows.Add(r);
+			} // while (qrd.DataReader.Read())
+			qrd.DataReader.Close();
 			return result;
 		} // public BxPPSDataSet.ResourceAllocationDataTable ResourceAllocationQueryForView(
 
