@@ -121,6 +121,10 @@ namespace BxPPSDALModules
             finally
             {
                 fs.Close();
+                if (BxCoreUtility.DBTYPE_HANA)
+                    (((BxADONETTransaction)tx).Connection as OdbcConnection).InfoMessage -= new OdbcInfoMessageEventHandler(OnInfoMessage_ODBC);
+                else
+                    (((BxADONETTransaction)tx).Connection as SqlConnection).InfoMessage -= new SqlInfoMessageEventHandler(OnInfoMessage);
             }            
         }
 
@@ -318,6 +322,8 @@ namespace BxPPSDALModules
                     {
                         addedSB = AddSerialOrBatchNumbersWithBinLocationsToDocLine(line, serialsBatches, binLocations, documentAPI, tx, false, postingDate);
                     }
+                    if (!addedSB && binLocations != null && binLocations.Count > 0)
+                        AddBinLocationsToDocLine(line, binLocations, line.WarehouseTrans, 0, line.QuantityTrans, documentAPI, tx, false, postingDate);
 
                     if (lineNum != lines.Count)
                         documentAPI.Document_Lines_Add();

@@ -301,6 +301,7 @@ namespace BxPPSDALModules {
             sql = "UPDATE " + BxCoreUtility.QDBTableName(Me.Items) + " SET " + BxCoreUtility.DBColumnName(Me.Items.PurchaseItemSBOColumn) + " = " + BxCoreUtility.ToSQLString(purchased) + " WHERE " + BxCoreUtility.DBColumnName(Me.Items.ItemCodeColumn) + " = " + BxCoreUtility.ToSQLString(itemCode);
 
             BxDALSQLRecordset rs = new BxDALSQLRecordset((BxIDALTransaction)tx, sql);
+            rs.Close();
 		}
 
         #region Product Tree
@@ -522,6 +523,8 @@ namespace BxPPSDALModules {
             var dt = Me.NewCompanyInventoryPlanningSettingsDataTable();
             var dr2 = dt.NewCompanyInventoryPlanningSettingsRow();
 
+            using (sqlCmd)
+            using (dr.DataReader)
             while (dr.DataReader.Read()) {
                 
                 dr2.ConsumeForecastTrans = dr.GetValueBool("ConsumeFCT");
@@ -562,6 +565,8 @@ namespace BxPPSDALModules {
 
             BxSQLDataReader dr = new BxSQLDataReader(sqlCmd.ExecuteReader());
 
+            using (sqlCmd)
+            using (dr.DataReader)
             while (dr.DataReader.Read()) {
 
                 var t = dr.GetValueString("DfltWhs");
@@ -608,6 +613,8 @@ namespace BxPPSDALModules {
 
             BxSQLDataReader dr = new BxSQLDataReader(sqlCmd.ExecuteReader());
 
+            using (sqlCmd)
+            using (dr.DataReader)
             while (dr.DataReader.Read())
             {
 

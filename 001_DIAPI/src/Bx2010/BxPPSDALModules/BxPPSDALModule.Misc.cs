@@ -239,6 +239,8 @@ namespace BxPPSDALModules
 
 			BxSqlCommand cmd = new BxSqlCommand(sqlStmt, tx);
 			BxSQLDataReader qrd = new BxSQLDataReader(cmd.ExecuteReader());
+			using (cmd)
+			using (qrd.DataReader)
 			while (qrd.DataReader.Read())
 			{
 				BxPPSDataSet.ResourceCapacitySegmentRow r = result.NewResourceCapacitySegmentRow();
@@ -401,6 +403,8 @@ namespace BxPPSDALModules
 
 			BxSqlCommand cmd = new BxSqlCommand(sqlStmt, tx);
 			BxSQLDataReader qrd = new BxSQLDataReader(cmd.ExecuteReader());
+			using (cmd)
+			using (qrd.DataReader)
 			while (qrd.DataReader.Read())
 			{
 				BxPPSDataSet.ResourceAllocationRow r = result.NewResourceAllocationRow();
