@@ -68,7 +68,10 @@ namespace ServiceBrokerHost
         {
             using (HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(context.Request.HttpMethod), context.Request.Url))
             {
-                foreach (string name in context.Request.Headers) request.Headers.TryAddWithoutValidation(name, context.Request.Headers.GetValues(name));
+                if (context.Request.HasEntityBody) request.Content = new StreamContent(context.Request.InputStream);
+                foreach (string name in context.Request.Headers)
+                    if (!request.Headers.TryAddWithoutValidation(name, context.Request.Headers.GetValues(name)) && request.Content != null)
+                        request.Content.Headers.TryAddWithoutValidation(name, context.Request.Headers.GetValues(name));
                 using (HttpResponseMessage response = myServer.SendAsync(request, CancellationToken.None).Result)
                 {
                     context.Response.StatusCode = (int)response.StatusCode;
