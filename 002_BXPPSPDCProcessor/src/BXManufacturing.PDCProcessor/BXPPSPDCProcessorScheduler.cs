@@ -414,7 +414,6 @@ namespace BXManufacturing.PDCProcessor
                 dbCon.IsManufacturingDB = true;
 
                 BxDALforADONET.BxADONETTransaction.AuditSequenceServiceInitialize(dbCon.DBConnectionParams);
-                BxPPS_DALModulesManager.Get(dbCon.DBConnectionParams).GetType();
                 BxPPS_DALModulesManager.Get(dbCon.DBConnectionParams).InitializeSequenceService();
 
                 LoadRetryTimes(dbCon);
@@ -460,10 +459,10 @@ namespace BXManufacturing.PDCProcessor
 
         private void SetupSAPLanguages(List<DBConnection> dbConnections)
         {
-            foreach (DBConnection dblang in dbConnections)
+            foreach (DBConnection dbCon in dbConnections)
             {
-                dblang.SAPLang = BxUtility.GetSAPLangForString(dblang.DBConnectionParams.Language);
-                dblang.Culture = new System.Globalization.CultureInfo(BxUtility.GetCultureString(dblang.SAPLang));
+                dbCon.SAPLang = BxUtility.GetSAPLangForString(dbCon.DBConnectionParams.Language);
+                dbCon.Culture = new System.Globalization.CultureInfo(BxUtility.GetCultureString(dbCon.SAPLang));
             }
         }
 
