@@ -5,7 +5,6 @@ namespace BxLibCore
 {
     /// <summary>
     /// How to reach one company: its server and database, SAP's user, the database user, the language.
-    /// For the stand-in of SQL Server the server is the folder of the company databases.
     /// </summary>
     public class BxDBConnectionParams
     {
