@@ -267,7 +267,7 @@ namespace BxPPSDataSets
         }
         #endregion
 
-        #region PDCOperationParameters (no column is named by the code; the key lets it be filled)
+        #region PDCOperationParameters
         public PDCOperationParametersDataTable NewPDCOperationParametersDataTable() { return new PDCOperationParametersDataTable(); }
 
         public partial class PDCOperationParametersDataTable : BxTypedDataTable<PDCOperationParametersRow>

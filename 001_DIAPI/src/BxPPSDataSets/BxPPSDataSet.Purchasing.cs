@@ -91,7 +91,7 @@ namespace BxPPSDataSets
         }
         #endregion
 
-        #region PurchaseOrders_TextLines (no column is named by the code: SAP's …10 columns, as the DAL writes PDN10)
+        #region PurchaseOrders_TextLines (SAP's …10 columns, as the DAL writes PDN10)
         public PurchaseOrders_TextLinesDataTable PurchaseOrders_TextLines { get { return Table<PurchaseOrders_TextLinesDataTable>(); } }
 
         public partial class PurchaseOrders_TextLinesDataTable : BxTypedDataTable<PurchaseOrders_TextLinesRow>

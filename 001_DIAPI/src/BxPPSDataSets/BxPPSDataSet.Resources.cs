@@ -167,7 +167,7 @@ namespace BxPPSDataSets
             public string Name { get { return Get<string>(T.NameColumn); } set { Set(T.NameColumn, value); } }
         }
 
-        /// <summary>No column of it is named by the code; Code and Name are those of every user table.</summary>
+        /// <summary>Code and Name are those of every user table.</summary>
         public partial class WorkCenterFeaturesDataTable : BxTypedDataTable<WorkCenterFeaturesRow>
         {
             public WorkCenterFeaturesDataTable() : base("WorkCenterFeatures", "@BXPWORKCENTERFEATURES")
@@ -187,7 +187,7 @@ namespace BxPPSDataSets
         public ResourceCapacityDataTable NewResourceCapacityDataTable() { return new ResourceCapacityDataTable(); }
         public ResourceCapacitySegmentDataTable ResourceCapacitySegment { get { return Table<ResourceCapacitySegmentDataTable>(); } }
 
-        /// <summary>No column of it is named by the code; Code and Name are those of every user table.</summary>
+        /// <summary>Code and Name are those of every user table.</summary>
         public partial class ResourceCapacityDataTable : BxTypedDataTable<ResourceCapacityRow>
         {
             public ResourceCapacityDataTable() : base("ResourceCapacity", "@BXPRESOURCECAPACITY")
