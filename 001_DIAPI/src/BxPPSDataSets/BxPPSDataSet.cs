@@ -14,7 +14,7 @@ namespace BxPPSDataSets
     public partial class BxPPSDataSet : DataSet
     {
         #region Variables
-        private static BxPPSDataSet myMe;
+        private static BxPPSDataSet theMe;
         private readonly Dictionary<Type, DataTable> myTables = new Dictionary<Type, DataTable>();
         #endregion
 
@@ -28,7 +28,7 @@ namespace BxPPSDataSets
         /// <summary>The dataset whose tables describe the database.</summary>
         public static BxPPSDataSet Me
         {
-            get { return myMe ?? (myMe = new BxPPSDataSet()); }
+            get { return theMe ?? (theMe = new BxPPSDataSet()); }
         }
 
         public static void ClearDisposeNullDataTable(DataTable table)

@@ -17,13 +17,13 @@ namespace BxPPSDataSets.DataObjects
         /// <summary>An object that copies its properties from and to the same-named properties of a typed row.</summary>
         public abstract class BxObjectRow<TRow> where TRow : DataRow
         {
-            private static KeyValuePair<PropertyInfo, PropertyInfo>[] myProperties;
+            private static KeyValuePair<PropertyInfo, PropertyInfo>[] theProperties;
 
             private KeyValuePair<PropertyInfo, PropertyInfo>[] Properties
             {
                 get
                 {
-                    if (myProperties == null)
+                    if (theProperties == null)
                     {
                         var pairs = new List<KeyValuePair<PropertyInfo, PropertyInfo>>();
                         foreach (PropertyInfo p in GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
@@ -31,9 +31,9 @@ namespace BxPPSDataSets.DataObjects
                             PropertyInfo r = typeof(TRow).GetProperty(p.Name, BindingFlags.Public | BindingFlags.Instance);
                             if (r != null && r.PropertyType == p.PropertyType && r.DeclaringType != typeof(DataRow)) pairs.Add(new KeyValuePair<PropertyInfo, PropertyInfo>(p, r));
                         }
-                        myProperties = pairs.ToArray();
+                        theProperties = pairs.ToArray();
                     }
-                    return myProperties;
+                    return theProperties;
                 }
             }
 
