@@ -130,7 +130,7 @@ namespace BxPPSDALModules {
                    
 					try
 					{
-						((BxIDALTransaction)tx).DBConnectionParams.Logger.Log(EventLogEntryType.Information, nameof(ProductTreesDuplicateNotExisting), null, null, null, null, null, null, null, null, $"SourceFile: {tempFile1}, DestinationFile: {tempFile2}", null);
+						tx.DBConnectionParams.Logger.Log(EventLogEntryType.Information, nameof(ProductTreesDuplicateNotExisting), null, null, null, null, null, null, null, null, $"SourceFile: {tempFile1}, DestinationFile: {tempFile2}", null);
 						File.Delete(tempFile1);
 						File.Delete(tempFile2);
 					}
@@ -148,7 +148,7 @@ namespace BxPPSDALModules {
 
             sql = "SELECT EvalSystem FROM " + QDBTableName(Me.Items) + " WHERE " + ClauseEQ(Me.Items.ItemCodeSBOColumn, itemCode);
 
-			using (TxISQLRecordset rs = ((BxIDALTransaction)tx).GetRecordset(sql)) {
+			using (TxISQLRecordset rs = tx.GetRecordset(sql)) {
 				if (!rs.EoF) {
 					valuationMethod = rs.GetFieldString("EvalSystem");
 				}
@@ -163,7 +163,7 @@ namespace BxPPSDALModules {
 
             sql = "UPDATE " + QDBTableName(Me.Items) + " SET " + QDBColumnName(Me.Items.ItemNameSBOColumn) + " = " + BxCoreUtility.ToSQLString(op.DescriptionTrans) + ", " + QDBColumnName(Me.Items.InventoryUOMSBOColumn) + " = " + BxCoreUtility.ToSQLString(op.OperationTimeUoM) + ", " + QDBColumnName(Me.Items.ItemsGroupCodeSBOColumn) + " = " + BxCoreUtility.ToSQLString(op.ItemGroupCodeTrans) + " WHERE " + ClauseEQ(Me.Items.ItemCodeSBOColumn, op.OperationCode);
 
-            rs = new BxDALSQLRecordset((BxIDALTransaction)tx, null);
+            rs = new BxDALSQLRecordset(tx, null);
 
             rs.DoQuery(sql);
             rs.Close();
@@ -236,7 +236,7 @@ namespace BxPPSDALModules {
 
                 sql = "SELECT 1 FROM " + BxCoreUtility.QDBTableName(Me.ItemWarehouseInfo) + " WHERE " + BxCoreUtility.ClauseEQ(Me.ItemWarehouseInfo.ItemCodeSBOColumn, itemCode) + " AND " + BxCoreUtility.ClauseEQ(Me.ItemWarehouseInfo.WarehouseCodeSBOColumn, warehouseCode);
 				
-				using (TxISQLRecordset rs = ((BxIDALTransaction)tx).GetRecordset(sql)) {
+				using (TxISQLRecordset rs = tx.GetRecordset(sql)) {
 					setWhsInfo = rs.EoF;
 				}
 			}
@@ -246,7 +246,7 @@ namespace BxPPSDALModules {
 				string sql;
 
                 sql = "SELECT \"EvalSystem\" FROM " + BxCoreUtility.QDBTableName(Me.Items) + " WHERE " + BxCoreUtility.ClauseEQ(Me.Items.ItemCodeSBOColumn, itemCode);
-				using (TxISQLRecordset rs = ((BxIDALTransaction)tx).GetRecordset(sql)) {
+				using (TxISQLRecordset rs = tx.GetRecordset(sql)) {
 					if (!rs.EoF) {
 						setValuationMethod = valuationMethod != rs.GetFieldString("EvalSystem");
 					}
@@ -255,7 +255,7 @@ namespace BxPPSDALModules {
 
 			if (setWhsInfo || setValuationMethod) {
 				try {
-					oc = (SAPbobsCOM.Items)((SAPbobsCOM.ICompany)((BxSBODITransaction)tx).Company).GetBusinessObject(BoObjectTypes.oItems);
+					oc = (SAPbobsCOM.Items)((BxSBODITransaction)tx).Company.GetBusinessObject(BoObjectTypes.oItems);
 					oc.GetByKey(itemCode);
 
 						if (oc != null) {
@@ -284,7 +284,7 @@ namespace BxPPSDALModules {
 							}
 
 							if (oc.Update() != 0) {
-								throw new Exception(((SAPbobsCOM.ICompany)((BxSBODITransaction)tx).Company).GetLastErrorCode() + " " + ((SAPbobsCOM.ICompany)((BxSBODITransaction)tx).Company).GetLastErrorDescription());
+								throw new Exception(((BxSBODITransaction)tx).Company.GetLastErrorCode() + " " + ((BxSBODITransaction)tx).Company.GetLastErrorDescription());
 							}
 						}
 				} finally {
@@ -300,7 +300,7 @@ namespace BxPPSDALModules {
 
             sql = "UPDATE " + BxCoreUtility.QDBTableName(Me.Items) + " SET " + BxCoreUtility.DBColumnName(Me.Items.PurchaseItemSBOColumn) + " = " + BxCoreUtility.ToSQLString(purchased) + " WHERE " + BxCoreUtility.DBColumnName(Me.Items.ItemCodeColumn) + " = " + BxCoreUtility.ToSQLString(itemCode);
 
-            BxDALSQLRecordset rs = new BxDALSQLRecordset((BxIDALTransaction)tx, sql);
+            BxDALSQLRecordset rs = new BxDALSQLRecordset(tx, sql);
             rs.Close();
 		}
 
@@ -414,7 +414,7 @@ namespace BxPPSDALModules {
 
                     sbodiUserQuery.Update();
                 } else {
-                    ((BxIDALTransaction)tx).SetTransactionRollBackOnly();
+                    tx.SetTransactionRollBackOnly();
                     throw new Exception(L.CannotFindUserQueriesForKeyFormat(uqKey));
                 }
             }
@@ -441,7 +441,7 @@ namespace BxPPSDALModules {
 
                 if (fsIndexId!=-1) {
                     if (!sbodiFS.GetByKey(fsIndexId)) {
-                        ((BxIDALTransaction)tx).SetTransactionRollBackOnly();
+                        tx.SetTransactionRollBackOnly();
                         throw new Exception(L.CannotFindFormattedSearchesForIndexIdFormat(fsIndexId));
                     }
                 }

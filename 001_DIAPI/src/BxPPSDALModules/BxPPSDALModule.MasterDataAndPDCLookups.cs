@@ -318,7 +318,7 @@ namespace BxPPSDALModules
         /// <returns>Retorna uma linha da tabela de PDCTerminalConfiguration pelo TerminalID.</returns>
         public virtual BxPPSDataSet.PDCTerminalConfigurationRow PDCTerminalConfigurationGetByTerminalID(BxIADONETTransaction tx, string terminalID)
         {
-            BxPPSDataSet.PDCTerminalConfigurationDataTable dt = ((BxIDALTransaction)tx).QueryDataTable<BxPPSDataSet.PDCTerminalConfigurationDataTable>(
+            BxPPSDataSet.PDCTerminalConfigurationDataTable dt = tx.QueryDataTable<BxPPSDataSet.PDCTerminalConfigurationDataTable>(
                 ClauseEQ(BxPPSDataSet.Me.PDCTerminalConfiguration.TerminalIDColumn, terminalID), null);
 
             if (dt.Count > 1)
@@ -348,7 +348,7 @@ namespace BxPPSDALModules
             {
                 filter = ClauseEQ(BxPPSDataSet.Me.PDCExtendedConfiguration.EmployeeIDColumn, employeeID) + " AND " + ClauseEQ(BxPPSDataSet.Me.PDCExtendedConfiguration.WorkCenterColumn, workCenter);
 
-                dt = ((BxIDALTransaction)tx).QueryDataTable<BxPPSDataSet.PDCExtendedConfigurationDataTable>(filter, null);
+                dt = tx.QueryDataTable<BxPPSDataSet.PDCExtendedConfigurationDataTable>(filter, null);
 
                 if (dt.Count > 1)
                     throw new Exception(L.MoreThanOnePDCExtendedConfigurationFoundForFormat(employeeID, workCenter));
@@ -361,7 +361,7 @@ namespace BxPPSDALModules
             {
                 filter = ClauseEQ(BxPPSDataSet.Me.PDCExtendedConfiguration.EmployeeIDColumn, employeeID) + " AND " + ClauseIsNull(BxPPSDataSet.Me.PDCExtendedConfiguration.WorkCenterColumn);
                 
-                dt = ((BxIDALTransaction)tx).QueryDataTable<BxPPSDataSet.PDCExtendedConfigurationDataTable>(filter, null);
+                dt = tx.QueryDataTable<BxPPSDataSet.PDCExtendedConfigurationDataTable>(filter, null);
 
                 if (dt.Count > 1)
                     throw new Exception(L.MoreThanOnePDCExtendedConfigurationFoundForFormat(employeeID, string.Empty));
@@ -374,7 +374,7 @@ namespace BxPPSDALModules
             {
                 filter = ClauseIsNull(BxPPSDataSet.Me.PDCExtendedConfiguration.EmployeeIDColumn) + " AND " + ClauseEQ(BxPPSDataSet.Me.PDCExtendedConfiguration.WorkCenterColumn, workCenter);
 
-                dt = ((BxIDALTransaction)tx).QueryDataTable<BxPPSDataSet.PDCExtendedConfigurationDataTable>(filter, null);
+                dt = tx.QueryDataTable<BxPPSDataSet.PDCExtendedConfigurationDataTable>(filter, null);
 
                 if (dt.Count > 1)
                     throw new Exception(L.MoreThanOnePDCExtendedConfigurationFoundForFormat(string.Empty, workCenter));
@@ -387,7 +387,7 @@ namespace BxPPSDALModules
             {
                 filter = ClauseEQ(BxPPSDataSet.Me.PDCExtendedConfiguration.IsDefaultColumn, true);
 
-                dt = ((BxIDALTransaction)tx).QueryDataTable<BxPPSDataSet.PDCExtendedConfigurationDataTable>(filter, null);
+                dt = tx.QueryDataTable<BxPPSDataSet.PDCExtendedConfigurationDataTable>(filter, null);
 
                 if (dt.Count > 1)
                     throw new Exception(L.MoreThanOnePDCExtendedConfigurationFoundForFormat(string.Empty, string.Empty));

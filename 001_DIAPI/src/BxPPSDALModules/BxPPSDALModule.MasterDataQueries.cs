@@ -116,7 +116,7 @@ namespace BxPPSDALModules
         {
             var dt = BxPPSDataSet.Me.NewSerialNumbersDataTable();
             var w = dt.InternalSerialNumberSBOColumn.ClauseEQ(serialNumber) + " AND " + dt.ItemCodeSBOColumn.ClauseEQ(itemCode);
-            dt = (BxPPSDataSet.SerialNumbersDataTable)tx.QueryDataTable<BxPPSDataSet.SerialNumbersDataTable>(w, null);
+            dt = tx.QueryDataTable<BxPPSDataSet.SerialNumbersDataTable>(w, null);
             if (dt == null || dt.Count <= 0) return 0;
             if (dt.Count != 1) throw new Exception(L.MoreThanOneSerialNumbersFoundForSerialAndItemFormat(serialNumber, itemCode));
             return dt[0].SystemSerialNumberSBO;
@@ -234,7 +234,7 @@ namespace BxPPSDALModules
                 var ol = new BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductTrees_LinesObjectList();
                 ol.LoadFromDataTableWithAllProperties(dt);
                 BxPPSDataSet.ClearDisposeNullDataTable(dt);
-                return (BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductTrees_LinesObjectRow)ol[0];
+                return ol[0];
             }
             else return null;
         }
