@@ -98,11 +98,7 @@ namespace BxPPSDALModules {
 		#endregion
 
 		public string GetTempXMLFileName() {
-			string tempFileName;
-
-			tempFileName = Path.Combine(GetTempDirectory(), Guid.NewGuid().ToString() + ".xml");
-
-			return tempFileName;
+			return Path.Combine(GetTempDirectory(), Guid.NewGuid().ToString() + ".xml");
 		}
 
 		public virtual void ProductTreesDuplicateNotExisting(BxISBODITransaction tx, string oldTreeCode, string newTreeCode, BxISequenceService seq) {

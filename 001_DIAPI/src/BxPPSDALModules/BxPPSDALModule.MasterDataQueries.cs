@@ -207,7 +207,7 @@ namespace BxPPSDALModules
         public virtual BxPPSDataSet.BatchNumbersDataTable BatchNumbersQuery(BxIADONETTransaction tx, string filter, string orderBy)
         {
             var dt = BxPPSDataSet.Me.NewBatchNumbersDataTable();
-            int k = new BxDataTableAdapter(tx, dt, filter, orderBy).Fill();
+            new BxDataTableAdapter(tx, dt, filter, orderBy).Fill();
             return dt;
         }
 
@@ -217,7 +217,7 @@ namespace BxPPSDALModules
             var dt = BxPPSDataSet.Me.NewSerialNumbersDataTable();
             if (!showUnavailable && BxCoreUtility.IsEmpty(filter)) filter = "1 = 1";
             if (!showUnavailable) filter += " AND OSRI.Status = 0 ";
-            int k = new BxDataTableAdapter(tx, dt, filter, orderBy).Fill();
+            new BxDataTableAdapter(tx, dt, filter, orderBy).Fill();
             foreach (BxPPSDataSet.SerialNumbersRow dr in dt) dr.IsAllocatedTrans = SerialNumberGetIsAllocated(tx, dr);
             return dt;
         }

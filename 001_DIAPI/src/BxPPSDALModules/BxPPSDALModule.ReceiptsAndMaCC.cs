@@ -310,9 +310,7 @@ namespace BxPPSDALModules
                 errorMessage = prodRec.Add(throwExceptionOnError);
                 if (errorMessage != null) return null;
 
-                string newKeyDIObject = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
-
-                return newKeyDIObject;
+                return ((BxSBODITransaction)tx).Company.GetNewObjectKey();
             }
         }
 

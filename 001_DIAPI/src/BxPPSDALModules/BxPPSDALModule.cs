@@ -196,9 +196,7 @@ namespace BxPPSDALModules
                 errorMessage = documentAPI.Add(throwExceptionOnError);
                 if (errorMessage != null) return null;
 
-                string newKey = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
-                
-                return newKey;
+                return ((BxSBODITransaction)tx).Company.GetNewObjectKey();
             }
         }
 
@@ -289,9 +287,7 @@ namespace BxPPSDALModules
                 if (errorMessage != null) return BxCoreUtility.NULL_Int;
                 
                 string newKey = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
-                int newEntry = BxCoreUtility.IntParse(newKey);
-
-                return newEntry;
+                return BxCoreUtility.IntParse(newKey);
             }
         }
 
@@ -346,9 +342,7 @@ namespace BxPPSDALModules
                 errorMessage = documentAPI.Add(throwExceptionOnError);
                 if (errorMessage != null) return null;
 
-                string newKey = ((BxSBODITransaction)tx).Company.GetNewObjectKey();
-
-                return newKey;
+                return ((BxSBODITransaction)tx).Company.GetNewObjectKey();
             }
         }
 
