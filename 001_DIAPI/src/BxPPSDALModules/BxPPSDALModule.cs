@@ -66,8 +66,8 @@ namespace BxPPSDALModules
 
         public virtual int SetupFKConstraints(BxIADONETTransaction tx)
         {
-            string tempfilename = "..\\..\\..\\BxPPSCore\\DataBaseCheck\\fkconstraints.sql";
-            StreamReader fs = new StreamReader(tempfilename);
+            string fileName = "..\\..\\..\\BxPPSCore\\DataBaseCheck\\fkconstraints.sql";
+            StreamReader fs = new StreamReader(fileName);
             try
             {
                 string sql = fs.ReadToEnd();
@@ -98,8 +98,8 @@ namespace BxPPSDALModules
 
         public virtual string ValidateFKConstraints(BxIADONETTransaction tx)
         {
-            string tempfilename = BxCoreUtility.DBTYPE_HANA ? "HANA_foreignkeyvalidator_execute.sql" : "foreignkeyvalidator.sql";
-            StreamReader fs = new StreamReader(tempfilename);
+            string fileName = BxCoreUtility.DBTYPE_HANA ? "HANA_foreignkeyvalidator_execute.sql" : "foreignkeyvalidator.sql";
+            StreamReader fs = new StreamReader(fileName);
             try
             {
                 string sql = fs.ReadToEnd();
@@ -134,11 +134,11 @@ namespace BxPPSDALModules
         public virtual int ValidateBxIDColumn(BxIADONETTransaction tx, string tableName)
         {
             string sql = "SELECT COUNT(*) AS RESULT FROM (SELECT COUNT(*) AS C, U_BXPBxID FROM " + tableName + " WHERE U_BXPBxID IS NOT NULL GROUP BY U_BXPBxID) X where X.C > 1";
-            BxSqlCommand mycmd2 = new BxSqlCommand(sql, tx);
+            BxSqlCommand cmd = new BxSqlCommand(sql, tx);
             int result = 0;
             try
             {
-                result = BxCoreUtility.ToInt(mycmd2.ExecuteScalar());
+                result = BxCoreUtility.ToInt(cmd.ExecuteScalar());
             }
             catch(Exception)
             {
@@ -355,29 +355,29 @@ namespace BxPPSDALModules
         {
             string sql = "SELECT DocEntry FROM [OPDN] WHERE " + BxPPSDataSet.Me.PurchaseOrders.BxIDColumn.ColumnName + " = " + bxID.ToSQLString();
 
-            BxDALSQLRecordset resul = new BxDALSQLRecordset(tx, sql);
+            BxDALSQLRecordset rs = new BxDALSQLRecordset(tx, sql);
             string ret;
-            if (!resul.EoF)
+            if (!rs.EoF)
             {
-                ret = (resul.Fields.Item(0).Value).ToString();
+                ret = (rs.Fields.Item(0).Value).ToString();
             }
             else
             {
                 ret = "-1";
             }
-            resul.Close();
+            rs.Close();
 
             sql = "SELECT DocEntry,U_BXPBxID FROM [OPDN]";
 
-            resul = new BxDALSQLRecordset(tx, sql);
-            while (!resul.EoF)
+            rs = new BxDALSQLRecordset(tx, sql);
+            while (!rs.EoF)
             {
-                string retk = (resul.Fields.Item(0).Value).ToString(); 
-                string retv = (resul.Fields.Item(1).Value).ToString(); 
+                string retk = (rs.Fields.Item(0).Value).ToString(); 
+                string retv = (rs.Fields.Item(1).Value).ToString(); 
 
-                resul.MoveNext();
+                rs.MoveNext();
             }
-            resul.Close();
+            rs.Close();
 
             return BxCoreUtility.IntParse(ret);
         }
@@ -415,8 +415,8 @@ namespace BxPPSDALModules
         public virtual void GoodsReceiptPOTextLineCreate(BxISBODITransaction tx, int docEntry, int lineSeq, string lineText)
         {
             string sql = "INSERT INTO [PDN10] (DocEntry, LineSeq, AftLineNum, OrderNum, LineType, LineText, LogInstanc, ObjType) VALUES (" + BxCoreUtility.ToSQLString(docEntry) + ", " + BxCoreUtility.ToSQLString(lineSeq) + ", " + BxCoreUtility.ToSQLString(0) + ", " + BxCoreUtility.ToSQLString(lineSeq + 1) + ", " + BxCoreUtility.ToSQLString("T") + ", " + BxCoreUtility.ToSQLString(lineText) + ", " + BxCoreUtility.ToSQLString(0) + ", " + BxCoreUtility.ToSQLString(20) + ")";
-            BxDALSQLRecordset resul = new BxDALSQLRecordset(tx, sql);
-            resul.Close();
+            BxDALSQLRecordset rs = new BxDALSQLRecordset(tx, sql);
+            rs.Close();
         }
 
         protected bool IsSerialBatchReqRowForLine(BxLibCore.BxIDataRow line, BxPPSDataSet.IssueReceiptLineSerialBatchRequestRow sbRow)
