@@ -94,17 +94,17 @@ namespace BxPPSDALModules
                                 sql = "SELECT " + BxCoreUtility.QDBColumnName(BxPPSDataSet.Me.ProductTrees.PriceListSBOColumn)
                                     + " FROM " + BxCoreUtility.QDBTableName(BxPPSDataSet.Me.ProductTrees)
                                     + " WHERE " + BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.ProductTrees.CodeColumn, productNumber);
-                                using (TxISQLRecordset rsProductNumber = tx.GetRecordset(sql))
+                                using (TxISQLRecordset rsPriceList = tx.GetRecordset(sql))
                                 {
-                                    if (!rsProductNumber.EoF) priceListNum = rsProductNumber.GetFieldInt(BxCoreUtility.DBColumnName(BxPPSDataSet.Me.ProductTrees.PriceListSBOColumn));
+                                    if (!rsPriceList.EoF) priceListNum = rsPriceList.GetFieldInt(BxCoreUtility.DBColumnName(BxPPSDataSet.Me.ProductTrees.PriceListSBOColumn));
                                 }
                                 if (!BxCoreUtility.IsEmpty(priceListNum))
                                 {
                                     double estimatedProductPrice = 0;
                                     sql = "SELECT Price FROM ITM1 WHERE ItemCode = " + BxCoreUtility.ToSQLString(productNumber) + " AND PriceList = " + BxCoreUtility.ToSQLString(priceListNum);
-                                    using (TxISQLRecordset rsProductNumber = tx.GetRecordset(sql))
+                                    using (TxISQLRecordset rsPrice = tx.GetRecordset(sql))
                                     {
-                                        if (!rsProductNumber.EoF) estimatedProductPrice = rsProductNumber.GetFieldDouble("Price");
+                                        if (!rsPrice.EoF) estimatedProductPrice = rsPrice.GetFieldDouble("Price");
                                     }
                                     if (estimatedProductPrice>0) prodRec.Document_Lines_UnitPrice = estimatedProductPrice;
                                 }
