@@ -332,7 +332,7 @@ namespace BxPPSDALModules {
 				}
 
 				if (bomRows != null) {
-					BxDebugValueTrace lineDvt = new BxDebugValueTrace();
+					BxDebugValueTrace linesDvt = new BxDebugValueTrace();
 
 					for (int i = 0; i < bomRows.Count; i++) {
 						BxDebugValueTrace lDvt = new BxDebugValueTrace();
@@ -370,10 +370,10 @@ namespace BxPPSDALModules {
 
                         sbodiBom.ProductTree_Lines_SetFieldValuesFromDataTableRow(bomRows, line, lDvt,true);
 
-						lineDvt.Add("Line " + i, lDvt);
+						linesDvt.Add("Line " + i, lDvt);
 					}
 
-					dvt.Add("Lines", lineDvt);
+					dvt.Add("Lines", linesDvt);
 				}
 				
 				if (oldObjectBomHeader == null) {
@@ -429,7 +429,7 @@ namespace BxPPSDALModules {
             if (r != null && r is int) return (int)r; else return -1;
         }
 
-        public virtual void FormattedSearchesAdd(BxISBODITransaction tx,BxIADONETTransaction readOnlyTx, string formId, string itemId, int queryId, bool refresh, string fieldID, bool frceRfrsh, bool byField, string columnID) {
+        public virtual void FormattedSearchesAdd(BxISBODITransaction tx,BxIADONETTransaction readOnlyTx, string formId, string itemId, int queryId, bool refresh, string fieldID, bool forceRefresh, bool byField, string columnID) {
             
             using (SBODIBOFormattedSearches sbodiFS = new SBODIBOFormattedSearches(((BxSBODITransaction)tx).Company)) {
 
@@ -447,7 +447,7 @@ namespace BxPPSDALModules {
                 sbodiFS.ByField = byField;
                 sbodiFS.ColumnID = columnID;
                 if (fieldID != null) sbodiFS.FieldID = fieldID;
-                sbodiFS.ForceRefresh = frceRfrsh;
+                sbodiFS.ForceRefresh = forceRefresh;
                 sbodiFS.FormID = formId;
                 sbodiFS.ItemID = itemId;
                 sbodiFS.QueryID = queryId;
@@ -517,22 +517,21 @@ namespace BxPPSDALModules {
             BxSQLDataReader dr = new BxSQLDataReader(sqlCmd.ExecuteReader());
 
             var dt = Me.NewCompanyInventoryPlanningSettingsDataTable();
-            var dr2 = dt.NewCompanyInventoryPlanningSettingsRow();
+            var settingsRow = dt.NewCompanyInventoryPlanningSettingsRow();
 
             using (sqlCmd)
             using (dr.DataReader)
             while (dr.DataReader.Read()) {
                 
-                dr2.ConsumeForecastTrans = dr.GetValueBool("ConsumeFCT");
-                var confMet = dr.GetValueString("ConsumeMtd");
-                dr2.ConsumeMethodTrans = VVConsumeMethod.ToEnum(confMet);
+                settingsRow.ConsumeForecastTrans = dr.GetValueBool("ConsumeFCT");
+                settingsRow.ConsumeMethodTrans = VVConsumeMethod.ToEnum(dr.GetValueString("ConsumeMtd"));
 
-                dr2.DaysBackwardTrans = dr.GetValueInt("DaysBack");
-                dr2.DaysForwardTrans = dr.GetValueInt("DaysFwrd");
+                settingsRow.DaysBackwardTrans = dr.GetValueInt("DaysBack");
+                settingsRow.DaysForwardTrans = dr.GetValueInt("DaysFwrd");
 
                 dr.DataReader.Close();
 
-                return dr2;
+                return settingsRow;
             }
 
             dr.DataReader.Close();
@@ -577,27 +576,27 @@ namespace BxPPSDALModules {
         }
 
         public virtual string UserGetDefaultWarehouse(BxIADONETTransaction tx, int userSign) {
-            string result = null;
+            string defaultsGroup = null;
             string sql = "SELECT DfltsGroup FROM OUSR WHERE USERID  = " + BxCoreUtility.ToSQLString(userSign) + "";
 
             using (TxADONETRecordset rs = new TxADONETRecordset(tx, sql)) {
                 if (!rs.EoF)
-                    result = rs.GetFieldString("DfltsGroup");
+                    defaultsGroup = rs.GetFieldString("DfltsGroup");
             }
 
-            if (BxCoreUtility.IsEmpty(result)) {
+            if (BxCoreUtility.IsEmpty(defaultsGroup)) {
                 return null;
             }
 
-            string result2 = null;
-            sql = "SELECT Warehouse FROM OUDG WHERE Code  = " + BxCoreUtility.ToSQLString(result) + "";
+            string warehouse = null;
+            sql = "SELECT Warehouse FROM OUDG WHERE Code  = " + BxCoreUtility.ToSQLString(defaultsGroup) + "";
 
             using (TxADONETRecordset rs = new TxADONETRecordset(tx, sql)) {
                 if (!rs.EoF)
-                    result2 = rs.GetFieldString("Warehouse");
+                    warehouse = rs.GetFieldString("Warehouse");
             }
 
-            return result2;
+            return warehouse;
         }
 
         public virtual string CompanyGetHolidayCode(BxIADONETTransaction tx)
