@@ -605,12 +605,12 @@ namespace BxPPSDALModules
         public virtual BxPPSDataSet.BatchNumbersRow BatchNumberGetByNumberAndItemCode(BxIADONETTransaction tx, string batchNumber, string itemCode, bool testMultiple, string whCode = null)
         {
             BxPPSDataSet.BatchNumbersDataTable dt = BxPPSDataSet.Me.NewBatchNumbersDataTable();
-            string action = BxCoreUtility.ClauseEQ(dt.BatchNumColumn, batchNumber) + " AND " + BxCoreUtility.ClauseEQ(dt.ItemCodeSBOColumn, itemCode);
+            string filter = BxCoreUtility.ClauseEQ(dt.BatchNumColumn, batchNumber) + " AND " + BxCoreUtility.ClauseEQ(dt.ItemCodeSBOColumn, itemCode);
 
             if(!string.IsNullOrEmpty(whCode))
-                action += " AND " + BxCoreUtility.ClauseEQ(dt.WarehouseSBOColumn, whCode);
+                filter += " AND " + BxCoreUtility.ClauseEQ(dt.WarehouseSBOColumn, whCode);
 
-            BxDataTableAdapter btda = new BxDataTableAdapter(tx, dt, action, null);
+            BxDataTableAdapter btda = new BxDataTableAdapter(tx, dt, filter, null);
 
             int c = btda.Fill();
 
@@ -636,8 +636,8 @@ namespace BxPPSDALModules
         public virtual BxPPSDataSet.SerialNumbersRow SerialNumberGetByNumberAndItemCode(BxIADONETTransaction tx, string serialNumber, string itemCode)
         {
             BxPPSDataSet.SerialNumbersDataTable dt = BxPPSDataSet.Me.NewSerialNumbersDataTable();
-            string action = BxCoreUtility.ClauseEQ(dt.InternalSerialNumberSBOColumn, serialNumber) + " AND " + BxCoreUtility.ClauseEQ(dt.ItemCodeSBOColumn, itemCode);
-            BxDataTableAdapter btda = new BxDataTableAdapter(tx, dt, action, null);
+            string filter = BxCoreUtility.ClauseEQ(dt.InternalSerialNumberSBOColumn, serialNumber) + " AND " + BxCoreUtility.ClauseEQ(dt.ItemCodeSBOColumn, itemCode);
+            BxDataTableAdapter btda = new BxDataTableAdapter(tx, dt, filter, null);
 
             int c = btda.Fill();
 
@@ -664,13 +664,13 @@ namespace BxPPSDALModules
 							INNER JOIN OSRN ON OSRI.IntrSerial = OSRN.DistNumber
 							LEFT OUTER JOIN OSBQ ON OSRN.AbsEntry = OSBQ.SnBMDAbs
 							LEFT OUTER JOIN OBIN ON OSBQ.BinAbs = OBIN.AbsEntry WHERE OSRI.IntrSerial = " + BxCoreUtility.StringToSQLString(serialNumber);
-            string summary = null;
+            string binCode = null;
             using(TxISQLRecordset rs = tx.GetRecordset(cmdText))
             {
                 if (!rs.EoF)
-                    summary = rs.GetFieldString("BinCode");
+                    binCode = rs.GetFieldString("BinCode");
             }
-            return summary;
+            return binCode;
         }
 
         /// <summary>

@@ -169,13 +169,13 @@ namespace BxPPSDALModules
         /// <summary>restituzione di un set di Dipendenti data una lista di EmployeeID</summary>
         public virtual BxPPSDataSet.EmployeesDataTable EmployeesQueryByEmployeeIDs(BxIADONETTransaction tx, List<string> employeeIDs)
         {
-            var L = new List<int>();
+            var ids = new List<int>();
             foreach (string s in employeeIDs)
             {
                 var i = s.IntParse();
-                if (!L.Contains(i)) L.Add(i);
+                if (!ids.Contains(i)) ids.Add(i);
             }
-            return EmployeesQueryByEmployeeIDs(tx, L);
+            return EmployeesQueryByEmployeeIDs(tx, ids);
         }
 
         public virtual BxPPSDataSet.EmployeesDataTable EmployeesQueryByEmployeeIDs(BxIADONETTransaction tx, List<int> employeeIDs)
