@@ -220,7 +220,7 @@ namespace BxPPSDALModules
             DateTime postingDate, int documentNumberingSeries)
         {
             return ReceiptFromProductionByOrUfProduct(tx, lines, serialsBatches, binLocations, puODocNum, docDate, ref2, comments, journalMemo, throwExceptionOnError,
-                out errorMessage, postingDate, documentNumberingSeries, default(BxPPSDataSet.VVPDCTransactionTypeEnum));
+                out errorMessage, postingDate, documentNumberingSeries, BxPPSDataSet.VVPDCTransactionTypeEnum.None);
         }
 
         //BEG 2013-03-11, added because Production objects have parameter postingDate
