@@ -98,11 +98,7 @@ namespace BxPPSDALModules {
 		#endregion
 
 		public string GetTempXMLFileName() {
-			string tempFileName;
-
-			tempFileName = Path.Combine(GetTempDirectory(), Guid.NewGuid().ToString() + ".xml");
-
-			return tempFileName;
+			return Path.Combine(GetTempDirectory(), Guid.NewGuid().ToString() + ".xml");
 		}
 
 		public virtual void ProductTreesDuplicateNotExisting(BxISBODITransaction tx, string oldTreeCode, string newTreeCode, BxISequenceService seq) {
@@ -130,7 +126,7 @@ namespace BxPPSDALModules {
                    
 					try
 					{
-						((BxIDALTransaction)tx).DBConnectionParams.Logger.Log(EventLogEntryType.Information, nameof(ProductTreesDuplicateNotExisting), null, null, null, null, null, null, null, null, $"SourceFile: {tempFile1}, DestinationFile: {tempFile2}", null);
+						tx.DBConnectionParams.Logger.Log(EventLogEntryType.Information, nameof(ProductTreesDuplicateNotExisting), null, null, null, null, null, null, null, null, $"SourceFile: {tempFile1}, DestinationFile: {tempFile2}", null);
 						File.Delete(tempFile1);
 						File.Delete(tempFile2);
 					}
@@ -148,7 +144,7 @@ namespace BxPPSDALModules {
 
             sql = "SELECT EvalSystem FROM " + QDBTableName(Me.Items) + " WHERE " + ClauseEQ(Me.Items.ItemCodeSBOColumn, itemCode);
 
-			using (TxISQLRecordset rs = ((BxIDALTransaction)tx).GetRecordset(sql)) {
+			using (TxISQLRecordset rs = tx.GetRecordset(sql)) {
 				if (!rs.EoF) {
 					valuationMethod = rs.GetFieldString("EvalSystem");
 				}
@@ -163,7 +159,7 @@ namespace BxPPSDALModules {
 
             sql = "UPDATE " + QDBTableName(Me.Items) + " SET " + QDBColumnName(Me.Items.ItemNameSBOColumn) + " = " + BxCoreUtility.ToSQLString(op.DescriptionTrans) + ", " + QDBColumnName(Me.Items.InventoryUOMSBOColumn) + " = " + BxCoreUtility.ToSQLString(op.OperationTimeUoM) + ", " + QDBColumnName(Me.Items.ItemsGroupCodeSBOColumn) + " = " + BxCoreUtility.ToSQLString(op.ItemGroupCodeTrans) + " WHERE " + ClauseEQ(Me.Items.ItemCodeSBOColumn, op.OperationCode);
 
-            rs = new BxDALSQLRecordset((BxIDALTransaction)tx, null);
+            rs = new BxDALSQLRecordset(tx, null);
 
             rs.DoQuery(sql);
             rs.Close();
@@ -236,7 +232,7 @@ namespace BxPPSDALModules {
 
                 sql = "SELECT 1 FROM " + BxCoreUtility.QDBTableName(Me.ItemWarehouseInfo) + " WHERE " + BxCoreUtility.ClauseEQ(Me.ItemWarehouseInfo.ItemCodeSBOColumn, itemCode) + " AND " + BxCoreUtility.ClauseEQ(Me.ItemWarehouseInfo.WarehouseCodeSBOColumn, warehouseCode);
 				
-				using (TxISQLRecordset rs = ((BxIDALTransaction)tx).GetRecordset(sql)) {
+				using (TxISQLRecordset rs = tx.GetRecordset(sql)) {
 					setWhsInfo = rs.EoF;
 				}
 			}
@@ -246,7 +242,7 @@ namespace BxPPSDALModules {
 				string sql;
 
                 sql = "SELECT \"EvalSystem\" FROM " + BxCoreUtility.QDBTableName(Me.Items) + " WHERE " + BxCoreUtility.ClauseEQ(Me.Items.ItemCodeSBOColumn, itemCode);
-				using (TxISQLRecordset rs = ((BxIDALTransaction)tx).GetRecordset(sql)) {
+				using (TxISQLRecordset rs = tx.GetRecordset(sql)) {
 					if (!rs.EoF) {
 						setValuationMethod = valuationMethod != rs.GetFieldString("EvalSystem");
 					}
@@ -255,7 +251,7 @@ namespace BxPPSDALModules {
 
 			if (setWhsInfo || setValuationMethod) {
 				try {
-					oc = (SAPbobsCOM.Items)((SAPbobsCOM.ICompany)((BxSBODITransaction)tx).Company).GetBusinessObject(BoObjectTypes.oItems);
+					oc = (SAPbobsCOM.Items)((BxSBODITransaction)tx).Company.GetBusinessObject(BoObjectTypes.oItems);
 					oc.GetByKey(itemCode);
 
 						if (oc != null) {
@@ -284,7 +280,7 @@ namespace BxPPSDALModules {
 							}
 
 							if (oc.Update() != 0) {
-								throw new Exception(((SAPbobsCOM.ICompany)((BxSBODITransaction)tx).Company).GetLastErrorCode() + " " + ((SAPbobsCOM.ICompany)((BxSBODITransaction)tx).Company).GetLastErrorDescription());
+								throw new Exception(((BxSBODITransaction)tx).Company.GetLastErrorCode() + " " + ((BxSBODITransaction)tx).Company.GetLastErrorDescription());
 							}
 						}
 				} finally {
@@ -300,7 +296,7 @@ namespace BxPPSDALModules {
 
             sql = "UPDATE " + BxCoreUtility.QDBTableName(Me.Items) + " SET " + BxCoreUtility.DBColumnName(Me.Items.PurchaseItemSBOColumn) + " = " + BxCoreUtility.ToSQLString(purchased) + " WHERE " + BxCoreUtility.DBColumnName(Me.Items.ItemCodeColumn) + " = " + BxCoreUtility.ToSQLString(itemCode);
 
-            BxDALSQLRecordset rs = new BxDALSQLRecordset((BxIDALTransaction)tx, sql);
+            BxDALSQLRecordset rs = new BxDALSQLRecordset(tx, sql);
             rs.Close();
 		}
 
@@ -336,7 +332,7 @@ namespace BxPPSDALModules {
 				}
 
 				if (bomRows != null) {
-					BxDebugValueTrace lineDvt = new BxDebugValueTrace();
+					BxDebugValueTrace linesDvt = new BxDebugValueTrace();
 
 					for (int i = 0; i < bomRows.Count; i++) {
 						BxDebugValueTrace lDvt = new BxDebugValueTrace();
@@ -374,10 +370,10 @@ namespace BxPPSDALModules {
 
                         sbodiBom.ProductTree_Lines_SetFieldValuesFromDataTableRow(bomRows, line, lDvt,true);
 
-						lineDvt.Add("Line " + i, lDvt);
+						linesDvt.Add("Line " + i, lDvt);
 					}
 
-					dvt.Add("Lines", lineDvt);
+					dvt.Add("Lines", linesDvt);
 				}
 				
 				if (oldObjectBomHeader == null) {
@@ -414,7 +410,7 @@ namespace BxPPSDALModules {
 
                     sbodiUserQuery.Update();
                 } else {
-                    ((BxIDALTransaction)tx).SetTransactionRollBackOnly();
+                    tx.SetTransactionRollBackOnly();
                     throw new Exception(L.CannotFindUserQueriesForKeyFormat(uqKey));
                 }
             }
@@ -433,7 +429,7 @@ namespace BxPPSDALModules {
             if (r != null && r is int) return (int)r; else return -1;
         }
 
-        public virtual void FormattedSearchesAdd(BxISBODITransaction tx,BxIADONETTransaction readOnlyTx, string formId, string itemId, int queryId, bool refresh, string fieldID, bool frceRfrsh, bool byField, string columnID) {
+        public virtual void FormattedSearchesAdd(BxISBODITransaction tx,BxIADONETTransaction readOnlyTx, string formId, string itemId, int queryId, bool refresh, string fieldID, bool forceRefresh, bool byField, string columnID) {
             
             using (SBODIBOFormattedSearches sbodiFS = new SBODIBOFormattedSearches(((BxSBODITransaction)tx).Company)) {
 
@@ -441,7 +437,7 @@ namespace BxPPSDALModules {
 
                 if (fsIndexId!=-1) {
                     if (!sbodiFS.GetByKey(fsIndexId)) {
-                        ((BxIDALTransaction)tx).SetTransactionRollBackOnly();
+                        tx.SetTransactionRollBackOnly();
                         throw new Exception(L.CannotFindFormattedSearchesForIndexIdFormat(fsIndexId));
                     }
                 }
@@ -451,7 +447,7 @@ namespace BxPPSDALModules {
                 sbodiFS.ByField = byField;
                 sbodiFS.ColumnID = columnID;
                 if (fieldID != null) sbodiFS.FieldID = fieldID;
-                sbodiFS.ForceRefresh = frceRfrsh;
+                sbodiFS.ForceRefresh = forceRefresh;
                 sbodiFS.FormID = formId;
                 sbodiFS.ItemID = itemId;
                 sbodiFS.QueryID = queryId;
@@ -521,22 +517,21 @@ namespace BxPPSDALModules {
             BxSQLDataReader dr = new BxSQLDataReader(sqlCmd.ExecuteReader());
 
             var dt = Me.NewCompanyInventoryPlanningSettingsDataTable();
-            var dr2 = dt.NewCompanyInventoryPlanningSettingsRow();
+            var settingsRow = dt.NewCompanyInventoryPlanningSettingsRow();
 
             using (sqlCmd)
             using (dr.DataReader)
             while (dr.DataReader.Read()) {
                 
-                dr2.ConsumeForecastTrans = dr.GetValueBool("ConsumeFCT");
-                var confMet = dr.GetValueString("ConsumeMtd");
-                dr2.ConsumeMethodTrans = VVConsumeMethod.ToEnum(confMet);
+                settingsRow.ConsumeForecastTrans = dr.GetValueBool("ConsumeFCT");
+                settingsRow.ConsumeMethodTrans = VVConsumeMethod.ToEnum(dr.GetValueString("ConsumeMtd"));
 
-                dr2.DaysBackwardTrans = dr.GetValueInt("DaysBack");
-                dr2.DaysForwardTrans = dr.GetValueInt("DaysFwrd");
+                settingsRow.DaysBackwardTrans = dr.GetValueInt("DaysBack");
+                settingsRow.DaysForwardTrans = dr.GetValueInt("DaysFwrd");
 
                 dr.DataReader.Close();
 
-                return dr2;
+                return settingsRow;
             }
 
             dr.DataReader.Close();
@@ -581,27 +576,27 @@ namespace BxPPSDALModules {
         }
 
         public virtual string UserGetDefaultWarehouse(BxIADONETTransaction tx, int userSign) {
-            string result = null;
+            string defaultsGroup = null;
             string sql = "SELECT DfltsGroup FROM OUSR WHERE USERID  = " + BxCoreUtility.ToSQLString(userSign) + "";
 
             using (TxADONETRecordset rs = new TxADONETRecordset(tx, sql)) {
                 if (!rs.EoF)
-                    result = rs.GetFieldString("DfltsGroup");
+                    defaultsGroup = rs.GetFieldString("DfltsGroup");
             }
 
-            if (BxCoreUtility.IsEmpty(result)) {
+            if (BxCoreUtility.IsEmpty(defaultsGroup)) {
                 return null;
             }
 
-            string result2 = null;
-            sql = "SELECT Warehouse FROM OUDG WHERE Code  = " + BxCoreUtility.ToSQLString(result) + "";
+            string warehouse = null;
+            sql = "SELECT Warehouse FROM OUDG WHERE Code  = " + BxCoreUtility.ToSQLString(defaultsGroup) + "";
 
             using (TxADONETRecordset rs = new TxADONETRecordset(tx, sql)) {
                 if (!rs.EoF)
-                    result2 = rs.GetFieldString("Warehouse");
+                    warehouse = rs.GetFieldString("Warehouse");
             }
 
-            return result2;
+            return warehouse;
         }
 
         public virtual string CompanyGetHolidayCode(BxIADONETTransaction tx)

@@ -116,7 +116,7 @@ namespace BxPPSDALModules
         {
             var dt = BxPPSDataSet.Me.NewSerialNumbersDataTable();
             var w = dt.InternalSerialNumberSBOColumn.ClauseEQ(serialNumber) + " AND " + dt.ItemCodeSBOColumn.ClauseEQ(itemCode);
-            dt = (BxPPSDataSet.SerialNumbersDataTable)tx.QueryDataTable<BxPPSDataSet.SerialNumbersDataTable>(w, null);
+            dt = tx.QueryDataTable<BxPPSDataSet.SerialNumbersDataTable>(w, null);
             if (dt == null || dt.Count <= 0) return 0;
             if (dt.Count != 1) throw new Exception(L.MoreThanOneSerialNumbersFoundForSerialAndItemFormat(serialNumber, itemCode));
             return dt[0].SystemSerialNumberSBO;
@@ -169,13 +169,13 @@ namespace BxPPSDALModules
         /// <summary>restituzione di un set di Dipendenti data una lista di EmployeeID</summary>
         public virtual BxPPSDataSet.EmployeesDataTable EmployeesQueryByEmployeeIDs(BxIADONETTransaction tx, List<string> employeeIDs)
         {
-            var L = new List<int>();
+            var ids = new List<int>();
             foreach (string s in employeeIDs)
             {
                 var i = s.IntParse();
-                if (!L.Contains(i)) L.Add(i);
+                if (!ids.Contains(i)) ids.Add(i);
             }
-            return EmployeesQueryByEmployeeIDs(tx, L);
+            return EmployeesQueryByEmployeeIDs(tx, ids);
         }
 
         public virtual BxPPSDataSet.EmployeesDataTable EmployeesQueryByEmployeeIDs(BxIADONETTransaction tx, List<int> employeeIDs)
@@ -207,7 +207,7 @@ namespace BxPPSDALModules
         public virtual BxPPSDataSet.BatchNumbersDataTable BatchNumbersQuery(BxIADONETTransaction tx, string filter, string orderBy)
         {
             var dt = BxPPSDataSet.Me.NewBatchNumbersDataTable();
-            int k = new BxDataTableAdapter(tx, dt, filter, orderBy).Fill();
+            new BxDataTableAdapter(tx, dt, filter, orderBy).Fill();
             return dt;
         }
 
@@ -217,7 +217,7 @@ namespace BxPPSDALModules
             var dt = BxPPSDataSet.Me.NewSerialNumbersDataTable();
             if (!showUnavailable && BxCoreUtility.IsEmpty(filter)) filter = "1 = 1";
             if (!showUnavailable) filter += " AND OSRI.Status = 0 ";
-            int k = new BxDataTableAdapter(tx, dt, filter, orderBy).Fill();
+            new BxDataTableAdapter(tx, dt, filter, orderBy).Fill();
             foreach (BxPPSDataSet.SerialNumbersRow dr in dt) dr.IsAllocatedTrans = SerialNumberGetIsAllocated(tx, dr);
             return dt;
         }
@@ -234,7 +234,7 @@ namespace BxPPSDALModules
                 var ol = new BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductTrees_LinesObjectList();
                 ol.LoadFromDataTableWithAllProperties(dt);
                 BxPPSDataSet.ClearDisposeNullDataTable(dt);
-                return (BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductTrees_LinesObjectRow)ol[0];
+                return ol[0];
             }
             else return null;
         }
