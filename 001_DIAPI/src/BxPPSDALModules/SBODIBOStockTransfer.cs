@@ -31,9 +31,8 @@ namespace BxPPSDALModules
 			AddRemoveUpdateEnum command,
 			bool throwExceptionOnError)
 		{
-			string stockTransferNumber = AddRemoveUpdate (errorCode, command,
+			return AddRemoveUpdate (errorCode, command,
 				"StockTransfer", errorCode == 0 ? StockTransfer.DocNum : -1, "DocNum", throwExceptionOnError);
-			return stockTransferNumber;
 		}
 
 		public string /*msgFromPrepare*/ Remove (bool throwExceptionOnError)
