@@ -74,10 +74,10 @@ namespace BxPPSDALModules
                     myProductionOrderLinesFieldData.Add(new BxDictionary<string, object>());
                     myProductionOrderLinesFieldDataOldValues.Add(new BxDictionary<string, object>());
                 }
-                var orderLineRow = BxPPSDataSet.Me.NewProductionOrders_LinesDataTable();
+                var orderLinesTable = BxPPSDataSet.Me.NewProductionOrders_LinesDataTable();
                 for (int i = 0; i < orderLinesRowsList.Count; i++)
                 {
-                    BxPPSDataSet.ProductionOrders_LinesRow row = orderLineRow.NewProductionOrders_LinesRow();
+                    BxPPSDataSet.ProductionOrders_LinesRow row = orderLinesTable.NewProductionOrders_LinesRow();
                     orderLinesRowsList[i].SaveToDataRowWithAllProperties(row);
                     SaveDataRowToHash(row, myProductionOrderLinesFieldData[i]);
                     SaveDataRowToHash(row, myProductionOrderLinesFieldDataOldValues[i]);
