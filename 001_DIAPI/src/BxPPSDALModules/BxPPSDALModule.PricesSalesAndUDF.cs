@@ -71,13 +71,13 @@ namespace BxPPSDALModules
 
 		public virtual void ProductTreesUpdateRowImages(BxIADONETTransaction tx, string itemCode, string imageRelativePath)
 		{
-			string filterCaluse = BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.ProductTrees_Lines.ItemCodeSBOColumn, itemCode)
+			string filterClause = BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.ProductTrees_Lines.ItemCodeSBOColumn, itemCode)
 								 + " AND " + BxCoreUtility.ClauseNE(BxPPSDataSet.Me.ProductTrees_Lines.RowImageColumn, imageRelativePath)
 								 + " AND " + BxCoreUtility.ClauseEQ(BxPPSDataSet.Me.ProductTrees_Lines.RowTypeColumn, BxPPSDataSet.VVBOMRowType.ToInt(BxPPSDataSet.VVBOMRowTypeEnum.Itm));
 
 			string strCmd = "UPDATE " + BxCoreUtility.DBTableName(BxPPSDataSet.Me.ProductTrees_Lines) 
 								+ " SET " + BxCoreUtility.ClauseEQForUpdate(BxPPSDataSet.Me.ProductTrees_Lines.RowImageColumn, imageRelativePath)
-								+ " WHERE " + filterCaluse;
+								+ " WHERE " + filterClause;
 
 			using(TxADONETRecordset rec = new TxADONETRecordset(tx, strCmd))
 			{
@@ -176,12 +176,12 @@ namespace BxPPSDALModules
                                 "WHERE ItemCode = " + BxCoreUtility.ToSQLString(itemCode);
 
                 BxSqlCommand cmd = new BxSqlCommand(strCmd, tx);
-                BxSQLDataReader reader1 = new BxSQLDataReader(cmd.ExecuteReader());
-				if (reader1.DataReader.Read())
+                BxSQLDataReader reader = new BxSQLDataReader(cmd.ExecuteReader());
+				if (reader.DataReader.Read())
 				{
-					decimal lstEvlPric = reader1.GetValueDecimal("LstEvlPric");
-					decimal lastPurPrc = reader1.GetValueDecimal("LastPurPrc");
-					string lastPurCur = reader1.GetValueString("LastPurCur");
+					decimal lstEvlPric = reader.GetValueDecimal("LstEvlPric");
+					decimal lastPurPrc = reader.GetValueDecimal("LastPurPrc");
+					string lastPurCur = reader.GetValueString("LastPurCur");
 
 					if (listNum == -1)
 					{
@@ -197,7 +197,7 @@ namespace BxPPSDALModules
 					success = true;
 				}
 
-				reader1.DataReader.Close();
+				reader.DataReader.Close();
 			}
 			else   // actual price list
 			{
@@ -206,17 +206,17 @@ namespace BxPPSDALModules
                                 " AND PriceList = " + BxCoreUtility.ToSQLString(listNum);
 
                 BxSqlCommand cmd = new BxSqlCommand(strCmd, tx);
-                BxSQLDataReader reader2 = new BxSQLDataReader(cmd.ExecuteReader());
-				if (reader2.DataReader.Read())
+                BxSQLDataReader reader = new BxSQLDataReader(cmd.ExecuteReader());
+				if (reader.DataReader.Read())
 				{
-					price = reader2.GetValueDecimal("Price");
-					currency = reader2.GetValueString("Currency");
-					isManual = reader2.GetValueBool("Ovrwritten");
+					price = reader.GetValueDecimal("Price");
+					currency = reader.GetValueString("Currency");
+					isManual = reader.GetValueBool("Ovrwritten");
 					
 					success = true;
 				}
 
-				reader2.DataReader.Close();
+				reader.DataReader.Close();
 			}
 
 			return success;
