@@ -120,7 +120,7 @@ namespace BxPPSDALModules {
 			select += ", " + base.QDBColumnName(t_pdt.DocDateColumn) + " as " + t_peleidt.PurchaseOrderDocDateTransColumn.ColumnName;
 			select += ", NULL as " + t_poolsdt.CodeColumn.ColumnName;
 
-			string oover = select + from + where;
+			string overviewQuery = select + from + where;
 			#endregion
 			#region Outsourced Manufacturing With Orders Plan Query
 
@@ -168,7 +168,7 @@ namespace BxPPSDALModules {
 			select += ", " + base.QDBColumnName(t_podt.OrderDateSBOColumn);
 			select += ", " + base.QDBColumnName(t_poolsdt.CodeColumn);
 
-			oover += " UNION " + select + from + where;
+			overviewQuery += " UNION " + select + from + where;
 
 			#endregion
 
@@ -204,19 +204,19 @@ namespace BxPPSDALModules {
 			}
 			reader.DataReader.Close();
 
-			BxDALforADONET.BxSqlCommand cmd2 = new BxDALforADONET.BxSqlCommand(oover, tx);
-			BxDALforADONET.BxSQLDataReader reader2 = new BxDALforADONET.BxSQLDataReader(cmd2.ExecuteReader());
+			BxDALforADONET.BxSqlCommand overviewCmd = new BxDALforADONET.BxSqlCommand(overviewQuery, tx);
+			BxDALforADONET.BxSQLDataReader overviewReader = new BxDALforADONET.BxSQLDataReader(overviewCmd.ExecuteReader());
 
 			BxPPSDataSet.PurchaseOrderLineExtensionDataTable ret_val = new BxPPSDataSet.PurchaseOrderLineExtensionDataTable();
 			int i = 0;
-			while (reader2.DataReader.Read()) {
+			while (overviewReader.DataReader.Read()) {
 				DataRow row = ret_val.NewRow();
-				for (int j = 0; j < reader2.DataReader.FieldCount; j++) {
-					row[reader2.DataReader.GetName(j)] = reader2.GetValueObject(j);
+				for (int j = 0; j < overviewReader.DataReader.FieldCount; j++) {
+					row[overviewReader.DataReader.GetName(j)] = overviewReader.GetValueObject(j);
 				}
 
-				if (reader2.GetValueObject(t_poolsdt.CodeColumn.ColumnName) != null) {
-					string v_code = reader2.GetValueString(t_poolsdt.CodeColumn.ColumnName);
+				if (overviewReader.GetValueObject(t_poolsdt.CodeColumn.ColumnName) != null) {
+					string v_code = overviewReader.GetValueString(t_poolsdt.CodeColumn.ColumnName);
 					if (onOrderDict.ContainsKey(v_code))
 						row[ret_val.QuantityOnOrderColumn] = onOrderDict[v_code];
 					if (receivedDict.ContainsKey(v_code))
@@ -227,7 +227,7 @@ namespace BxPPSDALModules {
 				ret_val.Rows.Add(row);
 			}
 
-			reader2.DataReader.Close();
+			overviewReader.DataReader.Close();
 			return ret_val;
 		}
 
