@@ -303,9 +303,9 @@ namespace BxPPSDALModules {
       BxPPSDataSet.PDCMaterialQuantitiesDataTable returnValue = BxPPSDataSet.Me.NewPDCMaterialQuantitiesDataTable();
       int ret = new BxDataTableAdapter(tx, returnValue, filter, orderBy).Fill();
       foreach (BxPPSDataSet.PDCMaterialQuantitiesRow row in returnValue) {
-        BxPPSDataObjectSet.ProductionOrders_LinesObjectList optyp =
+        BxPPSDataObjectSet.ProductionOrders_LinesObjectList prodOrderLines =
           this.ProdOrderLinesQueryByBxIDs((BxIDALTransaction)tx, new List<string>(new string[] { row.ProductionOrderMaterialLineID }));
-        if (optyp.Count == 1) row.VisOrderTrans = ((BxPPSDataObjectSet.ProductionOrders_LinesObjectRow)optyp[0]).VisualOrderSBO;
+        if (prodOrderLines.Count == 1) row.VisOrderTrans = ((BxPPSDataObjectSet.ProductionOrders_LinesObjectRow)prodOrderLines[0]).VisualOrderSBO;
         else row.VisOrderTrans = Int32.MaxValue;
         BxPPSDataSet.ItemsRow itemRow = ItemsGetByKey(tx, row.MaterialCode, false);
         if (itemRow != null) row.MaterialNameTrans = itemRow.ItemNameSBO;

@@ -280,15 +280,15 @@ namespace BxPPSDALModules {
                 WorkCenterDataTable wcdt = WorkCentersQueryByWorkCenterCodes(tx, wcCodes);
                 ProductionOrders_LinesObjectList prodOrderOpDt = ProdOrderLinesQueryByBxIDs(tx, prodOrderOpBXIDs);
 
-                List<string> operationItemCodesV = new List<string>();
+                List<string> operationItemCodes = new List<string>();
 
 
-                foreach (ProductionOrders_LinesObjectRow popRow in prodOrderOpDt) {
-                    if (!operationItemCodesV.Contains(popRow.ItemNoSBO))
-                        operationItemCodesV.Add(popRow.ItemNoSBO);
+                foreach (ProductionOrders_LinesObjectRow prodOrderOpRow in prodOrderOpDt) {
+                    if (!operationItemCodes.Contains(prodOrderOpRow.ItemNoSBO))
+                        operationItemCodes.Add(prodOrderOpRow.ItemNoSBO);
                 }
 
-                ItemsDataTable opItemMasterDataDt = ItemsQueryByItemCodes(tx, operationItemCodesV);
+                ItemsDataTable opItemMasterDataDt = ItemsQueryByItemCodes(tx, operationItemCodes);
 
                 foreach (ResourceAllocationRow wcRow in dt) {
 
