@@ -69,10 +69,10 @@ namespace BxPPSDALModules
                 {
                     // writing next code for resource capacities with sql updates (using sql update statements)
 
-                    List<string> fakeCode = new List<string>();
+                    List<string> savedNextCodes = new List<string>();
                     foreach (BxPPSDataSet.ResourceCapacitySegmentRow row in datatable.Rows)
                     {
-                        fakeCode.Add(row.NextCode);
+                        savedNextCodes.Add(row.NextCode);
                         row.NextCode = null;
                     }
 
@@ -81,7 +81,7 @@ namespace BxPPSDALModules
 
                     { int i = 0;
                     foreach (BxPPSDataSet.ResourceCapacitySegmentRow row in datatable.Rows)
-                        row.NextCode = fakeCode[i++];
+                        row.NextCode = savedNextCodes[i++];
                     }
 
                    tx.UpdateUserTable(datatable);
@@ -181,7 +181,7 @@ namespace BxPPSDALModules
 
             // Create ResourceCapacitySegment Rows
 
-            bool r = false;
+            bool shiftDayFound = false;
 
             // for each shift day...
             foreach (BxPPSDataSet.ShiftPlanDayRow shiftPlanDay in shiftPlanDayTable)
@@ -189,7 +189,7 @@ namespace BxPPSDALModules
                 // find shift planday with this day type
                 if (!BxCoreUtility.IsEmpty(shiftPlanDay.ShiftDayType) && ShiftPlanDayTypeDictionary.ContainsKey(shiftPlanDay.ShiftDayType))
                 {
-                    r = true;
+                    shiftDayFound = true;
                     List<BxPPSDataSet.ShiftRow> shifts;
                     shifts = ShiftPlanDayTypeDictionary[shiftPlanDay.ShiftDayType];
 
@@ -275,7 +275,7 @@ namespace BxPPSDALModules
                 }
             }
 
-            if (shiftDataSet == null && !r)
+            if (shiftDataSet == null && !shiftDayFound)
             {
                 BxCoreUtility.DebugWriteLine("It seems there are no Shifts set for the allocatable interval. Please check your Shift settings.");
                 // Do not throw exception since users are only getting confused.
