@@ -31,7 +31,7 @@ namespace BxPPSDALModules
                             throw new Exception(L.MoreThanOneProductionOrderLineFoundByFilterFormat(filter));
 
                         else if (linesObjectList.Count == 1)
-                            return (BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrders_LinesObjectRow)linesObjectList[0];
+                            return linesObjectList[0];
 
                         else
                             return null;
@@ -130,7 +130,7 @@ namespace BxPPSDALModules
                             orderBy = BxCoreUtility.QDBColumnName(BxPPSDataSet.Me.ProductionOrders_Lines.VisualOrderSBOColumn);
                         }
 
-                        BxPPSDataSet.ProductionOrders_LinesDataTable poLinesTable = (BxPPSDataSet.ProductionOrders_LinesDataTable)tx.QueryDataTable<BxPPSDataSet.ProductionOrders_LinesDataTable>(filter, orderBy);
+                        BxPPSDataSet.ProductionOrders_LinesDataTable poLinesTable = tx.QueryDataTable<BxPPSDataSet.ProductionOrders_LinesDataTable>(filter, orderBy);
                         BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrders_LinesObjectList poLinesObjectList = new BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrders_LinesObjectList();
                         poLinesObjectList.LoadFromDataTableWithAllProperties(poLinesTable);
                         BxPPSDataSet.ClearDisposeNullDataTable(poLinesTable);
@@ -152,8 +152,7 @@ namespace BxPPSDALModules
                             BxDictionary<Int32, BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrdersObjectRow> productionOrdersDictionary = new BxDictionary<Int32, BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrdersObjectRow>();
                             foreach(var productionOrder in productionOrders)
                             {
-                                var prOrder = ((BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrdersObjectRow)productionOrder);
-                                productionOrdersDictionary.Add(prOrder.AbsoluteEntrySBO, prOrder);
+                                productionOrdersDictionary.Add(productionOrder.AbsoluteEntrySBO, productionOrder);
                             }
 
                             BxPPSDataSet.ItemsDataTable mainProducts = ItemsQueryByItemCodes(tx, mainProductCodes);
@@ -179,7 +178,7 @@ namespace BxPPSDALModules
 
                 public BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrderOperationSuppliersObjectList ProdOrderOperationSuppliersQuery(BxIDALTransaction tx, string filter, string orderBy)
                     {
-                        BxPPSDataSet.ProductionOrderOperationSuppliersDataTable table = (BxPPSDataSet.ProductionOrderOperationSuppliersDataTable)tx.QueryDataTable<BxPPSDataSet.ProductionOrderOperationSuppliersDataTable>(filter, orderBy);
+                        BxPPSDataSet.ProductionOrderOperationSuppliersDataTable table = tx.QueryDataTable<BxPPSDataSet.ProductionOrderOperationSuppliersDataTable>(filter, orderBy);
                         BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrderOperationSuppliersObjectList suppliersObjectList = new BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrderOperationSuppliersObjectList();
                         suppliersObjectList.LoadFromDataTableWithAllProperties(table);
 
@@ -194,7 +193,7 @@ namespace BxPPSDALModules
                         BxPPSDataSet.BusinessPartnersDataTable supplierTable = new BxPPSDataSet.BusinessPartnersDataTable();
                         if (supplierCodes.Count > 0)
                         {
-                            supplierTable = (BxPPSDataSet.BusinessPartnersDataTable)tx.QueryDataTable<BxPPSDataSet.BusinessPartnersDataTable>(BxCoreUtility.ClauseIN(BxPPSDataSet.Me.BusinessPartners.CardCodeColumn, supplierCodes), orderBy: null);
+                            supplierTable = tx.QueryDataTable<BxPPSDataSet.BusinessPartnersDataTable>(BxCoreUtility.ClauseIN(BxPPSDataSet.Me.BusinessPartners.CardCodeColumn, supplierCodes), orderBy: null);
                         }
 
                         BxDictionary<string, BxPPSDataSet.BusinessPartnersRow> supplierDictionary = new BxDictionary<string, BxPPSDataSet.BusinessPartnersRow>(BxCoreUtility.DictionaryEqualityComparer);
@@ -259,7 +258,7 @@ namespace BxPPSDALModules
 
                 public BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrderOperationSuppliersObjectRow ProdOrderOperationSupplierQuery(BxIADONETTransaction tx, string filter, string orderBy)
                     {
-                        var table = (BxPPSDataSet.ProductionOrderOperationSuppliersDataTable)tx.QueryDataTable<BxPPSDataSet.ProductionOrderOperationSuppliersDataTable>(filter, orderBy);
+                        var table = tx.QueryDataTable<BxPPSDataSet.ProductionOrderOperationSuppliersDataTable>(filter, orderBy);
                         BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrderOperationSuppliersObjectList supplierList = new BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrderOperationSuppliersObjectList();
                         supplierList.LoadFromDataTableWithAllProperties(table);
                         BxPPSDataSet.ClearDisposeNullDataTable(table);
@@ -268,7 +267,7 @@ namespace BxPPSDALModules
                             throw new Exception(L.MoreThanOneSupplierFoundByFilterFormat(filter));
 
                         else if ((supplierList.Count == 1))
-                            return (BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrderOperationSuppliersObjectRow)supplierList[0];
+                            return supplierList[0];
 
                         else
                             return null;
@@ -306,7 +305,7 @@ namespace BxPPSDALModules
                             orderBy = BxCoreUtility.QDBColumnName(BxPPSDataSet.Me.ProductionOrders_Lines.VisualOrderSBOColumn);
                         }
 
-                        BxPPSDataSet.ProductionOrders_LinesDataTable poLinesTable = (BxPPSDataSet.ProductionOrders_LinesDataTable)tx.QueryDataTable<BxPPSDataSet.ProductionOrders_LinesDataTable>(filter, orderBy);
+                        BxPPSDataSet.ProductionOrders_LinesDataTable poLinesTable = tx.QueryDataTable<BxPPSDataSet.ProductionOrders_LinesDataTable>(filter, orderBy);
                         BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrders_LinesObjectList poLinesObjectList = new BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrders_LinesObjectList();
                         poLinesObjectList.LoadFromDataTableWithAllProperties(poLinesTable);
                         BxPPSDataSet.ClearDisposeNullDataTable(poLinesTable);
@@ -316,7 +315,7 @@ namespace BxPPSDALModules
 
                         else if ((poLinesObjectList.Count == 1))
                         {
-                            BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrders_LinesObjectRow poLine = (BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrders_LinesObjectRow)poLinesObjectList[0];
+                            BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrders_LinesObjectRow poLine = poLinesObjectList[0];
                             BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrdersObjectRow productionOrder = ProdOrderQuery(tx, BxPPSDataSet.Me.ProductionOrders.DocEntryColumn.ColumnName + " = " + BxCoreUtility.ToSQLString(poLine.DocumentAbsoluteEntrySBO), null);
                             poLine.MainProductCodeTrans = productionOrder.ItemNoSBO;
                             poLine.DocNumberTrans = productionOrder.DocumentNumberSBO;
@@ -336,7 +335,7 @@ namespace BxPPSDALModules
 
                 public BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrderOperationObjectList ProdOrderOperationsQuery(BxIDALTransaction tx, string filter, string orderBy)
                     {
-                        BxPPSDataSet.ProductionOrderOperationDataTable table = (BxPPSDataSet.ProductionOrderOperationDataTable)tx.QueryDataTable<BxPPSDataSet.ProductionOrderOperationDataTable>(filter, orderBy);
+                        BxPPSDataSet.ProductionOrderOperationDataTable table = tx.QueryDataTable<BxPPSDataSet.ProductionOrderOperationDataTable>(filter, orderBy);
                         BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrderOperationObjectList operationsObjectList = new BxPPSDataSets.DataObjects.BxPPSDataObjectSet.ProductionOrderOperationObjectList();
                         operationsObjectList.LoadFromDataTableWithAllProperties(table);
                         BxPPSDataSet.ClearDisposeNullDataTable(table);
