@@ -53,7 +53,7 @@ namespace BxPPSDALModules {
       Dictionary<string, decimal> rv = new Dictionary<string, decimal>();
 
       string sql = "SELECT WhsCode, OnHand FROM OITW WHERE ItemCode = " + itemCode.ToSQLString();
-      using (TxISQLRecordset rs = ((BxIDALTransaction) tx).GetRecordset(sql)) {
+      using (TxISQLRecordset rs = tx.GetRecordset(sql)) {
         while (!rs.EoF) {
           string key = rs.GetFieldString("WhsCode");
           decimal value = rs.GetFieldDecimal("OnHand");
@@ -161,7 +161,7 @@ namespace BxPPSDALModules {
       }
       sql += clausePart + " ORDER BY [OITT].Code";
 
-      BxPPSDataSet.ProductTreesDataTable dt = ((BxIDALTransaction)tx).QueryDataTable<BxPPSDataSet.ProductTreesDataTable>(sql);
+      BxPPSDataSet.ProductTreesDataTable dt = tx.QueryDataTable<BxPPSDataSet.ProductTreesDataTable>(sql);
       BxPPSDataObjectSet.ProductTreesObjectList returnList = new BxPPSDataObjectSet.ProductTreesObjectList();
       returnList.LoadFromDataTableWithAllProperties(dt);
 
@@ -195,7 +195,7 @@ namespace BxPPSDALModules {
     public BxPPSDataSet.PDCBookingDataTable PDCBookingsQuery(BxIADONETTransaction tx,
       string filter, string orderBy, int top) {
 
-      BxPPSDataSet.PDCBookingDataTable returnValue = ((BxIDALTransaction)tx).QueryDataTable<BxPPSDataSet.PDCBookingDataTable>(filter, orderBy, top);
+      BxPPSDataSet.PDCBookingDataTable returnValue = tx.QueryDataTable<BxPPSDataSet.PDCBookingDataTable>(filter, orderBy, top);
       PDCBookingsLoadTransientFields(tx, returnValue);
       return returnValue;
     }
@@ -221,7 +221,7 @@ namespace BxPPSDALModules {
       BxPPSDataSet.EmployeesDataTable employeesData = EmployeesQueryByEmployeeIDs(tx, employeeIDsFull);
       BxPPSDataSet.ItemsDataTable itemsData = ItemsQueryByItemCodes(tx, itemCodesFull);
       BxPPSDataSet.WorkCenterDataTable workCentersData = WorkCentersQueryByWorkCenterCodes(tx, workCentersFull);
-      BxPPSDataSet.ProductionOrdersDataTable productionOrdersData = ((BxIDALTransaction)tx).QueryDataTable<BxPPSDataSet.ProductionOrdersDataTable>(
+      BxPPSDataSet.ProductionOrdersDataTable productionOrdersData = tx.QueryDataTable<BxPPSDataSet.ProductionOrdersDataTable>(
         BxCoreUtility.ClauseIN(BxPPSDataSet.Me.ProductionOrders.AbsoluteEntrySBOColumn, productionOrderDocEntriesFull), null);
       BxPPSDataSet.BinLocationsDataTable binLocationsData = BinLocationsQueryByIDs(tx, binLocationsFull);
 
@@ -248,7 +248,7 @@ namespace BxPPSDALModules {
           BxPPSDataSet.EmployeesRow employeeRow = employees[row.EmployeeID];
           row.EmployeeNameTrans =
             BxUtility.ConcatenateFullName(employeeRow.FirstNameSBO, employeeRow.MiddleNameSBO,
-              employeeRow.LastNameSBO, BxUtility.GetSAPLangForString(((BxIDALTransaction)tx).DBConnectionParams.Language));
+              employeeRow.LastNameSBO, BxUtility.GetSAPLangForString(tx.DBConnectionParams.Language));
         }
 
         BxPPSDataSet.ItemsRow itemRow = itemsData.FindByItemCode(row.OperationCode);
@@ -304,8 +304,8 @@ namespace BxPPSDALModules {
       int ret = new BxDataTableAdapter(tx, returnValue, filter, orderBy).Fill();
       foreach (BxPPSDataSet.PDCMaterialQuantitiesRow row in returnValue) {
         BxPPSDataObjectSet.ProductionOrders_LinesObjectList prodOrderLines =
-          this.ProdOrderLinesQueryByBxIDs((BxIDALTransaction)tx, new List<string>(new string[] { row.ProductionOrderMaterialLineID }));
-        if (prodOrderLines.Count == 1) row.VisOrderTrans = ((BxPPSDataObjectSet.ProductionOrders_LinesObjectRow)prodOrderLines[0]).VisualOrderSBO;
+          this.ProdOrderLinesQueryByBxIDs(tx, new List<string>(new string[] { row.ProductionOrderMaterialLineID }));
+        if (prodOrderLines.Count == 1) row.VisOrderTrans = prodOrderLines[0].VisualOrderSBO;
         else row.VisOrderTrans = Int32.MaxValue;
         BxPPSDataSet.ItemsRow itemRow = ItemsGetByKey(tx, row.MaterialCode, false);
         if (itemRow != null) row.MaterialNameTrans = itemRow.ItemNameSBO;
@@ -320,7 +320,7 @@ namespace BxPPSDALModules {
     public BxPPSDataSet.PDCSerialBatchDataTable PDCSerialBatchesQueryWithTransient(BxIADONETTransaction tx,
       string filter, string orderBy) {
 
-      BxPPSDataSet.PDCSerialBatchDataTable returnValue = ((BxIDALTransaction)tx).QueryDataTable<BxPPSDataSet.PDCSerialBatchDataTable>(filter, orderBy);
+      BxPPSDataSet.PDCSerialBatchDataTable returnValue = tx.QueryDataTable<BxPPSDataSet.PDCSerialBatchDataTable>(filter, orderBy);
       List<string> itemCodes = new List<string>();
       foreach (BxPPSDataSet.PDCSerialBatchRow row in returnValue) {
         if (!itemCodes.Contains(row.ItemCode)) itemCodes.Add(row.ItemCode);
@@ -345,7 +345,7 @@ namespace BxPPSDALModules {
     public BxPPSDataSet.PDCBinLocationDataTable PDCBinLocationsQueryWithTransient(BxIADONETTransaction tx,
       string filter, string orderBy) {
 
-      BxPPSDataSet.PDCBinLocationDataTable returnValue = ((BxIDALTransaction)tx).QueryDataTable<BxPPSDataSet.PDCBinLocationDataTable>(filter, orderBy);
+      BxPPSDataSet.PDCBinLocationDataTable returnValue = tx.QueryDataTable<BxPPSDataSet.PDCBinLocationDataTable>(filter, orderBy);
       List<string> itemCodes = new List<string>();
       foreach (BxPPSDataSet.PDCBinLocationRow row in returnValue) {
         if (!itemCodes.Contains(row.ItemCode)) itemCodes.Add(row.ItemCode);
