@@ -383,7 +383,7 @@ namespace BxPPSDALModules
         public virtual bool ItemRemove(BxISBODITransaction tx, string itemCode, out string errorMessage)
         {
             errorMessage = null;
-            using (SBODIBOItems bo = new SBODIBOItems(((BxSBODITransaction)(object)tx).Company))
+            using (SBODIBOItems bo = new SBODIBOItems(((BxSBODITransaction)tx).Company))
             {
                 bool success = bo.GetByKey(itemCode);
                 if (!success)
@@ -395,7 +395,7 @@ namespace BxPPSDALModules
                 }
                 catch (SBODIBOException)
                 {
-                    errorMessage = ((ICompany)((BxSBODITransaction)(object)tx).Company).GetLastErrorDescription();
+                    errorMessage = ((BxSBODITransaction)tx).Company.GetLastErrorDescription();
                     return false;
                 }
             }
