@@ -140,8 +140,8 @@ namespace BxPPSDALModules {
 			where += " AND " + base.ClauseEQ(t_poodt.CodeColumn, t_popldt.BxIDColumn);
 			where += " AND " + base.ClauseEQ(t_podt.ItemCodeColumn, t_itemdt.ItemCodeColumn);
 			where += " AND " + base.QDBColumnName(t_poolsdt.OperationCodeColumn) + " = POItems." + base.DBColumnName(t_itemdt.ItemCodeColumn);
-			where += " AND (" + base.ClauseGT(t_poolsdt.PlannedQuantityColumn, new Decimal(0, 0, 0, false, 1));
-			where += " OR " + base.ClauseGT(t_peleidt.QuantityOnOrderColumn, new Decimal(0, 0, 0, false, 1)) + ")";
+			where += " AND (" + base.ClauseGT(t_poolsdt.PlannedQuantityColumn, 0.0m);
+			where += " OR " + base.ClauseGT(t_peleidt.QuantityOnOrderColumn, 0.0m) + ")";
 
 			select = "SELECT " + base.QDBColumnName(t_podt.ItemCodeColumn);
 			select += ", " + base.QDBColumnName(t_itemdt.ItemNameColumn);
