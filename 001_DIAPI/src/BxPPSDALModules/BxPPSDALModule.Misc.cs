@@ -187,9 +187,7 @@ namespace BxPPSDALModules
 			BxIADONETTransaction tx,
 			string filter, string orderBy)
 		{
-			BxPPSDataSet.ResourceAllocationDataTable result
-				= tx.QueryDataTable<BxPPSDataSet.ResourceAllocationDataTable>(filter, orderBy);
-			return result;
+			return tx.QueryDataTable<BxPPSDataSet.ResourceAllocationDataTable>(filter, orderBy);
 		}
 
 		public BxPPSDataSet.ResourceCapacityDataTable ResourceCapacityQuery(

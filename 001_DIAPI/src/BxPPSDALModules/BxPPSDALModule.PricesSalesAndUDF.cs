@@ -59,8 +59,7 @@ namespace BxPPSDALModules
                              + ")";
 			}
 
-			BxPPSDataSet.JournalEntryLinesDataTable dt = tx.QueryDataTable<BxPPSDataSet.JournalEntryLinesDataTable>(strFilter, null);
-			return dt;
+			return tx.QueryDataTable<BxPPSDataSet.JournalEntryLinesDataTable>(strFilter, null);
 		}
 
 		#endregion
