@@ -126,12 +126,12 @@ namespace BXManufacturing.PDCProcessor
         {
             Thread loopThread = new Thread(ProcessPDCBookingsLoop);
             loopThread.CurrentUICulture = dbCon.Culture;
-            loopThread.Start(dbCon);
             lock (mySchedulerLock)
             {
                 mySchedulerRunning = true;
                 mySchedulerThreads.Add(dbCon.DBConnectionParams.CompanyDB, loopThread);
             }
+            loopThread.Start(dbCon);
         }
 
         private void ProcessPDCBookingsLoop(object inputParam)
